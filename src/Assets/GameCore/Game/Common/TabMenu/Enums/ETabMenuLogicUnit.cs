@@ -1,0 +1,8 @@
+namespace ShooterEngine.GameCore.Game.Common.TabMenu.Enums
+{
+    public enum ETabMenuLogicUnit
+    {
+        OpenTab,
+        OnChangeTab
+    }
+}

@@ -1,0 +1,8 @@
+namespace UnityStandardAssets.ImageEffects
+{
+	public enum BloomScreenBlendMode
+	{
+		Screen,
+		Add,
+	}
+}

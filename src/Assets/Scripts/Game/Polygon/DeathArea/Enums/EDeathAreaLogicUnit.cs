@@ -1,0 +1,12 @@
+namespace ShooterEngine.GameCore.Game.Survival.DeathArea.Enums
+{
+    public enum EDeathAreaLogicUnit
+    {
+        Show,
+        SetSize,
+        GetPositionFromLogic,
+        SetPositionFromView,
+        SetPosition,
+        Hide
+    }
+}

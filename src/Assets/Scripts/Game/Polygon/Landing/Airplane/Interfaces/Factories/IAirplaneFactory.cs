@@ -1,0 +1,7 @@
+namespace ShooterEngine.GameCore.Game.Survival.Landing.Airplane.Interfaces.Factories
+{
+    public interface IAirplaneFactory
+    {
+        IAirplaneController CreateAirplane(string startPointId, string finishPointId);
+    }
+}

@@ -1,0 +1,7 @@
+namespace ShooterEngine.GameCore.Game.Survival.SpawnPoints.Enums
+{
+    public enum ESpawnPointProviderDropItemLogicUnit
+    {
+        GetSpawnPoints
+    }
+}

@@ -1,0 +1,19 @@
+namespace ShooterEngine.GameCore.Game.Common.EntitiesBuilders.Interfaces
+{
+    #region Usings
+    using Engine.LBV.Interfaces;
+    using System;
+    using ShooterEngine.GameCore.Game.Common.Inventory;
+    using ShooterEngine.GameCore.Game.GameRound.Params;
+    #endregion
+
+    public interface IBattleResultsBuilder : IDisposable
+    {
+        #region Public Methods
+
+        void Build();
+
+        #endregion
+
+    }
+}

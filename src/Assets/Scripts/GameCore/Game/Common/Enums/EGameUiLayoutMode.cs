@@ -1,0 +1,9 @@
+namespace ShooterEngine.GameCore.Game.Common.Enums
+{
+    public enum EGameUiLayoutMode
+    {
+        UiLayoutDefault = 0,
+
+        UiLayoutAlternate =  1,
+    }
+}

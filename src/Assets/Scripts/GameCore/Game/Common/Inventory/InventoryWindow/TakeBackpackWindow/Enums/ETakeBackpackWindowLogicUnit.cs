@@ -1,0 +1,27 @@
+namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Enums
+{
+    #region Usings
+    using Engine.LBV.Components;
+    #endregion
+
+    public enum ETakeBackpackWindowLogicUnit
+    {
+        [LogicUnit]
+        Show = 0,
+
+        [LogicUnit]
+        Hide = 1,
+
+        [LogicUnit(typeof(IInventoryGroupBackpackWindowLogic))]
+        AttachObject = 2,
+
+        [LogicUnit]
+        UpdateViewportSize = 3,
+
+        [LogicUnit]
+        TakeButtonPress = 4,
+
+        [LogicUnit]
+        CloseButtonPress = 5,
+    }
+}

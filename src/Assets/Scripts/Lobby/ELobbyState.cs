@@ -1,0 +1,8 @@
+namespace ShooterEngine.GameCore.Lobby
+{
+    public enum ELobbyState
+    {
+        Normal,
+        Blocked
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace ShooterEngine.GameCore.Lobby.EntitiesBuilders.Interfaces
+{
+    public interface IAudioControllerBuilder : IDisposable
+    {
+        void Build();
+    }
+}

@@ -1,0 +1,7 @@
+namespace ShooterEngine.GameCore.Lobby.EntitiesBuilders.Interfaces
+{
+    public interface INetworkLobbyBuilder
+    {
+        void Build();
+    }
+}

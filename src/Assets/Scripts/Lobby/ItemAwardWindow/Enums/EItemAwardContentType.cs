@@ -1,0 +1,8 @@
+namespace ShooterEngine.GameCore.Lobby.ItemAwardWindow.Enums
+{
+    public enum EItemAwardContentType
+    {
+        Currency,
+        Skin
+    }
+}

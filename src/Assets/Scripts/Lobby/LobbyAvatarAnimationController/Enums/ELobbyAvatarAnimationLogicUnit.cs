@@ -1,0 +1,9 @@
+namespace ShooterEngine.GameCore.Lobby.LobbyAvatarAnimationController.Enums
+{
+    public enum ELobbyAvatarAnimationLogicUnit
+    {
+        OnWeaponChange,
+        SetAnimationState,
+        PlayAnimation,
+    }
+}

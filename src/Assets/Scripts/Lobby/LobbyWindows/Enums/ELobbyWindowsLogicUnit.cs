@@ -1,0 +1,11 @@
+namespace ShooterEngine.GameCore.Lobby.LobbyWindows.Enums
+{
+    public enum ELobbyWindowsLogicUnit
+    {
+        SelectButtonPressed,
+        SelectButton,
+        CommingSoonPressed,
+        Open,
+        Close,
+    }
+}

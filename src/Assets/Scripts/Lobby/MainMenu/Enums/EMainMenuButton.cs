@@ -1,0 +1,8 @@
+namespace ShooterEngine.GameCore.Lobby.MainMenu.Enums
+{
+    public enum EMainMenuButton
+    {
+        StartGame,
+        Bank
+    }
+}

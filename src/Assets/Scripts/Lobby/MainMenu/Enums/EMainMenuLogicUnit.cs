@@ -1,0 +1,11 @@
+namespace ShooterEngine.GameCore.Lobby.MainMenu.Enums
+{
+    public enum EMainMenuLogicUnit
+    {
+        ShowWindow,
+        CloseWindow,
+        BattleButtonPressed,
+        SetBattleButtonState,
+        BankShowPressed,
+    }
+}

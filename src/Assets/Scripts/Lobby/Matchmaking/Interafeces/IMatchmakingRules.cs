@@ -1,0 +1,11 @@
+using ExitGames.Client.Photon;
+using Photon.Realtime;
+using ShooterEngine.General.Enums;
+
+namespace ShooterEngine.GameCore.Lobby.Matchmaking.Interafeces
+{
+    public interface IMatchmakingRules
+    {
+        string GetSqlFilter(EGameMode gameMode, int maxPlayers);
+    }
+}

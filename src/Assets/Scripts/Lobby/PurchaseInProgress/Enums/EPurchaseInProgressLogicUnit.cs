@@ -1,0 +1,8 @@
+namespace ShooterEngine.GameCore.Lobby.PurchaseInProgress.Enums
+{
+    public enum EPurchaseInProgressLogicUnit
+    {
+        Show,
+        Close,
+    }
+}

@@ -1,0 +1,8 @@
+namespace ShooterEngine.GameCore.Login.Enums
+{
+    public enum ELoginState
+    {
+        Normal,
+        Blocked
+    }
+}

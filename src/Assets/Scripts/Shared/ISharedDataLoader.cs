@@ -1,0 +1,7 @@
+namespace ShooterEngine.GameCore.Shared.Interfaces
+{
+    public interface ISharedDataLoader
+    {
+        SharedData Load();
+    }
+}

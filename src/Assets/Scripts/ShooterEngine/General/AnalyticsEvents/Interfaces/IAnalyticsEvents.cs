@@ -1,0 +1,4 @@
+namespace ShooterEngine.General.AnalyticsEvents.Interfaces
+{
+	
+}

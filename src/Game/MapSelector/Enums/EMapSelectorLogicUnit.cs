@@ -1,0 +1,10 @@
+namespace ShooterEngine.GameCore.Lobby.MapSelector.Enums
+{
+    public enum EMapSelectorLogicUnit
+    {
+        LeftButtonPress,
+        RightButtonPress,
+        ShowMapInfo,
+        SetMapIcon,
+    }
+}

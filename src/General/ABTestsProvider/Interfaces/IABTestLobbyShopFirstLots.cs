@@ -1,0 +1,7 @@
+namespace ShooterEngine.General.ABTests.Interfaces
+{
+    public interface IABTestLobbyShopFirstLots
+    {
+        void Initialize();
+    }
+}

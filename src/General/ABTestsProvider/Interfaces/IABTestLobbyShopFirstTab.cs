@@ -1,0 +1,11 @@
+using ShooterEngine.GameCore.Lobby.Enums;
+
+namespace ShooterEngine.General.ABTests.Interfaces
+{
+    public interface IABTestLobbyShopFirstTab
+    {
+        ELobbyWindowType WindowToOpen { get; }
+        
+        void Initialize();
+    }
+}

@@ -1,0 +1,10 @@
+namespace ShooterEngine.General.AnalyticsEvents.Enums
+{
+    public enum EBattleFinishReason
+    {
+        Disconnect,
+        Leave,
+        CloseGame,
+        Normal,
+    }
+}

@@ -1,0 +1,9 @@
+namespace ShooterEngine.General.AnalyticsEvents.Enums
+{
+    public enum ESoftCurrencyCategory
+    {
+        BuyItem,
+        BuySoft,
+        Reward,
+    }
+}

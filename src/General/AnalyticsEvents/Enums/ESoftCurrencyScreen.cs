@@ -1,0 +1,8 @@
+namespace ShooterEngine.General.AnalyticsEvents.Enums
+{
+    public enum ESoftCurrencyScreen
+    {
+        BattleResults,
+        Shop,
+    }
+}

@@ -1,0 +1,10 @@
+namespace ShooterEngine.General.AnalyticsEvents.Enums
+{
+    public enum EUiButton
+    {
+        StartBattle,
+        Survival,
+        Deathmatch,
+        Polygon,
+    }
+}

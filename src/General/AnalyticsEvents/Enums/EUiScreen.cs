@@ -1,0 +1,7 @@
+namespace ShooterEngine.General.AnalyticsEvents.Enums
+{
+    public enum EUiScreen
+    {
+        MainMenu,
+    }
+}

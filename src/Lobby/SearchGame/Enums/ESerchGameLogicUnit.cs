@@ -1,0 +1,8 @@
+namespace ShooterEngine.GameCore.Lobby.SearchGame.Enums
+{
+    public enum ESerchGameLogicUnit
+    {
+        Open,
+        Close,
+    }
+}

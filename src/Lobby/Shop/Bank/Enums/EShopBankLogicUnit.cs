@@ -1,0 +1,11 @@
+namespace ShooterEngine.GameCore.Lobby.Shop.Bank.Enums
+{
+    public enum EShopBankLogicUnit
+    {
+        Open,
+        Close,
+        AttachView,
+        OpenSkinsButtonPressed,
+        CloseButtonPressed,
+    }
+}

@@ -1,0 +1,12 @@
+namespace ShooterEngine.GameCore.Login.Enums
+{
+    public enum ELoginLogicUnit
+    {
+        LoginButtonPress,
+        ShowErrorText,
+        HideErrorText,
+        LoginButtonSetState,
+        NicknameInputFieldSetState,
+        NicknameInputFieldSetText,
+    }
+}

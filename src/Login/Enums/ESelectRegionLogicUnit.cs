@@ -1,0 +1,10 @@
+namespace ShooterEngine.GameCore.Login.Enums
+{
+    public enum ESelectRegionLogicUnit
+    {
+        SwitchListState,
+        DrawCurrentRegion,
+        AttachRegionRow,
+        ListButtonPressed,
+    }
+}

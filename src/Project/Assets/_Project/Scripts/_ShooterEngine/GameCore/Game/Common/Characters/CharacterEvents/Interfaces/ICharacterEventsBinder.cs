@@ -1,0 +1,7 @@
+namespace ShooterEngine.GameCore.Game.Common.Characters.CharacterEvents.Interfaces
+{
+    public interface ICharacterEventsBinder
+    {
+        void Bind();
+    }
+}

@@ -1,0 +1,109 @@
+using System.Collections.Generic;
+using System.Linq;
+using BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Enums;
+using BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Interfaces;
+using BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Views;
+using BelnoBex.GameCore.Game.Common.Inventory.Structure.Interfaces;
+
+namespace BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Implementations
+{
+    public class TakeBackpackAmmoOperations : ITakeBackpackOperations
+    {
+        
+        private readonly IInventory _inventory;
+        private readonly IDictionary<EInventoryGroupBackpackItemState, IList<TakeBackpackItemView>> _ammoViewsDictionary;
+
+        public TakeBackpackAmmoOperations(IInventory inventory)
+        {
+            _inventory = inventory;
+            _ammoViewsDictionary = new Dictionary<EInventoryGroupBackpackItemState, IList<TakeBackpackItemView>>
+            {
+                {EInventoryGroupBackpackItemState.Selected, new List<TakeBackpackItemView>()},
+                {EInventoryGroupBackpackItemState.Normal, new List<TakeBackpackItemView>()},
+                {EInventoryGroupBackpackItemState.Disabled, new List<TakeBackpackItemView>()},
+                {EInventoryGroupBackpackItemState.DisabledSelected, new List<TakeBackpackItemView>()}
+            };
+        }
+
+        public void OnChange(TakeBackpackItemView itemView, bool isSelect)
+        {
+            var freeCountOfAmmoToPut = _inventory.Ammos.FreeCount;
+
+            if (isSelect)
+            {
+                SetViewState(itemView, EInventoryGroupBackpackItemState.Selected);
+                
+                var selectedCount = _ammoViewsDictionary[EInventoryGroupBackpackItemState.Selected].Count;
+                
+                if (selectedCount == freeCountOfAmmoToPut)
+                    SetStateForList(EInventoryGroupBackpackItemState.Normal, EInventoryGroupBackpackItemState.Disabled);
+            }
+            else
+            {
+                SetViewState(itemView, EInventoryGroupBackpackItemState.Normal);
+                SetStateForList(EInventoryGroupBackpackItemState.Disabled, EInventoryGroupBackpackItemState.Normal);
+            }
+        }
+
+        public void SetViewState(TakeBackpackItemView itemView, EInventoryGroupBackpackItemState backpackItemState)
+        {
+            itemView.SetState(backpackItemState);
+            MoveItemViewInBackpackDictionary(backpackItemState, itemView);
+        }
+
+        public void SetStateForList(EInventoryGroupBackpackItemState fromState, EInventoryGroupBackpackItemState toState)
+        {
+            foreach (var itemView in _ammoViewsDictionary[fromState].ToList())
+            {
+                SetViewState(itemView, toState);
+            }
+        }
+
+        public void AddItemViewToDictionary(EInventoryGroupBackpackItemState dictionaryName,
+            TakeBackpackItemView itemView)
+        {
+            _ammoViewsDictionary[dictionaryName].Add(itemView);
+        }
+
+        public void RemoveContainedElementFromAllDictionaries(TakeBackpackItemView itemView)
+        {
+            foreach (var itemViews in _ammoViewsDictionary.Values)
+            {
+                if (itemViews.Contains(itemView))
+                    itemViews.Remove(itemView);
+            }
+        }
+
+        private void MoveItemViewInBackpackDictionary(EInventoryGroupBackpackItemState listViewType,
+            TakeBackpackItemView itemView)
+        {
+            foreach (var itemViewList in _ammoViewsDictionary)
+            {
+                if (itemViewList.Key == listViewType)
+                {
+                    if (!itemViewList.Value.Contains(itemView))
+                        itemViewList.Value.Add(itemView);
+                }
+                else if (itemViewList.Value.Contains(itemView))
+                    itemViewList.Value.Remove(itemView);
+            }
+        }
+        public void UpdateViewStates()
+        {
+            SetStateForList(EInventoryGroupBackpackItemState.Disabled, EInventoryGroupBackpackItemState.Normal);
+            SetStateForList(EInventoryGroupBackpackItemState.Selected, EInventoryGroupBackpackItemState.Normal);
+        }
+        public int GetCountOfState(EInventoryGroupBackpackItemState state)
+        {
+            return _ammoViewsDictionary[state].Count;
+        }
+        public void Clear()
+        {
+            foreach (var viewList in _ammoViewsDictionary.Values)
+            {
+                viewList.Clear();
+            }
+        }
+
+    }
+}

@@ -1,0 +1,11 @@
+namespace ShooterEngine.GameCore.Game.Common.KillCamera.Enum
+{
+    public enum EKillCameraLogicUnit
+    {
+        Show,
+        Hide,
+
+        SetKillText,
+        SetWeaponIcon
+    }
+}

@@ -1,0 +1,12 @@
+namespace ShooterEngine.GameCore.Game.Common.PlayersTable.Enums
+{
+    public enum EPlayersTableLogicUnit
+    {
+        Show,
+        AddInfo,
+        Hide,
+        OpenButtonPressed,
+        CloseButtonPressed,
+        SetNumberOfPlayers
+    }
+}

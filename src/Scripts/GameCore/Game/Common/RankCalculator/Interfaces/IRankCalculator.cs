@@ -1,0 +1,7 @@
+namespace ShooterEngine.GameCore.Game.Common.RankCalculator.Interfaces
+{
+    public interface IRankCalculator
+    {
+        int CalculateRank();
+    }
+}

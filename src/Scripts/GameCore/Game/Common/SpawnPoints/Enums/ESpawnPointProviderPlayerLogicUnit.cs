@@ -1,0 +1,7 @@
+namespace ShooterEngine.GameCore.Game.Common.SpawnPoints.Enums
+{
+    public enum ESpawnPointProviderPlayerLogicUnit
+    {
+        GetSpawnPoints
+    }
+}

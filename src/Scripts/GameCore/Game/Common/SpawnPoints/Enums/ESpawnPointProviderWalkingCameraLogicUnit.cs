@@ -1,0 +1,8 @@
+namespace ShooterEngine.GameCore.Game.Common.SpawnPoints.Enums
+{
+    public enum ESpawnPointProviderWalkingCameraLogicUnit
+    {
+        GetSpawnPoints,
+        GetSpawnPointsFromView
+    }
+}

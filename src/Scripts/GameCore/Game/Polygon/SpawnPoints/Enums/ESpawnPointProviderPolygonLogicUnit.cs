@@ -1,0 +1,13 @@
+namespace ShooterEngine.GameCore.Game.Polygon.SpawnPoints.Enums
+{
+    public enum ESpawnPointProviderPolygonLogicUnit
+    {
+        GetPoints,
+
+        SendPlayerPointFromView,
+        SendDropItemsPointsFromView,
+        SendAreaPointsFromView,
+        SendStandPointsFromView,
+        SendWayGroupsPointsFromView
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ShooterEngine.General.UiUtility
+{
+	public interface IUiUtility
+	{
+		Rect GetScreenCoordinates(RectTransform uiElement);
+	}
+}

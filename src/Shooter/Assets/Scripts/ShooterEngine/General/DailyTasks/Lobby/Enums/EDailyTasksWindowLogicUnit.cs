@@ -1,0 +1,7 @@
+namespace ShooterEngine.General.DailyTasks.Lobby.Enums
+{
+	public enum EDailyTasksWindowLogicUnit
+	{
+		AttachObject = 0,
+	}
+}

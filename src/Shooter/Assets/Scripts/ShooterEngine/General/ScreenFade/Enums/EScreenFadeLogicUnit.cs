@@ -1,0 +1,7 @@
+namespace ShooterEngine.General.ScreenFade.Enums
+{
+	public enum EScreenFadeLogicUnit
+	{
+		SetFadeValue = 0,
+	}
+}

@@ -1,0 +1,32 @@
+using Engine.LBV.Interfaces;
+using ShooterEngine.GameCore.Game.Common.SpawnPoints.Enums;
+using System.Linq;
+using UnityEngine;
+
+namespace ShooterEngine.GameCore.Game.Common.SpawnPoints.Views
+{
+    public class SpawnPointProviderPlayerView : MonoBehaviour, IView<ESpawnPointProviderPlayerLogicUnit>
+    {
+        [SerializeField] private Transform _spawnPointsParent;
+
+        private Transform[] _spawnPoints;
+        private IBinder<ESpawnPointProviderPlayerLogicUnit> _binder;
+
+        public void BinderInitialize(IBinder<ESpawnPointProviderPlayerLogicUnit> binder)
+        {
+            _binder = binder;
+            _binder.AddListenerObject(ESpawnPointProviderPlayerLogicUnit.GetSpawnPoints, GetSpawnPoints);
+        }
+
+        private void GetSpawnPoints(object someObject)
+        {
+            _spawnPoints = _spawnPointsParent.GetComponentsInChildren<Transform>(false).Where(t => t != _spawnPointsParent.transform).ToArray();
+            _binder.InvokeEvent(ESpawnPointProviderPlayerLogicUnit.GetSpawnPoints, _spawnPoints);
+        }
+        
+        public void OnDestroy()
+        {
+            _binder?.Dispose();
+        }
+    }
+}
