@@ -45,7 +45,7 @@ namespace Engine.LBV.Controllers
             _invokeVector3Actions?.Invoke(logicUnit, vector3);
         }
 
-        public void InvokeEvent(TLogicUnit logicUnit, object someObject)
+        public void InvokeEvent(TLogicUnit logicUnit, object someObject = null)
         {
             _invokeActions?.Invoke(logicUnit, someObject);
         }

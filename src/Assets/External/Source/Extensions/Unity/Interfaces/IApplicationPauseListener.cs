@@ -1,0 +1,7 @@
+namespace Engine.Extensions.Unity.Interfaces
+{
+    public interface IApplicationPauseListener
+    {
+        void OnApplicationPause(bool pauseStatus);
+    }
+}

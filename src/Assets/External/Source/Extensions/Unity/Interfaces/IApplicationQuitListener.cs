@@ -1,0 +1,7 @@
+namespace Engine.Extensions.Unity.Interfaces
+{
+    public interface IApplicationQuitListener
+    {
+        void OnApplicationQuit();
+    }
+}

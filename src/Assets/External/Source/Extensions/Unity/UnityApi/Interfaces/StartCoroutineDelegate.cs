@@ -1,0 +1,7 @@
+using System.Collections;
+using UnityEngine;
+
+namespace Engine.Extensions.Unity.UnityApi.Interfaces
+{
+    public delegate Coroutine StartCoroutineDelegate(IEnumerator routine);
+}

@@ -1,0 +1,8 @@
+namespace Engine.Extensions.WindowController.Interfaces
+{
+    public interface IWindow
+    {
+        void Show();
+        void Close();
+    }
+}

@@ -1,0 +1,4 @@
+namespace Engine.Extensions.CurrencyStorage.Interfaces
+{
+    public delegate void CurrencyChangeDelegate<TCurrencyType>(TCurrencyType currencyType, int value) where TCurrencyType : struct;
+}

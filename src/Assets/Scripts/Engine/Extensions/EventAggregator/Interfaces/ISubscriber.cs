@@ -1,0 +1,7 @@
+namespace Engine.Extensions.EventAggregator.Interfaces
+{
+    public interface ISubscriber<TEvent>
+    {
+        void OnEvent(TEvent eventToPublish);
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using Engine.Extensions.Unity.Interfaces;
+
+namespace Engine.Infrastructure.Interfaces
+{
+    public interface IInfrastructure : IUpdatable,
+                                       IApplicationQuitListener,
+                                       IApplicationPauseListener,
+                                       IDisposable
+    {
+        void Initialization();
+    }
+}

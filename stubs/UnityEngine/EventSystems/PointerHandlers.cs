@@ -1,0 +1,18 @@
+// Stand-in for the pointer handler interfaces of UnityEngine.EventSystems (Unity UI): what a press, release or click calls.
+namespace UnityEngine.EventSystems
+{
+    public interface IPointerDownHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IPointerUpHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+
+    public interface IPointerClickHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+}
