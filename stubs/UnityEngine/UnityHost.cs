@@ -35,6 +35,12 @@ namespace UnityEngine
         /// <summary>A fresh world: no objects, time 0, the first scene, PlayerPrefs under dataPath (a new temp folder when null).</summary>
         public static void Reset(string dataPath = null)
         {
+            foreach (var go in World)
+            {
+                go.IsDestroyed = true;
+                go.Components.ForEach(c => c.IsDestroyed = true);
+            }
+
             World.Clear();
             Destroys.Clear();
             Coroutines.Clear();

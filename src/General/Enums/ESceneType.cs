@@ -1,0 +1,11 @@
+namespace General.Enums
+{
+    public enum ESceneType
+    {
+        Loading,
+        Login,
+        Lobby,
+        Game,
+        Polygon
+    }
+}

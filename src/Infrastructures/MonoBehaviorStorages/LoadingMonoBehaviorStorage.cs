@@ -1,0 +1,10 @@
+using Engine.Entities.SceneLoadProgressBar.Views;
+using UnityEngine;
+
+namespace Infrastructures.MonoBehaviorStorages
+{
+    public class LoadingMonoBehaviorStorage : MonoBehaviour
+    {
+        public SceneLoadProgressBarControllerView ProgressBarControllerView;
+    }
+}
