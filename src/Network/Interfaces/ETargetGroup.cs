@@ -1,0 +1,8 @@
+namespace Network.Interfaces
+{
+    public enum ETargetGroup
+    {
+        All,
+        Others
+    }
+}

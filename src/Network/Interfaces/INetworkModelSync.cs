@@ -1,0 +1,7 @@
+namespace Network.Interfaces
+{
+    public interface INetworkModelSync
+    {
+        void AddHandler(SyncHandler handler);
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Network.Interfaces
+{
+    public interface INetworkRoomJoiner<TGameMode>
+    {
+        void JoinToRoom(string roomId, Action<bool> onComplete);
+    }
+}

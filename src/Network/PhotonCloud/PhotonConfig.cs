@@ -1,0 +1,7 @@
+namespace Network.PhotonCloud
+{
+    public class PhotonConfig
+    {
+        public string GameVersion;
+    }
+}
