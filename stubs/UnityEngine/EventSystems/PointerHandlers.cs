@@ -1,4 +1,4 @@
-// Stand-in for the pointer handler interfaces of UnityEngine.EventSystems (Unity UI): what a press, release or click calls.
+// Stand-in for the pointer handler interfaces of UnityEngine.EventSystems (Unity UI): what a press, release, click or drag calls.
 namespace UnityEngine.EventSystems
 {
     public interface IPointerDownHandler
@@ -14,5 +14,20 @@ namespace UnityEngine.EventSystems
     public interface IPointerClickHandler
     {
         void OnPointerClick(PointerEventData eventData);
+    }
+
+    public interface IBeginDragHandler
+    {
+        void OnBeginDrag(PointerEventData eventData);
+    }
+
+    public interface IDragHandler
+    {
+        void OnDrag(PointerEventData eventData);
+    }
+
+    public interface IEndDragHandler
+    {
+        void OnEndDrag(PointerEventData eventData);
     }
 }
