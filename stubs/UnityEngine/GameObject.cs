@@ -71,9 +71,9 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             var found = Components.FirstOrDefault(c => !c.IsDestroyed && type.IsInstanceOfType(c));
-            if (found == null && IsPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+            if (found == null && IsPlaceholder)
             {
-                found = UnityHost.AddComponent(this, type, new HashSet<Type>());
+                found = UnityHost.AddPlaceholderComponent(this, type);
             }
 
             return found;

@@ -380,7 +380,7 @@ namespace UnityEngine
 
         private static Transform Child(GameObject owner, string name)
         {
-            var child = new GameObject(name.TrimStart('_'), owner.IsAsset) { IsPlaceholder = true };
+            var child = new GameObject(name, owner.IsAsset) { IsPlaceholder = true };
             child.transform.SetParent(owner.transform, false);
             return child.transform;
         }
