@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Text (Unity UI): a label showing its text.
+// Stand-in for UnityEngine.UI.Text (Unity UI): a label that keeps its text.
 namespace UnityEngine.UI
 {
     public class Text : Graphic
