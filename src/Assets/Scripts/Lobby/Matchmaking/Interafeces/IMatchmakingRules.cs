@@ -1,5 +1,4 @@
 using ExitGames.Client.Photon;
-using Photon.Realtime;
 using ShooterEngine.General.Enums;
 
 namespace ShooterEngine.GameCore.Lobby.Matchmaking.Interafeces

@@ -1,4 +1,3 @@
-using Network;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Views;
