@@ -27,7 +27,12 @@ public class PhotonPingManager
     {
         _pingsRunning++;
         var sent = Time.realtimeSinceStartup;
-        yield return null;
+        var frame = Time.frameCount;
+        while (Time.frameCount == frame)
+        {
+            yield return null;
+        }
+
         region.Ping = Mathf.RoundToInt((Time.realtimeSinceStartup - sent) * 1000f);
         _pingsRunning--;
     }

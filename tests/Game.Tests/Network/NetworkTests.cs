@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using System.Linq;
+using ExitGames.Client.Photon;
+using Network.Interfaces;
+using Network.PhotonCloud;
+using PluginWrappers.PhotonTypes.Data;
+using ShooterEngine.GameCore.Game.Common.Characters.Bots.AI.Enums;
+using ShooterEngine.GameCore.Game.Common.Characters.Containers;
+using ShooterEngine.General.Enums;
+using UnityEngine;
+
+namespace NetworkTests
+{
+    public class NetworkTests
+    {
+        private static GameObject ConnectToLobby()
+        {
+            UnityHost.Reset();
+            var network = new GameObject("Network");
+            network.AddComponent<PhotonConnector>().Configure("Jsons/PhotonConfig");
+            Reconnect(network.GetComponent<PhotonConnector>());
+            return network;
+        }
+
+        private static void Reconnect(PhotonConnector connector)
+        {
+            connector.Disconnect();
+            connector.ConnectToGameServer(CloudRegionCode.eu, () => connector.ConnectAndJoinLobby("lobby", null, null), null);
+            UnityHost.Run(0.2f);
+            Assert.True(connector.JoinedInLobby);
+        }
+
+        private static void JoinRoom(GameObject network)
+        {
+            network.AddComponent<PhotonRooms<EGameMode>>().CreateJoinRoom("Room", "Map02", 20, EGameMode.Survival, 1000, 0, null);
+            UnityHost.Run(0.2f);
+        }
+
+        [Fact]
+        public void CreatedRoomIsListedWithItsMapAndPlayersAndCanBeJoined()
+        {
+            var network = ConnectToLobby();
+            var rooms = network.AddComponent<PhotonRooms<EGameMode>>();
+            var results = new List<bool>();
+            rooms.CreateJoinRoom("Room1234", "Map02", 20, EGameMode.Survival, 1000, 0, results.Add);
+            UnityHost.Run(0.2f);
+            Reconnect(network.GetComponent<PhotonConnector>());
+
+            var room = rooms.GetRooms().Single();
+            rooms.JoinToRoom(room.Id, results.Add);
+            UnityHost.Run(0.2f);
+
+            Assert.Equal(("Room1234", "Map02", 0, 20, false), (room.RoomName, room.MapKey, room.CountPlayers, room.MaxPlayers, room.RoomIsClosed));
+            Assert.Equal(new[] { true, true }, results);
+            Assert.Equal(EGameMode.Survival, rooms.GetGameMode());
+        }
+
+        [Fact]
+        public void PlayerPropertySetReachesTheStatisticContainerSubscribedToIt()
+        {
+            var network = ConnectToLobby();
+            JoinRoom(network);
+            var playerView = new PhotonObjectCreator().Instantiate("Characters/Players/Soldier", Vector3.zero, Quaternion.identity, 0);
+            var properties = playerView.AddComponent<PhotonPlayerProperties>();
+            var statistics = new StatisticContainer();
+            statistics.SetNetworkPlayerProperties(properties);
+
+            properties.SetProperty("kills", 3);
+            UnityHost.Frame();
+
+            Assert.Equal(3, statistics.Kills);
+        }
+
+        [Fact]
+        public void EventForOthersDoesNotComeBackAndEventForAllDoes()
+        {
+            var network = ConnectToLobby();
+            JoinRoom(network);
+            var events = network.AddComponent<PhotonEventSystem>();
+            var received = new List<byte>();
+            events.OnReciveEvent += (code, content, sender) => received.Add(code);
+
+            events.RaiseEvent(1, "to others", ETargetGroup.Others);
+            events.RaiseEvent(2, "to all", ETargetGroup.All);
+            UnityHost.Run(0.2f);
+
+            Assert.Equal(new byte[] { 2 }, received);
+        }
+
+        [Fact]
+        public void BotSyncDatumCrossesTheWireThroughItsSerializer()
+        {
+            var network = ConnectToLobby();
+            JoinRoom(network);
+            PhotonPeer.RegisterType(typeof(PhotonAiMoveBotData), 0x43, PhotonAiMoveBotData.Serialize, PhotonAiMoveBotData.Deserialize);
+            var events = network.AddComponent<PhotonEventSystem>();
+            var sent = new PhotonAiMoveBotData { Id = 42, AiState = EBotAiState.Moving, TargetPosition = new Vector3(10f, 2f, -35f) };
+            object received = null;
+            events.OnReciveEvent += (code, content, sender) => received = content;
+
+            events.MasterRaiseEvent(111, sent, ETargetGroup.All);
+            UnityHost.Run(0.2f);
+
+            var datum = Assert.IsType<PhotonAiMoveBotData>(received);
+            Assert.NotSame(sent, datum);
+            Assert.Equal((42, EBotAiState.Moving), (datum.Id, datum.AiState));
+            Assert.True(Vector3.Distance(sent.TargetPosition, datum.TargetPosition) < 0.05f);
+        }
+    }
+}
