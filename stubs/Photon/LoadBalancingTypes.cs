@@ -16,8 +16,8 @@ public class TypedLobby
         Type = type;
     }
 
-    public string Name { get; }
-    public LobbyType Type { get; }
+    internal string Name { get; }
+    internal LobbyType Type { get; }
 }
 
 public class RaiseEventOptions

@@ -33,12 +33,12 @@ public static class PhotonNetwork
     }
 
     public static NetworkingPeer networkingPeer { get; private set; }
-    public static PhotonPlayer player { get; private set; }
+    internal static PhotonPlayer player { get; private set; }
     public static float BackgroundTimeout { get; set; }
     public static bool connected { get; private set; }
     public static bool insideLobby { get; private set; }
     public static Room room { get; private set; }
-    public static bool inRoom => room != null;
+    internal static bool inRoom => room != null;
     public static bool isMasterClient => _offlineMode || inRoom;
     public static double time => Time.time;
 

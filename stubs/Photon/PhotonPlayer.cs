@@ -9,7 +9,7 @@ public class PhotonPlayer
     }
 
     public int ID { get; }
-    public string NickName { get; set; }
+    internal string NickName { get; set; }
     public bool IsLocal => this == PhotonNetwork.player;
     public Hashtable CustomProperties { get; } = new Hashtable();
 
