@@ -8,7 +8,7 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo.Enums
 
     public enum EPlayerInfoLogicUnit
     {
-        [LogicUnit(typeof(IPlayerInfoTranslator))]
+        [LogicUnit(typeof(Engine.PluginWrappers.Localization.Interfaces.ITranslator))]
         SetTranslator = 0,
 
         [LogicUnit]

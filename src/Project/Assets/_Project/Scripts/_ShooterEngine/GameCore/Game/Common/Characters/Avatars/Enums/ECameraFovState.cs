@@ -1,0 +1,9 @@
+namespace ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums
+{
+    public enum ECameraFovState
+    {
+        Normal,
+        Aiming,
+        Sniper
+    }
+}
