@@ -2,7 +2,7 @@ using System;
 using ShooterEngine.GameCore.Game.Common.EntitiesBuilders.Interfaces;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Enums;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces;
-using Scripts.ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces.Builders;
+using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces.Builders;
 using ShooterEngine.GameCore.Game.Common.GameRound.Interfaces;
 using ShooterEngine.GameCore.Game.Common.HudController.Interfaces;
 using ShooterEngine.GameCore.Game.Common.InputController.Interfaces;

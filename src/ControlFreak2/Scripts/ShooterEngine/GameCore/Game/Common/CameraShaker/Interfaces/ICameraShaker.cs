@@ -1,0 +1,6 @@
+namespace ShooterEngine.GameCore.Game.Common.CameraShaker.Interfaces
+{
+    public interface ICameraShaker
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+using Engine.Extensions.Unity.Interfaces;
+
+namespace ShooterEngine.GameCore.Game.Common.Characters.Bots.AI.Interfaces
+{
+    public interface IBotAiLogic : IUpdatable, IDisposable
+    {
+    }
+}
