@@ -3,10 +3,10 @@ namespace BelnoBex.GameCore.Game.Common.Characters.Bots.Implementations
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using BelnoBex.GameCore.Game.Common.Characters.Bots.Interfaces;
-    using BelnoBex.GameCore.Game.Common.Characters.Interfaces;
-    using BelnoBex.GameCore.Game.Common.SpawnPoints.Interfaces;
-    using BelnoBex.GameCore.Game.Survival.Landing.Airplane.Interfaces;
+    using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
+    using ShooterEngine.GameCore.Game.Common.Characters.Interfaces;
+    using ShooterEngine.GameCore.Game.Common.SpawnPoints.Interfaces;
+    using ShooterEngine.GameCore.Game.Survival.Landing.Airplane.Interfaces;
     using UnityEngine;
     
     public class BotSurvivalAirdropController : IDisposable

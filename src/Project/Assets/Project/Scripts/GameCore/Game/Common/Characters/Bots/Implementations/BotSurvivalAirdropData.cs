@@ -1,7 +1,7 @@
 namespace BelnoBex.GameCore.Game.Common.Characters.Bots.Implementations
 {
     using System;
-    using BelnoBex.GameCore.Game.Common.Characters.Bots.Interfaces;
+    using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
     using UnityEngine;
     
     public class BotSurvivalAirdropData : IDisposable
