@@ -1,6 +1,5 @@
 using ExitGames.Client.Photon;
 
-using ShooterEngine.GameCore.Game.Common.Characters.Aimers.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;
 
 using UnityEngine;

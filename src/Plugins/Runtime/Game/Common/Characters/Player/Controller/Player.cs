@@ -1,7 +1,6 @@
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Views;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
-using ShooterEngine.GameCore.Game.Common.Net;
 using UnityEngine;
 using System;
 using ShooterEngine.General.Interfaces;

@@ -1,4 +1,3 @@
-using Engine.Game.Gui.Interfaces;
 using ShooterEngine.GameCore.Game.Common.GameRound;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
 using ShooterEngine.General.ScreenFade.Interfaces;

@@ -10,7 +10,6 @@ using ShooterEngine.General.Enums;
 using Engine.Extensions.ConfigsProvider.Interfaces;
 using UnityEngine;
 
-using Character = ShooterEngine.GameCore.Game.Common.Characters.Character;
 
 namespace ShooterEngine.GameCore.Game.Survival.RewardCalculator.Implementations
 {

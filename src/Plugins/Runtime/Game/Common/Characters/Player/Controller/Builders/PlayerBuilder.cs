@@ -11,7 +11,6 @@ using UnityEngine;
 
 using Engine.Extensions.Unity.UnityEventMediator.Interfaces;
 using Network.Interfaces;
-using ShooterEngine.GameCore.Game.Common.Net;
 
 namespace ShooterEngine.GameCore.Game.Common.Characters.Player.Controller.Builders
 {

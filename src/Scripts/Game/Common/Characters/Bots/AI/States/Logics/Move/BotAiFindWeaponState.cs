@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Engine.Extensions.Unity.Interfaces;
-using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Components;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.AI.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.AI.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;

@@ -3,7 +3,6 @@ using System.Linq;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.AI.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.AI.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
-using ShooterEngine.GameCore.Game.Common.SpawnPoints.Infos;
 using ShooterEngine.GameCore.Game.Common.SpawnPoints.Interfaces;
 using ShooterEngine.GameCore.Game.Survival.DeathArea.Interfaces;
 using ShooterEngine.General.Interfaces;
