@@ -5,7 +5,7 @@ using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Views;
 
 namespace GameCore.Game.Common.Characters.Avatars.Views
 {
-    public class AvatarControllerRemoteView : MonoBehaviour, IAvatarControllerView
+    public class AvatarControllerRemoteView : MonoBehaviour, IAvatarControllerView, IView<EAvatarLogicUnit>
     {
         public bool AvatarVisible { get; private set; }
 

@@ -11,6 +11,7 @@ using UnityEngine;
 
 using Engine.Extensions.Unity.UnityEventMediator.Interfaces;
 using Network.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Interfaces;
 
 namespace ShooterEngine.GameCore.Game.Common.Characters.Player.Controller.Builders
 {

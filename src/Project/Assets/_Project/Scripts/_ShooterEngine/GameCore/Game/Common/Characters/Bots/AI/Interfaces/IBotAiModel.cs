@@ -20,10 +20,10 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.Bots.AI.Interfaces
         event Action<bool> OnChangeShotAvaialble;
         
         void SetCurrentAiMoveState(EBotAiState botAiState, Vector3? position);
-        void SetCurrentAiAimState(EBotAiState botAiState, ICharacter character);        
+        void SetCurrentAiAimState(EBotAiState botAiState, ICharacter character = null);        
         
-        void RaiseCurrentAiMoveState(EBotAiState botAiState, Vector3? position);
-        void RaiseCurrentAiAimState(EBotAiState botAiState, ICharacter character);
+        void RaiseCurrentAiMoveState(EBotAiState botAiState, Vector3? position = null);
+        void RaiseCurrentAiAimState(EBotAiState botAiState, ICharacter character = null);
 
         void SetLockTargetDispersion(float dipersion);
         
