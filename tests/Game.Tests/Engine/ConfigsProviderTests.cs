@@ -13,11 +13,12 @@ namespace EngineTests
             UnityHost.Reset();
             var configsProvider = new ConfigsProvider<EConfigProperty>(new UnityResourceProvider());
 
-            configsProvider.LoadData("Jsons/TestConfigs");
+            configsProvider.LoadData("Jsons/Configs");
 
             Assert.Equal(30, configsProvider.GetIntegerValue(EConfigProperty.MaxCharactersCountInSurvival));
-            Assert.Equal(350.5f, configsProvider.GetFloatValue(EConfigProperty.CameraGameFar));
-            Assert.True(configsProvider.GetBooleanValue(EConfigProperty.IsDebugBuild));
+            Assert.Equal(400f, configsProvider.GetFloatValue(EConfigProperty.CameraGameFar));
+            Assert.False(configsProvider.GetBooleanValue(EConfigProperty.IsDebugBuild));
+            Assert.True(configsProvider.GetBooleanValue(EConfigProperty.DisconnectByPingEnable));
         }
     }
 }
