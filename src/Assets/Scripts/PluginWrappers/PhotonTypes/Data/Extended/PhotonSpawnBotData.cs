@@ -1,5 +1,6 @@
 using ExitGames.Client.Photon;
 
+using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;
 
 using UnityEngine;
 
