@@ -1,6 +1,7 @@
 using System;
 using LitJson;
 using Network.Interfaces;
+using PluginWrappers.PhotonTypes;
 using UnityEngine;
 
 namespace Network.PhotonCloud
@@ -17,6 +18,7 @@ namespace Network.PhotonCloud
         {
             var config = JsonMapper.ToObject<PhotonConfig>(Resources.Load<TextAsset>(configPath).text);
             _gameVersion = config.GameVersion;
+            new PhotonCustomTypesBuilder().Initialization();
         }
 
         public void ConnectToNameServer(Action onConnected, Action onFail)

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using ExitGames.Client.Photon;
 using Network.Interfaces;
 using Network.PhotonCloud;
 using PluginWrappers.PhotonTypes.Data;
@@ -92,7 +91,6 @@ namespace NetworkTests
         {
             var network = ConnectToLobby();
             JoinRoom(network);
-            PhotonPeer.RegisterType(typeof(PhotonAiMoveBotData), 0x43, PhotonAiMoveBotData.Serialize, PhotonAiMoveBotData.Deserialize);
             var events = network.AddComponent<PhotonEventSystem>();
             var sent = new PhotonAiMoveBotData { Id = 42, AiState = EBotAiState.Moving, TargetPosition = new Vector3(10f, 2f, -35f) };
             object received = null;
