@@ -1,6 +1,8 @@
+using System;
+
 namespace Network.Interfaces
 {
-    public interface INetworkModelSync
+    public interface INetworkModelSync : IDisposable
     {
         void AddHandler(SyncHandler handler);
     }

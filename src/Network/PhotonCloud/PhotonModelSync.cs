@@ -12,6 +12,11 @@ namespace Network.PhotonCloud
             _handlers.Add(handler);
         }
 
+        public void Dispose()
+        {
+            _handlers.Clear();
+        }
+
         public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
         {
             foreach (var handler in _handlers)
