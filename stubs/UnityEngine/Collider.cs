@@ -1,15 +1,28 @@
-// Stand-in for UnityEngine.Collider and SphereCollider (Unity physics module): shapes that rays can hit.
+// Stand-in for UnityEngine.Collider, SphereCollider, BoxCollider and CapsuleCollider (Unity physics module): a core (point, segment or box) grown by a radius.
 namespace UnityEngine
 {
     public class Collider : Component
     {
+        static Collider() => Physics.Hook();
+
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
 
-        public virtual bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        internal Rigidbody AttachedRigidbody => GetComponentInParent<Rigidbody>();
+
+        internal virtual float Radius => 0f;
+
+        internal virtual Vector3 CoreClosest(Vector3 point) => transform.position;
+
+        internal float Distance(Vector3 point) => Vector3.Distance(point, CoreClosest(point)) - Radius;
+
+        internal float MaxScale
         {
-            hitInfo = default;
-            return false;
+            get
+            {
+                var scale = transform.lossyScale;
+                return Mathf.Max(Mathf.Abs(scale.x), Mathf.Max(Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
+            }
         }
     }
 
@@ -18,28 +31,44 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
 
-        public override bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        internal override float Radius => radius * MaxScale;
+
+        internal override Vector3 CoreClosest(Vector3 point) => transform.TransformPoint(center);
+    }
+
+    public class BoxCollider : Collider
+    {
+        internal Vector3 Center;
+        internal Vector3 Size = Vector3.one;
+
+        internal override Vector3 CoreClosest(Vector3 point)
         {
-            hitInfo = default;
+            var local = transform.InverseTransformPoint(point) - Center;
+            var half = Size / 2f;
+            var clamped = new Vector3(Mathf.Clamp(local.x, -half.x, half.x), Mathf.Clamp(local.y, -half.y, half.y), Mathf.Clamp(local.z, -half.z, half.z));
+            return transform.TransformPoint(Center + clamped);
+        }
+    }
+
+    public class CapsuleCollider : Collider
+    {
+        internal Vector3 Center;
+        internal float RadiusLocal = 0.5f;
+        internal float Height = 2f;
+        internal int Direction = 1;
+
+        internal override float Radius => RadiusLocal * MaxScale;
+
+        internal override Vector3 CoreClosest(Vector3 point)
+        {
+            var axis = Vector3.zero;
+            axis[Direction] = 1f;
             var scale = transform.lossyScale;
-            var worldRadius = radius * Mathf.Max(Mathf.Abs(scale.x), Mathf.Max(Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
-            var offset = ray.origin - transform.TransformPoint(center);
-            var b = Vector3.Dot(offset, ray.direction);
-            var c = Vector3.Dot(offset, offset) - worldRadius * worldRadius;
-            var discriminant = b * b - c;
-            if (c <= 0f || b > 0f || discriminant < 0f)
-            {
-                return false;
-            }
-
-            var distance = -b - Mathf.Sqrt(discriminant);
-            if (distance > maxDistance)
-            {
-                return false;
-            }
-
-            hitInfo = new RaycastHit { point = ray.GetPoint(distance), distance = distance, collider = this };
-            return true;
+            var halfLength = Mathf.Max(0f, Height * Mathf.Abs(scale[Direction]) / 2f - Radius);
+            var middle = transform.TransformPoint(Center);
+            var worldAxis = transform.TransformDirection(axis);
+            var along = Mathf.Clamp(Vector3.Dot(point - middle, worldAxis), -halfLength, halfLength);
+            return middle + worldAxis * along;
         }
     }
 }
