@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Selectable (Unity UI): an element that takes pointer input while interactable.
+// Stand-in for UnityEngine.UI.Selectable (Unity UI): takes pointer input while interactable; keeps its tints and its image (a placeholder gets a blank one).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -6,6 +6,10 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         public bool interactable { get; set; } = true;
+
+        public ColorBlock colors { get; set; }
+
+        public Image image => GetComponent<Image>() ?? (gameObject.IsPlaceholder ? gameObject.AddComponent<Image>() : null);
 
         public bool IsInteractable()
         {
