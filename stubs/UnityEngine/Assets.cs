@@ -9,6 +9,8 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
+        internal byte[] Png;
+
         public Texture2D(int width, int height)
         {
             this.width = width;

@@ -12,6 +12,7 @@ namespace UnityEngine
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public float deltaTime { get; set; }
+        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
