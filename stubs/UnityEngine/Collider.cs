@@ -12,6 +12,10 @@ namespace UnityEngine
 
         internal virtual float Radius => 0f;
 
+        internal virtual Vector3 Middle => transform.position;
+
+        internal virtual float Extent => Radius;
+
         internal virtual Vector3 CoreClosest(Vector3 point) => transform.position;
 
         internal float Distance(Vector3 point) => Vector3.Distance(point, CoreClosest(point)) - Radius;
@@ -33,13 +37,19 @@ namespace UnityEngine
 
         internal override float Radius => radius * MaxScale;
 
-        internal override Vector3 CoreClosest(Vector3 point) => transform.TransformPoint(center);
+        internal override Vector3 Middle => transform.TransformPoint(center);
+
+        internal override Vector3 CoreClosest(Vector3 point) => Middle;
     }
 
     public class BoxCollider : Collider
     {
         internal Vector3 Center;
         internal Vector3 Size = Vector3.one;
+
+        internal override Vector3 Middle => transform.TransformPoint(Center);
+
+        internal override float Extent => Vector3.Scale(Size / 2f, transform.lossyScale).magnitude;
 
         internal override Vector3 CoreClosest(Vector3 point)
         {
@@ -59,13 +69,17 @@ namespace UnityEngine
 
         internal override float Radius => RadiusLocal * MaxScale;
 
+        internal override Vector3 Middle => transform.TransformPoint(Center);
+
+        internal override float Extent => Mathf.Max(Radius, Height * MaxScale / 2f);
+
         internal override Vector3 CoreClosest(Vector3 point)
         {
             var axis = Vector3.zero;
             axis[Direction] = 1f;
             var scale = transform.lossyScale;
             var halfLength = Mathf.Max(0f, Height * Mathf.Abs(scale[Direction]) / 2f - Radius);
-            var middle = transform.TransformPoint(Center);
+            var middle = Middle;
             var worldAxis = transform.TransformDirection(axis);
             var along = Mathf.Clamp(Vector3.Dot(point - middle, worldAxis), -halfLength, halfLength);
             return middle + worldAxis * along;

@@ -58,6 +58,12 @@ namespace UnityEngine
         private static bool Cast(Collider collider, Ray ray, float maxDistance, out RaycastHit hit)
         {
             hit = default;
+            var along = Mathf.Clamp(Vector3.Dot(collider.Middle - ray.origin, ray.direction), 0f, maxDistance);
+            if (Vector3.Distance(ray.GetPoint(along), collider.Middle) > collider.Extent + 1e-3f)
+            {
+                return false;
+            }
+
             var travelled = 0f;
             for (var i = 0; i < 128 && travelled <= maxDistance; i++)
             {
@@ -82,11 +88,17 @@ namespace UnityEngine
             }
 
             var colliders = Colliders(~0).OrderBy(c => c.GetInstanceID()).ToArray();
+            var bounds = colliders.Select(c => (middle: c.Middle, extent: c.Extent)).ToArray();
             var touching = new Dictionary<(Collider, Collider), bool>();
             for (var i = 0; i < colliders.Length; i++)
             {
                 for (var j = i + 1; j < colliders.Length; j++)
                 {
+                    if (Vector3.Distance(bounds[i].middle, bounds[j].middle) > bounds[i].extent + bounds[j].extent + 1e-3f)
+                    {
+                        continue;
+                    }
+
                     var a = colliders[i];
                     var b = colliders[j];
                     var bodyA = a.AttachedRigidbody;
@@ -127,7 +139,7 @@ namespace UnityEngine
 
         private static bool Touch(Collider a, Collider b, out Vector3 point, out Vector3 normal, out float depth)
         {
-            var onA = a.CoreClosest(b.CoreClosest(a.transform.position));
+            var onA = a.CoreClosest(b.CoreClosest(a.Middle));
             var onB = b.CoreClosest(onA);
             for (var i = 0; i < 16; i++)
             {
@@ -137,7 +149,7 @@ namespace UnityEngine
 
             var gap = onA - onB;
             var distance = gap.magnitude;
-            normal = distance > 1e-5f ? gap / distance : (a.transform.position - b.transform.position).normalized;
+            normal = distance > 1e-5f ? gap / distance : (a.Middle - b.Middle).normalized;
             if (normal == Vector3.zero)
             {
                 normal = Vector3.up;
