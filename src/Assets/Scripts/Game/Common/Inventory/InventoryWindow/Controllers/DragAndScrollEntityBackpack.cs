@@ -1,12 +1,12 @@
-using BelnoBex.General.Enums;
-using BelnoBex.General.Interfaces;
-using BelnoBex.General.UiUtility;
+using ShooterEngine.General.Enums;
+using ShooterEngine.General.Interfaces;
+using ShooterEngine.General.UiUtility;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-namespace BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.Controllers
+namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Controllers
 {
     public class DragAndScrollEntityBackpack : IDragEntity
     {

@@ -1,9 +1,9 @@
-using BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.Views;
+using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Views;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-namespace BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.Controllers
+namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Controllers
 {
     public class DragEntityInventory
     {

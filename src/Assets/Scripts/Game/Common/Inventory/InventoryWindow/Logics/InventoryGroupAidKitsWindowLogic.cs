@@ -1,13 +1,13 @@
-using BelnoBex.GameCore.Game.Common.Inventory.AidKits.Interfaces;
-using BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.Datas;
-using BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.Enums;
-using BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.Interfaces;
-using BelnoBex.GameCore.Game.Common.Inventory.Structure.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Inventory.AidKits.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Datas;
+using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Enums;
+using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
 using Engine.LBV.Interfaces;
 using System;
 
 
-namespace BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.Logics
+namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Logics
 {
     public class InventoryGroupAidKitsWindowLogic : IInventoryGroupWindowLogic<EInventoryGroupWindowLogicUnit, IAidKit>
     {

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Enums;
-using BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Interfaces;
-using BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Views;
-using BelnoBex.GameCore.Game.Common.Inventory.Structure.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Enums;
+using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Views;
+using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
 
-namespace BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Implementations
+namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Implementations
 {
     public class TakeBackpackAmmoOperations : ITakeBackpackOperations
     {
