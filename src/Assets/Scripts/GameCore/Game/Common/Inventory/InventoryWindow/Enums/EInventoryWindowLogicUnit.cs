@@ -2,6 +2,7 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Enums
 {
     #region Usings
     using Engine.LBV.Components;
+    using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Views;
     #endregion
 
     public enum EInventoryWindowLogicUnit
@@ -12,16 +13,16 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Enums
         [LogicUnit]
         SetInventoryButtonState = 1,
 
-        [LogicUnit(typeof(IInventoryGroupBackpackWindowLogic))]
+        [LogicUnit(typeof(InventoryGroupAmmoWindowView))]
         SetBackpackGroupView = 2,
 
-        [LogicUnit(typeof(IInventoryGroupWeaponWindowLogic))]
+        [LogicUnit(typeof(InventoryGroupWeaponWindowView))]
         SetWeaponGroupView = 3,
 
-        [LogicUnit(typeof(IArmorGroupWindowLogic))]
+        [LogicUnit(typeof(InventoryGroupArmorWindowView))]
         SetArmorGroupView = 4,
 
-        [LogicUnit(typeof(IInventoryGroupAidKitWindowLogic))]
+        [LogicUnit(typeof(InventoryGroupAidKitsWindowView))]
         SetAidKitsGroupView = 5,
 
         [LogicUnit]

@@ -2,6 +2,7 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackp
 {
     #region Usings
     using Engine.LBV.Components;
+    using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Views;
     #endregion
 
     public enum ETakeBackpackWindowLogicUnit
@@ -12,7 +13,7 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackp
         [LogicUnit]
         Hide = 1,
 
-        [LogicUnit(typeof(IInventoryGroupBackpackWindowLogic))]
+        [LogicUnit(typeof(TakeBackpackItemView))]
         AttachObject = 2,
 
         [LogicUnit]

@@ -1,0 +1,10 @@
+using ShooterEngine.GameCore.Game.Common.Barrels.BarrelsInfoDataProvider.Data;
+using ShooterEngine.GameCore.Game.Common.Barrels.Enums;
+
+namespace ShooterEngine.GameCore.Game.Common.Barrels.BarrelsInfoDataProvider.Interfaces
+{
+    public interface IBarrelsInfoDataProvider
+    {
+        BarrelsData GetBarrelData(EBarrelType barrelType);
+    }
+}

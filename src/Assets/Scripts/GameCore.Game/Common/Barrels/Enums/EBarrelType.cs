@@ -1,0 +1,7 @@
+namespace ShooterEngine.GameCore.Game.Common.Barrels.Enums
+{
+    public enum EBarrelType
+    {
+        Standard
+    }
+}

@@ -1,0 +1,7 @@
+namespace ShooterEngine.GameCore.Game.Common.Barrels.Interfaces
+{
+    public interface IBarrelsFactory
+    {
+        IBarrel CreateBarrelStart();
+    }
+}

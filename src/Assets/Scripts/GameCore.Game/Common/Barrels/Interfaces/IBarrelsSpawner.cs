@@ -1,0 +1,6 @@
+namespace ShooterEngine.GameCore.Game.Common.Barrels.Interfaces
+{
+    public interface IBarrelsSpawner
+    {
+    }
+}
