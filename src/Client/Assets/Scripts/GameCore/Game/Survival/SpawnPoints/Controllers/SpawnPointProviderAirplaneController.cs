@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Core.SpawnPoints.Common.Interfaces;
 using Engine.LBV.Interfaces;
 using ShooterEngine.GameCore.Game.Survival.SpawnPoints.Enums;
 using ShooterEngine.GameCore.Game.Survival.SpawnPoints.Interfaces;

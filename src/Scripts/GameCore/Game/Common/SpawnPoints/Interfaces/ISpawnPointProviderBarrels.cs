@@ -1,0 +1,9 @@
+using ShooterEngine.GameCore.Game.Common.SpawnPoints.Enums;
+using Engine.LBV.Interfaces;
+
+namespace ShooterEngine.GameCore.Game.Common.SpawnPoints.Interfaces
+{
+    public interface ISpawnPointProviderBarrels : ISpawnPointProvider, ILogic<ESpawnPointProviderBarrelsLogicUnit>
+    {
+    }
+}
