@@ -6,7 +6,6 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.AidKits.Controllers
     using ShooterEngine.GameCore.Game.Common.Inventory.AidKits.Interfaces;
     using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Implementations;
     using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
-    using ShooterEngine.Structures;
 
     public class AidKit : AbstractInventoryItem, IAidKit
     {

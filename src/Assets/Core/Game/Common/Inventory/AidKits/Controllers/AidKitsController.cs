@@ -1,4 +1,3 @@
-using Engine.Extensions.AudioController.Constants;
 using Engine.Extensions.AudioController.Interfaces;
 using Engine.Extensions.Unity.Interfaces;
 using Engine.LBV.Interfaces;

@@ -7,7 +7,6 @@ namespace ShooterEngine.GameCore.Game.Polygon.Operations.Implementations
     using Common.Characters.Player.Interfaces;
     using Common.DropItems.Interfaces;
     using Common.Enums;
-    using Common.Environments.GameObjects.Interfaces;
     using Common.HudController.Enums;
     using Common.HudController.Interfaces;
     using Common.Inventory.Armor.Interfaces;
@@ -20,7 +19,6 @@ namespace ShooterEngine.GameCore.Game.Polygon.Operations.Implementations
     using Common.Inventory.Weapons.Enums;
     using Common.Inventory.Weapons.Weapon.Interfaces;
     using Common.Inventory.Weapons.WeaponSelector.Interfaces;
-    using Common.TimeTool.Interfaces;
     using Engine.Extensions.Unity.Interfaces;
     using Engine.Extensions.WindowFSM.Interfaces;
     using Interfaces;

@@ -1,7 +1,6 @@
 using System;
 using Engine.LBV.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Ammo.Interfaces;
-using ShooterEngine.GameCore.Game.Common.Inventory.Ammo.Scriptable;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Controllers;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Datas;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Enums;

@@ -7,7 +7,6 @@ using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Enums;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Behaviors.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Weapon.Interfaces;
-using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Weapon.Scriptable;
 using ShooterEngine.General.UiUtility;
 using UnityEngine;
 using UnityEngine.EventSystems;

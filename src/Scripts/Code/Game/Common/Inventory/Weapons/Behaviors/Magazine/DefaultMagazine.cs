@@ -10,9 +10,7 @@ using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Behaviors.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Data;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
-using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Weapon.Data;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Weapon.Interfaces;
-using ShooterEngine.GameCore.Game.Common.Soldier;
 using UnityEngine;
 
 namespace GameCore.Game.Common.Inventory.Weapons.Behaviors.Magazine
