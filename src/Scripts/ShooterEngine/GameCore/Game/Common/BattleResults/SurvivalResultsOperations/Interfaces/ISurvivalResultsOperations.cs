@@ -1,0 +1,6 @@
+namespace ShooterEngine.GameCore.Game.Common.BattleResults.SurvivalResultsOperations.Interfaces
+{
+    public interface ISurvivalResultsOperations
+    {
+    }
+}
