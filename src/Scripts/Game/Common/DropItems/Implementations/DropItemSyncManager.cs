@@ -10,6 +10,7 @@ using ShooterEngine.GameCore.Game.Common.DropItems.Items.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Implementations;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
 using UnityEngine;
+using DropItemsEvent = ShooterEngine.GameCore.Enums.ENetworkEvents;
 
 namespace ShooterEngine.GameCore.Game.Common.DropItems.Implementations
 {

@@ -18,6 +18,7 @@ using ShooterEngine.GameCore.Game.Common.Inventory.AidKits.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Armor.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Enums;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Weapon.Interfaces;
@@ -178,7 +179,7 @@ namespace ShooterEngine.GameCore.Game.Survival.Operations.Implementations
         {
             foreach (var itemData in itemsToTake.ToArray())
             {
-                if (itemData.ItemType == EItemType.Weapon &&
+                if (itemData.ItemType == EInventoryItemType.Weapon &&
                     _localPlayer.Inventory.Weapons.FreeEquipedCount == 0)
                 {
                     var weaponType = _weaponDataProvider.GetWeaponData(itemData.Name).WeaponType;
