@@ -4,7 +4,6 @@ namespace ShooterEngine.GameCore.Game.Common.EntitiesBuilders.Interfaces
     using Engine.LBV.Interfaces;
     using System;
     using ShooterEngine.GameCore.Game.Common.Inventory;
-    using ShooterEngine.GameCore.Game.GameRound.Params;
     #endregion
 
     public interface IBattleResultsBuilder : IDisposable
