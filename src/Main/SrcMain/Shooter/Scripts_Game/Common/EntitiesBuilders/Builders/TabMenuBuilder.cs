@@ -27,7 +27,7 @@ namespace ShooterEngine.GameCore.Game.Common.EntitiesBuilders.Builders
                 {
                     _botManagerUi.UpdateNumberOfBots();
                 }
-                else if (windowType == EGameTabType.KillTab)
+                else if (windowType == EGameTabType.PlayersTableTab)
                 {
                     _playersTable.UpdatePlayersTable();
                 }
