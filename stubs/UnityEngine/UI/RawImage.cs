@@ -1,8 +1,10 @@
-// Stand-in for UnityEngine.UI.RawImage (Unity UI): a texture shown through a UV rectangle that it keeps.
+// Stand-in for UnityEngine.UI.RawImage (Unity UI): keeps the texture it shows and its UV rectangle.
 namespace UnityEngine.UI
 {
     public class RawImage : Graphic
     {
+        public Texture texture { get; set; }
+
         public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
     }
 }
