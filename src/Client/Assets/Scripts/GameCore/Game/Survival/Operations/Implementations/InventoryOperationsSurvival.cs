@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using Engine.Extensions.Unity.Behaviours;
-using Engine.Extensions.Unity.Behaviours.AudioListenerController.Interfaces;
-using Engine.Extensions.Unity.Extensions;
 using Engine.Extensions.Unity.Interfaces;
 using Engine.Extensions.WindowFSM.Interfaces;
 using Network.Interfaces;
 using ShooterEngine.GameCore.Game.Common;
-using ShooterEngine.GameCore.Game.Common.Audio;
-using ShooterEngine.GameCore.Game.Common.Audio.Configs;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
@@ -23,12 +18,12 @@ using ShooterEngine.GameCore.Game.Common.Inventory.AidKits.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Armor.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Enums;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Weapon.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Interfaces;
 using ShooterEngine.GameCore.Game.Survival.ItemsCollector.Interfaces;
-using ShooterEngine.GameCore.Game.Survival.Operations.Interfaces;
 using ShooterEngine.General.AnalyticsEvents.Interfaces;
 using ShooterEngine.General.ABTests.Interfaces;
 using ShooterEngine.General.DailyTasks.General.Enums;
@@ -184,7 +179,7 @@ namespace ShooterEngine.GameCore.Game.Survival.Operations.Implementations
         {
             foreach (var itemData in itemsToTake.ToArray())
             {
-                if (itemData.ItemType == EItemType.Weapon &&
+                if (itemData.ItemType == EInventoryItemType.Weapon &&
                     _localPlayer.Inventory.Weapons.FreeEquipedCount == 0)
                 {
                     var weaponType = _weaponDataProvider.GetWeaponData(itemData.Name).WeaponType;
