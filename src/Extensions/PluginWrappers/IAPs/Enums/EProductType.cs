@@ -1,0 +1,8 @@
+namespace Engine.PluginWrappers.IAPs.Enums
+{
+    public enum EProductType
+    {
+        Consumable,
+        NonConsumable
+    }
+}

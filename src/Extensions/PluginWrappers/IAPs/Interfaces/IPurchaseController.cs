@@ -1,0 +1,7 @@
+namespace Engine.PluginWrappers.IAPs.Interfaces
+{
+    public interface IPurchaseController
+    {
+        void Purchase(string productID);
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Engine.PluginWrappers.IAPs.Interfaces
+{
+    public interface IPurchasedItem
+    {
+        string SKU { get; }
+        Action Purchase { get; }
+    }
+}
