@@ -1,0 +1,8 @@
+namespace Engine.PluginWrappers.ExternalProvider.Enums
+{
+    public enum EConfigType
+    {
+        ABTests,
+        Offerwall
+    }
+}
