@@ -1,0 +1,8 @@
+namespace Engine.PluginWrappers.SecurityData.Interfaces
+{
+    public interface IEncryptController
+    {
+        string DecryptString(string encrypt);
+        string GetSaltMD5(string input);
+    }
+}
