@@ -1,0 +1,8 @@
+namespace Engine.PluginWrappers.ShowVideo.Enums
+{
+    public enum EVideoTextureType
+    {
+        ButtonClose,
+        ButtonDownload
+    }
+}
