@@ -1,6 +1,6 @@
-using BelnoBex.General.Enums;
-using BelnoBex.General.Interfaces;
-using BelnoBex.General.UiUtility;
+using ShooterEngine.General.Enums;
+using ShooterEngine.General.Interfaces;
+using ShooterEngine.General.UiUtility;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

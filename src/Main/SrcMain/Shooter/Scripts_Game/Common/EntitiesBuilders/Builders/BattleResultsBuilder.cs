@@ -46,7 +46,7 @@ namespace ShooterEngine.GameCore.Game.Common.EntitiesBuilders.Builders
             });
             
             
-            _gameStatistics.Increment(isWinner ? EStatisticType.Wins : EStatisticType.Losses);
+            _gameStatistics.Increment(isWinner ? EStatisticType.GameWin : EStatisticType.GameLose);
         }
         
         public void Dispose()

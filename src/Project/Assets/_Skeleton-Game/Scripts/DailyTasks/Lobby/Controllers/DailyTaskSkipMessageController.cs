@@ -115,7 +115,7 @@ namespace ShooterEngine.General.DailyTasks.Lobby.Controllers
         {
             if (currency == ECurrencyType.Ad)
                 return _adsController.IsReadyRewarded;
-            if (currency == ECurrencyType.Coin)
+            if (currency == ECurrencyType.Soft)
                 return _currencyStorage.HaveCurrencyForCost(currency, price);
 
             return true;

@@ -14,7 +14,7 @@ namespace BelnoBex.GameCore.Game.Common.Characters.Bots.Implementations
     using BelnoBex.GameCore.Game.Common.Inventory.Structure.Interfaces;
     using BelnoBex.GameCore.Game.Common.SpawnPoints.Containers.Interfaces;
     using BelnoBex.GameCore.Game.Survival.Landing.Airplane.Interfaces;
-    using BelnoBex.General.Enums;
+    using ShooterEngine.General.Enums;
     using Engine.Extensions.ConfigsProvider.Interfaces;
     using Engine.Extensions.Unity.Interfaces;
     using Engine.Extensions.Unity.UnityApi.Interfaces;
