@@ -389,7 +389,7 @@ namespace UnityEngine
 
         internal static Component AddPlaceholderComponent(GameObject go, Type type)
         {
-            return typeof(MonoBehaviour).IsAssignableFrom(type) && IsProjectType(type) && !type.IsAbstract ? AddComponent(go, type, new HashSet<Type>()) : null;
+            return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract ? AddComponent(go, type, new HashSet<Type>()) : null;
         }
 
         #endregion
