@@ -380,7 +380,7 @@ namespace UnityEngine
 
         private static Transform Child(GameObject owner, string name)
         {
-            var child = new GameObject(name.TrimStart('_'), owner.IsAsset) { IsPlaceholder = true };
+            var child = new GameObject(name, owner.IsAsset) { IsPlaceholder = true };
             child.transform.SetParent(owner.transform, false);
             return child.transform;
         }
@@ -389,7 +389,7 @@ namespace UnityEngine
 
         internal static Component AddPlaceholderComponent(GameObject go, Type type)
         {
-            return typeof(MonoBehaviour).IsAssignableFrom(type) && IsProjectType(type) && !type.IsAbstract ? AddComponent(go, type, new HashSet<Type>()) : null;
+            return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract ? AddComponent(go, type, new HashSet<Type>()) : null;
         }
 
         #endregion

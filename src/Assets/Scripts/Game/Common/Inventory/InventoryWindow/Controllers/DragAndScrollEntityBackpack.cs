@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-namespace BelnoBex.GameCore.Game.Common.Inventory.InventoryWindow.Controllers
+namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Controllers
 {
     public class DragAndScrollEntityBackpack : IDragEntity
     {
