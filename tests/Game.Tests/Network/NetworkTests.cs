@@ -1,10 +1,15 @@
 using System.Collections.Generic;
 using System.Linq;
+using Engine.Extensions.Unity.UnityEventMediator.Controllers;
 using Network.Interfaces;
 using Network.PhotonCloud;
+using PluginWrappers.Analytics.UnityAnalytics;
 using PluginWrappers.PhotonTypes.Data;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.AI.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Containers;
+using ShooterEngine.GameCore.Shared;
+using ShooterEngine.General.AnalyticsEvents.Implementations;
+using ShooterEngine.General.AutoConnector.Controllers;
 using ShooterEngine.General.Enums;
 using UnityEngine;
 
@@ -33,6 +38,32 @@ namespace NetworkTests
         {
             network.AddComponent<PhotonRooms<EGameMode>>().CreateJoinRoom("Room", "Map02", 20, EGameMode.Survival, 1000, 0, null);
             UnityHost.Run(0.2f);
+        }
+
+        [Fact]
+        public void AutoConnectorConnectsToTheBestRegionAndJoinsTheLobby()
+        {
+            UnityHost.Reset();
+            var network = new GameObject("Network");
+            var connector = network.AddComponent<PhotonConnector>();
+            var sharedData = SharedData.GetDefault();
+            var analytics = new AnalyticsEvents(new UnityAnalyticsController(), sharedData, null, null);
+            var autoConnector = new AutoConnector(connector, network.AddComponent<PhotonPingProvider>(), sharedData, analytics);
+            var mediator = new UnityEventMediator();
+            mediator.Register(autoConnector);
+            var regions = new[] { CloudRegionCode.asia, CloudRegionCode.ru, CloudRegionCode.us };
+            var completed = false;
+
+            autoConnector.ConnectToBestServer(regions, () => completed = true);
+            for (var frame = 0; frame < 15; frame++)
+            {
+                mediator.CustomUpdate(Time.deltaTime);
+                UnityHost.Frame();
+            }
+
+            Assert.True(completed);
+            Assert.True(connector.JoinedInLobby);
+            Assert.Contains(sharedData.PreferredRegion, regions);
         }
 
         [Fact]
