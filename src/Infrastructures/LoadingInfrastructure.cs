@@ -8,7 +8,6 @@ using Engine.LBV.Controllers;
 using General.Enums;
 using Infrastructures.MonoBehaviorStorages;
 using Network.Interfaces;
-using Sfs;
 using Shared.Interfaces;
 using ShooterEngine.General.AnalyticsEvents.Interfaces;
 using ShooterEngine.General.AutoConnector.Controllers;

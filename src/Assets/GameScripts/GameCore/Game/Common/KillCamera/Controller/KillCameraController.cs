@@ -4,7 +4,6 @@ using Engine.LBV.Interfaces;
 using Engine.PluginWrappers.Localization.Interfaces;
 using GameCore.Game.Common.Characters.Enums;
 using ShooterEngine.General.ScreenFade.Interfaces;
-using ShooterEngine.GameCore.Game.Common.Camera.Interfaces;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Enums;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;

@@ -3,7 +3,6 @@ namespace ShooterEngine.GameCore.Game.Common.EntitiesBuilders.Interfaces
     #region Usings
     using System;
     using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
-    using ShooterEngine.General.Data;
     #endregion
 
     public interface IWalkingCameraBuilder

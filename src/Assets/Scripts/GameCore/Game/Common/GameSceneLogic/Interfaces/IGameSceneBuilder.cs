@@ -2,8 +2,6 @@ namespace ShooterEngine.GameCore.Game.Common.GameSceneLogic.Interfaces
 {
     #region Usings
     using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
-    using ShooterEngine.General.Data;
-    using Stores.General;
     using UnityEngine;
     #endregion
 

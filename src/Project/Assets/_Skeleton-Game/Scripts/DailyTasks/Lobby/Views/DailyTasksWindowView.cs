@@ -5,7 +5,6 @@ using Engine.Extensions.Unity.Interfaces;
 using Engine.LBV;
 using Engine.LBV.Interfaces;
 using Engine.PluginWrappers.Localization.Interfaces;
-using ShooterEngine.General.Extensions.ResourceScalable.Interfaces;
 using ShooterEngine.General.DailyTasks.Lobby.Enums;
 
 namespace ShooterEngine.General.DailyTasks.Lobby.Views

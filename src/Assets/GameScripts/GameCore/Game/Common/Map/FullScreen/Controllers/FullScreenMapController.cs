@@ -17,7 +17,6 @@ using ShooterEngine.GameCore.Game.Common.Map.View;
 using ShooterEngine.GameCore.Game.Survival.DeathArea.Interfaces;
 using UnityEngine;
 using Engine.Extensions.ConfigsProvider.Interfaces;
-using Engine.Extensions.Unity.Extensions;
 using Engine.Extensions.Unity.Interfaces;
 using Engine.Extensions.WindowController.Interfaces;
 using Engine.Extensions.WindowFSM.Interfaces;
