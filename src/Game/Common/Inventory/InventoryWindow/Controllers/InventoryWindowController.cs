@@ -3,6 +3,7 @@ using ShooterEngine.GameCore.Game.Common.Inventory.Ammo.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.AidKits.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Armor.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Enums;
+using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Logics;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Views;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;

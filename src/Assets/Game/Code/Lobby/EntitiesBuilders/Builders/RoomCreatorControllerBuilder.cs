@@ -62,8 +62,8 @@ namespace ShooterEngine.GameCore.Lobby.EntitiesBuilders.Builders
             _roomCreatorController.SetOnCreateRoom((roomName, gameMode) =>
             {
                 global::General.Enums.ESceneType sceneForLoading = gameMode == EGameMode.Polygon
-                    ? global::General.Enums.ESceneType.TrainingPolygonWorldScene
-                    : global::General.Enums.ESceneType.MainWorldScene;
+                    ? global::General.Enums.ESceneType.Polygon
+                    : global::General.Enums.ESceneType.Game;
 
 
                 _stateController.Advance(ELobbyState.Blocked);

@@ -68,7 +68,7 @@ namespace ShooterEngine.GameCore.Lobby.StartModeGame.Controllers
 			};
 
 			ESceneType sceneForLoading =
-				gameMode == EGameMode.Polygon ? ESceneType.Polygon : ESceneType.Gameplay;
+				gameMode == EGameMode.Polygon ? ESceneType.Polygon : ESceneType.Game;
 
 			int maxPing = _configsProvider.GetIntegerValue(EConfigProperty.MaxPingForOnlinePlay);
 			int maxCharactersInRoom = _configsProvider.GetIntegerValue(gameModeToConfigEnum[gameMode]);

@@ -1,0 +1,210 @@
+using System.Collections.Generic;
+using Engine.Extensions.ConfigsProvider.ConfigsProvider;
+using Engine.Extensions.ConfigsProvider.Interfaces;
+using Engine.Extensions.CurrencyStorage.Controllers;
+using Engine.Extensions.CurrencyStorage.Interfaces;
+using Engine.Extensions.SceneNavigation.Controllers;
+using Engine.Extensions.SceneNavigation.Interfaces;
+using Engine.Extensions.Unity.Interfaces;
+using Engine.Extensions.Unity.UnityApi.Interfaces;
+using Engine.Extensions.Unity.UnityResourceProviders.Controllers;
+using Engine.Extensions.Unity.UnityResourceProviders.Interfaces;
+using Engine.Extensions.Unity.UnityTimeProvider.Controllers;
+using Engine.Extensions.Unity.UnityTimeProvider.Interfaces;
+using Engine.PluginWrappers.Advertisings.Enums;
+using Engine.PluginWrappers.Advertisings.Interfaces;
+using Engine.PluginWrappers.Advertisings.UnityAdsSDK;
+using Engine.PluginWrappers.ExternalProvider.Controllers;
+using Engine.PluginWrappers.ExternalProvider.Enums;
+using Engine.PluginWrappers.ExternalProvider.Interfaces;
+using Engine.PluginWrappers.Localization.Controllers;
+using Engine.PluginWrappers.Localization.Interfaces;
+using Engine.PluginWrappers.SecurityData.Controllers;
+using Engine.PluginWrappers.SecurityData.Interfaces;
+using Engine.PluginWrappers.ShowVideo.Controllers;
+using Engine.PluginWrappers.ShowVideo.Interfaces;
+using General.Enums;
+using Lobby.Matchmaking.Implematations;
+using Network.Interfaces;
+using Network.PhotonCloud;
+using PluginWrappers.Analytics.Interface;
+using PluginWrappers.Analytics.UnityAnalytics;
+using Shared.Interfaces;
+using ShooterEngine.GameCore.Lobby.Matchmaking.Interafeces;
+using ShooterEngine.GameCore.Shared;
+using ShooterEngine.General.ABTests.Implementations;
+using ShooterEngine.General.ABTests.Interfaces;
+using ShooterEngine.General.AnalyticsEvents.Implementations;
+using ShooterEngine.General.AnalyticsEvents.Interfaces;
+using ShooterEngine.General.Enums;
+using ShooterEngine.General.GameStatistic.Controllers;
+using ShooterEngine.General.GameStatistic.Interfaces;
+using ShooterEngine.General.Offerwall.AppRuntime.Controllers;
+using ShooterEngine.General.Offerwall.AppRuntime.Interfaces;
+using ShooterEngine.General.PlayerSettings.Controllers;
+using ShooterEngine.General.PlayerSettings.Interfaces;
+using UnityEngine;
+using Zenject;
+
+public class SharedContainer
+{
+    private const string ConfigsPath = "Jsons/Configs";
+    private const string ABTestsPath = "Jsons/ABTests";
+    private const string UnityAdsGameId = "BattleRoyaleShooter";
+    private const string SecurityDataPassword = "BattleRoyaleShooter";
+
+    private readonly IList<IApplicationQuitListener> _quitListeners = new List<IApplicationQuitListener>();
+    private readonly IList<IApplicationPauseListener> _pauseListeners = new List<IApplicationPauseListener>();
+
+    public DiContainer Container { get; }
+
+    public SharedContainer(IUnityAPI unityApi)
+    {
+        Container = new DiContainer();
+
+        Container.Bind<IUnityAPI>().FromInstance(unityApi);
+        Container.Bind<ISceneNavigation<ESceneType>>().To<SceneNavigation<ESceneType>>().AsSingle();
+        Container.Bind<IUnityResourceProvider>().To<UnityResourceProvider>().AsSingle();
+        Container.Bind<IUnityTimeProvider>().To<UnityUnityTimeProvider>().AsSingle();
+
+        var configsProvider = new ConfigsProvider<EConfigProperty>(Container.Resolve<IUnityResourceProvider>());
+        configsProvider.LoadData(ConfigsPath);
+        Container.Bind<IConfigsProvider<EConfigProperty>>().FromInstance(configsProvider);
+
+        SharedData sharedData = new SharedDataLoader().Load();
+        Container.Bind<SharedData>().FromInstance(sharedData);
+        Container.Bind<ISharedRestartGameDataController>().To<SharedRestartGameDataController>().AsSingle();
+
+        var currencyStorage = new CurrencyStorage<ECurrencyType>();
+        currencyStorage.Load();
+        Container.Bind<ICurrencyStorage<ECurrencyType>>().FromInstance(currencyStorage);
+
+        var gameStatisticStorage = new GameStatisticStorage();
+        gameStatisticStorage.Load();
+        Container.Bind<IGameStatisticStorage>().FromInstance(gameStatisticStorage);
+
+        var translator = new I2TranslateController(() => sharedData.SystemLanguage, language =>
+        {
+            sharedData.SystemLanguage = language;
+            sharedData.Save();
+        });
+        translator.Initialize();
+        Container.Bind<ITranslator>().FromInstance(translator);
+
+        BindNetwork();
+        BindPluginWrappers(unityApi, sharedData);
+        BindABTests();
+
+        Container.Bind<IMatchmakingRules>().To<EloMatchmakingRules>().AsSingle();
+
+        Container.Bind<IPlayerSettingsDataProvider>().To<PlayerSettingsDataProvider>().AsSingle();
+        Container.Resolve<IPlayerSettingsDataProvider>().Load();
+
+        var appRuntime = new AppRuntimeController();
+        appRuntime.Initialize();
+        Container.Bind<IAppRuntime>().FromInstance(appRuntime);
+        _quitListeners.Add(appRuntime);
+        _pauseListeners.Add(appRuntime);
+    }
+
+    private void BindNetwork()
+    {
+        var network = new GameObject("Network");
+        Object.DontDestroyOnLoad(network);
+
+        var rooms = network.AddComponent<PhotonRooms<EGameMode>>();
+        var objectCreator = new PhotonObjectCreator();
+        Container.Bind<INetworkConnector>().FromInstance(network.AddComponent<PhotonConnector>());
+        Container.Bind<INetworkPingProvider<CloudRegionCode>>().FromInstance(network.AddComponent<PhotonPingProvider>());
+        Container.Bind<INetworkMatchmaking<EGameMode>>().FromInstance(rooms);
+        Container.Bind<INetworkRoomCreator<EGameMode>>().FromInstance(rooms);
+        Container.Bind<INetworkRoomJoiner<EGameMode>>().FromInstance(rooms);
+        Container.Bind<INetworkRoomsProvider>().FromInstance(rooms);
+        Container.Bind<INetworkRoomDataProvider<EGameMode>>().FromInstance(rooms);
+        Container.Bind<INetworkProperties>().FromInstance(network.AddComponent<PhotonRoomProperties>());
+        Container.Bind<INetworkEventSystem>().FromInstance(network.AddComponent<PhotonEventSystem>());
+        Container.Bind<INetworkDiconnectObserver>().FromInstance(network.AddComponent<PhotonDisconnectObserver>());
+        Container.Bind<INetworkTimeProvider>().To<PhotonTimeProvider>().AsSingle();
+        Container.Bind<INetworkObjectCreator>().FromInstance(objectCreator);
+        Container.Bind<INetworkObjectEventProvider>().FromInstance(objectCreator);
+    }
+
+    private void BindPluginWrappers(IUnityAPI unityApi, SharedData sharedData)
+    {
+        var ads = new UnityAdsController(UnityAdsGameId);
+        ads.Initialize(null, unityApi, EAdsType.Interstitial | EAdsType.Rewarded);
+        Container.Bind<IAds>().FromInstance(ads);
+
+        Container.Bind<IAnalytics>().To<UnityAnalyticsController>().AsSingle();
+        Container.Bind<IAnalyticsEvents>().To<AnalyticsEvents>().AsSingle();
+        IAnalyticsEvents analyticsEvents = Container.Resolve<IAnalyticsEvents>();
+        analyticsEvents.Initialize();
+        _pauseListeners.Add((IApplicationPauseListener) analyticsEvents);
+
+        var showVideo = new ShowVideoController(new VideoTextureDataProvider());
+        showVideo.Initialize(sharedData);
+        Container.Bind<IShowVideo>().FromInstance(showVideo);
+
+        var stringStorage = new ExternalStringStorage();
+        stringStorage.Initialization();
+        var textureStorage = new ExternalTextureStorage();
+        textureStorage.Initialization();
+        Container.Bind<IExternalStringStorage>().FromInstance(stringStorage);
+        Container.Bind<IExternalTextureStorage>().FromInstance(textureStorage);
+        Container.Bind<IExternalDataLoader>().To<GoogleDriveDataLoader>().AsSingle();
+        Container.Bind<IExternalDataProvider>().To<ExternalDataProvider>().AsSingle();
+
+        var externalConfigProvider = new ExternalConfigProvider(Container.Resolve<IExternalDataProvider>());
+        externalConfigProvider.Initialization(new Dictionary<EConfigType, string>
+                                              {
+                                                  { EConfigType.ABTests, EConfigType.ABTests.ToString() },
+                                                  { EConfigType.Offerwall, EConfigType.Offerwall.ToString() }
+                                              });
+        Container.Bind<IExternalConfigProvider>().FromInstance(externalConfigProvider);
+
+        Container.Bind<IEncryptController>().FromInstance(new EncryptController(SecurityDataPassword));
+        Container.Bind<ISecurityDataProvider>().To<SecurityDataProvider>().AsSingle();
+    }
+
+    private void BindABTests()
+    {
+        Container.Bind<IABTestsInternalDataProvider>().To<ABTestsInternalDataProvider>().AsSingle();
+        Container.Bind<IABTestsExternalDataProvider>().To<ABTestsExternalDataProvider>().AsSingle();
+        Container.Bind<IABTestsGroupsStorage>().To<ABTestsGroupsStorage>().AsSingle();
+        Container.Resolve<IABTestsInternalDataProvider>().LoadData(ABTestsPath);
+        Container.Resolve<IABTestsExternalDataProvider>().LoadData();
+        Container.Resolve<IABTestsGroupsStorage>().Load();
+
+        Container.Bind<IABTestLandingAreaTime>().To<ABTestLandingAreaTime>().AsSingle();
+        Container.Bind<IABTestLobbyShopFirstTab>().To<ABTestLobbyShopFirstTab>().AsSingle();
+        Container.Bind<IABTestLobbyShopFirstLots>().To<ABTestLobbyShopFirstLots>().AsSingle();
+        Container.Bind<IABTestLobbyShopOneAdLot>().To<ABTestLobbyShopOneAdLot>().AsSingle();
+        Container.Bind<IABTestFirstDropItemGoodWeapon>().To<ABTestFirstDropItemGoodWeapon>().AsSingle();
+        Container.Resolve<IABTestLandingAreaTime>().Initialize();
+        Container.Resolve<IABTestLobbyShopFirstTab>().Initialize();
+        Container.Resolve<IABTestLobbyShopFirstLots>().Initialize();
+        Container.Resolve<IABTestLobbyShopOneAdLot>().Initialize();
+        Container.Resolve<IABTestFirstDropItemGoodWeapon>().Initialize();
+    }
+
+    public void Inject(DiContainer container)
+    {
+        container.Parent = Container;
+    }
+
+    public void OnApplicationQuit()
+    {
+        foreach (IApplicationQuitListener listener in _quitListeners)
+        {
+            listener.OnApplicationQuit();
+        }
+    }
+
+    public void OnApplicationPause(bool pauseStatus)
+    {
+        foreach (IApplicationPauseListener listener in _pauseListeners)
+        {
+            listener.OnApplicationPause(pauseStatus);
+        }
+    }
+}
