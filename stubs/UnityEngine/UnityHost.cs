@@ -148,7 +148,8 @@ namespace UnityEngine
             }
         }
 
-        internal static void Report(Exception e)
+        /// <summary>Logs an exception the game threw, as Unity does, and keeps it in Exceptions.</summary>
+        public static void Report(Exception e)
         {
             Exceptions.Add(e);
             Debug.LogException(e);

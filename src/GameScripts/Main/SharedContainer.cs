@@ -142,6 +142,9 @@ public class SharedContainer
         _pauseListeners.Add((IApplicationPauseListener) analyticsEvents);
 
         var showVideo = new ShowVideoController(new VideoTextureDataProvider());
+        var showVideoObject = new GameObject("ShowVideo");
+        Object.DontDestroyOnLoad(showVideoObject);
+        new ShowVideoBuilder().Build(showVideo, showVideoObject);
         showVideo.Initialize(sharedData);
         Container.Bind<IShowVideo>().FromInstance(showVideo);
 
@@ -177,14 +180,8 @@ public class SharedContainer
 
         Container.Bind<IABTestLandingAreaTime>().To<ABTestLandingAreaTime>().AsSingle();
         Container.Bind<IABTestLobbyShopFirstTab>().To<ABTestLobbyShopFirstTab>().AsSingle();
-        Container.Bind<IABTestLobbyShopFirstLots>().To<ABTestLobbyShopFirstLots>().AsSingle();
-        Container.Bind<IABTestLobbyShopOneAdLot>().To<ABTestLobbyShopOneAdLot>().AsSingle();
-        Container.Bind<IABTestFirstDropItemGoodWeapon>().To<ABTestFirstDropItemGoodWeapon>().AsSingle();
         Container.Resolve<IABTestLandingAreaTime>().Initialize();
         Container.Resolve<IABTestLobbyShopFirstTab>().Initialize();
-        Container.Resolve<IABTestLobbyShopFirstLots>().Initialize();
-        Container.Resolve<IABTestLobbyShopOneAdLot>().Initialize();
-        Container.Resolve<IABTestFirstDropItemGoodWeapon>().Initialize();
     }
 
     public void Inject(DiContainer container)

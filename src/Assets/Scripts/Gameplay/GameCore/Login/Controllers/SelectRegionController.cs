@@ -87,6 +87,7 @@ namespace ShooterEngine.GameCore.Login.Controllers
 			foreach (var region in regions)
 			{
 				SelectRegionRowView selectRegionRow = CreateRegionRow();
+				selectRegionRow.SetRegion((CloudRegionCode) (object) region);
 				selectRegionRow.SetSelectCallback(() => SelectRegion(region));
 				selectRegionRow.SetPing(0);
 
