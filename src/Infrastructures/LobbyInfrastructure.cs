@@ -1,12 +1,86 @@
+using System;
+using System.Collections.Generic;
+using Engine.Extensions.AudioController.Controllers;
+using Engine.Extensions.AudioController.Interfaces;
+using Engine.Extensions.CurrencyStorage.Interfaces;
+using Engine.Extensions.StateController.Controllers;
+using Engine.Extensions.StateController.Interfaces;
 using Engine.Extensions.Unity.UnityApi.Interfaces;
+using Engine.Extensions.Unity.UnityResourceProviders.Interfaces;
+using Engine.Extensions.WindowController.Controllers;
+using Engine.Extensions.WindowController.Interfaces;
+using Engine.Extensions.WindowFSM.Interfaces;
 using Engine.Infrastructure;
+using Engine.LBV.Controllers;
+using Engine.PluginWrappers.IAPs.Interfaces;
+using Infrastructures.MonoBehaviorStorages;
+using ShooterEngine.GameCore.Lobby;
+using ShooterEngine.GameCore.Lobby.EntitiesBuilders.Builders;
+using ShooterEngine.GameCore.Lobby.EntitiesBuilders.Interfaces;
+using ShooterEngine.GameCore.Lobby.Enums;
+using ShooterEngine.GameCore.Lobby.IconsDataProvider.Controllers;
+using ShooterEngine.GameCore.Lobby.IconsDataProvider.Interfaces;
+using ShooterEngine.GameCore.Lobby.ItemAwardWindow.Controllers;
+using ShooterEngine.GameCore.Lobby.ItemAwardWindow.Interfaces;
+using ShooterEngine.GameCore.Lobby.Leagues.LeagueDataProvider.Implementations;
+using ShooterEngine.GameCore.Lobby.Leagues.LeagueDataProvider.Interfaces;
+using ShooterEngine.GameCore.Lobby.Leagues.RankWindow.Controllers;
+using ShooterEngine.GameCore.Lobby.Leagues.RankWindow.Interfaces;
+using ShooterEngine.GameCore.Lobby.LobbyAvatarController.Interfaces;
+using ShooterEngine.GameCore.Lobby.LobbyWindows.Controllers;
+using ShooterEngine.GameCore.Lobby.LobbyWindows.Interfaces;
+using ShooterEngine.GameCore.Lobby.MainMenu.Controllers;
+using ShooterEngine.GameCore.Lobby.MainMenu.Interfaces;
+using ShooterEngine.GameCore.Lobby.MapInfoDataProvider.Controllers;
+using ShooterEngine.GameCore.Lobby.MapInfoDataProvider.Interfaces;
+using ShooterEngine.GameCore.Lobby.MapSelector.Controllers;
+using ShooterEngine.GameCore.Lobby.MapSelector.Interfaces;
+using ShooterEngine.GameCore.Lobby.PlayerInfo.Controllers;
+using ShooterEngine.GameCore.Lobby.PlayerInfo.Interfaces;
+using ShooterEngine.GameCore.Lobby.PurchaseInProgress.Controllers;
+using ShooterEngine.GameCore.Lobby.PurchaseInProgress.Interfaces;
+using ShooterEngine.GameCore.Lobby.RoomCreator.Controllers;
+using ShooterEngine.GameCore.Lobby.RoomCreator.Interfaces;
+using ShooterEngine.GameCore.Lobby.RoomSelector.Controllers;
+using ShooterEngine.GameCore.Lobby.RoomSelector.Interfaces;
+using ShooterEngine.GameCore.Lobby.SearchGame.Controllers;
+using ShooterEngine.GameCore.Lobby.SearchGame.Interfaces;
+using ShooterEngine.GameCore.Lobby.SelectMode.Controllers;
+using ShooterEngine.GameCore.Lobby.SelectMode.Interfaces;
+using ShooterEngine.GameCore.Lobby.Shop.Bank.Controllers;
+using ShooterEngine.GameCore.Lobby.Shop.Bank.Interfaces;
+using ShooterEngine.GameCore.Lobby.Shop.Skins.Controllers;
+using ShooterEngine.GameCore.Lobby.Shop.Skins.Interfaces;
+using ShooterEngine.GameCore.Lobby.StartModeGame.Controllers;
+using ShooterEngine.GameCore.Lobby.StartModeGame.Interfaces;
+using ShooterEngine.GameCore.Login.Controllers;
+using ShooterEngine.GameCore.Login.Interfaces;
+using ShooterEngine.GameCore.Shared;
+using ShooterEngine.General.AutoConnector.Controllers;
+using ShooterEngine.General.AutoConnector.Interfaces;
+using ShooterEngine.General.Enums;
+using ShooterEngine.General.GameModeProvider.Controllers;
+using ShooterEngine.General.GameModeProvider.Interfaces;
+using ShooterEngine.General.MessageBox.Controllers;
+using ShooterEngine.General.MessageBox.Interfaces;
+using ShooterEngine.General.Pool;
+using ShooterEngine.General.Pool.Interfaces;
+using ShooterEngine.General.SettingsWindow.Controllers;
+using ShooterEngine.General.SettingsWindow.Interfaces;
+using ShooterEngine.General.SkinsDataProvider.Interfaces;
+using ShooterEngine.General.WindowFSM.Controllers;
 using Zenject;
+using Object = UnityEngine.Object;
 
 namespace Infrastructures
 {
     public class LobbyInfrastructure : InfrastructureTemplate
     {
+        private const string LobbySoundsPath = "Sounds/Lobby";
+        private const int LobbyAudioSourcesCount = 10;
+
         private readonly DiContainer _container;
+        private readonly IList<IDisposable> _disposables = new List<IDisposable>();
 
         public LobbyInfrastructure(SharedContainer sharedContainer) : base(sharedContainer.Container.Resolve<IUnityAPI>())
         {
@@ -16,6 +90,160 @@ namespace Infrastructures
 
         public override void Initialization()
         {
+            LobbyMonoBehaviorStorage monoBehaviorStorage = Object.FindObjectOfType<LobbyMonoBehaviorStorage>();
+
+            BindSharedServicesUntilSharedLands();
+            BindLobby();
+            BindLobbyPart2Windows();
+
+            IAudioController audioController = _container.Resolve<IAudioController>();
+            audioController.Initialize2DAudio(LobbySoundsPath, LobbyAudioSourcesCount);
+
+            IWindowController<ELobbyWindowType> windowController = _container.Resolve<IWindowController<ELobbyWindowType>>();
+            IMainMenuController mainMenuController = _container.Resolve<IMainMenuController>();
+            ILobbyPlayerInfo lobbyPlayerInfo = _container.Resolve<ILobbyPlayerInfo>();
+            ISelectModeController selectModeController = _container.Resolve<ISelectModeController>();
+            ISearchGameController searchGameController = _container.Resolve<ISearchGameController>();
+            IRoomSelectorController roomSelectorController = _container.Resolve<IRoomSelectorController>();
+            IRoomCreatorController roomCreatorController = _container.Resolve<IRoomCreatorController>();
+            IMapSelector mapSelector = _container.Resolve<IMapSelector>();
+            ISettingsGeneralController<ELobbyWindowType> settingsGeneralController = _container.Resolve<ISettingsGeneralController<ELobbyWindowType>>();
+            ISettingsServerController settingsServerController = _container.Resolve<ISettingsServerController>();
+            IAutoConnector autoConnector = _container.Resolve<IAutoConnector>();
+            SharedData sharedData = _container.Resolve<SharedData>();
+
+            _container.Resolve<IMessageBox>().Bind(monoBehaviorStorage.MessageBoxControllerView);
+            mainMenuController.Bind(monoBehaviorStorage.MainMenuView);
+            _container.Resolve<ILobbyWindowsController>().Bind(monoBehaviorStorage.LobbyWindowsView);
+            lobbyPlayerInfo.Bind(monoBehaviorStorage.LobbyPlayerInfoView);
+            selectModeController.Bind(monoBehaviorStorage.SelectModeView);
+            searchGameController.Bind(monoBehaviorStorage.SerachGameView);
+            roomSelectorController.Bind(monoBehaviorStorage.RoomSelectorControllerView);
+            roomCreatorController.Bind(monoBehaviorStorage.RoomCreatorControllerView);
+            mapSelector.Bind(monoBehaviorStorage.MapSelectorControllerView);
+            settingsGeneralController.Bind(monoBehaviorStorage.SettingsGeneralView);
+            _container.Resolve<ISettingsControlsController<ELobbyWindowType>>().Bind(monoBehaviorStorage.SettingsControlsView);
+            _container.Resolve<ISettingsLanguageController>().Bind(monoBehaviorStorage.SettingsLanguageView);
+            settingsServerController.Bind(monoBehaviorStorage.SettingsServerView);
+            _container.Resolve<IShopBankController>().Bind(monoBehaviorStorage.ShopBankView);
+            _container.Resolve<IShopSkinsController>().Bind(monoBehaviorStorage.ShopSkinsView);
+            _container.Resolve<IPurchaseInProgressController>().Bind(monoBehaviorStorage.PurchaseInProgressView);
+            _container.Resolve<IRankWindowController>().Bind(monoBehaviorStorage.RankWindowView);
+
+            IAudioControllerBuilder audioControllerBuilder = _container.Resolve<IAudioControllerBuilder>();
+            audioControllerBuilder.Build();
+            _container.Resolve<IWindowControllerBuilder>().Build();
+            windowController.AddWindow(ELobbyWindowType.SearchGame, searchGameController);
+            windowController.CloseAllWindows();
+            windowController.ShowWindow(ELobbyWindowType.MainMenu);
+            windowController.ShowWindow(ELobbyWindowType.General);
+
+            _container.Resolve<IMainMenuControllerBuilder>().Build();
+            _container.Resolve<ISelectModeControllerBuilder>().Build();
+            IStartModeGameController startModeGameController = _container.Resolve<IStartModeGameController>();
+            selectModeController.SetOnStartGameCallback(gameMode =>
+            {
+                windowController.ShowWindow(ELobbyWindowType.SearchGame);
+                startModeGameController.StartGame(gameMode);
+            });
+            _container.Resolve<IRoomCreatorControllerBuilder>().Build();
+            _container.Resolve<INetworkLobbyBuilder>().Build();
+
+            lobbyPlayerInfo.SetNickname(sharedData.PlayerNickname);
+            lobbyPlayerInfo.SetDanger(sharedData.PlayerDangerPublic);
+            monoBehaviorStorage.DrawBalanceView.Initialize(_container.Resolve<ICurrencyStorage<ECurrencyType>>());
+            settingsGeneralController.Initialize();
+            mapSelector.Initialization();
+            roomSelectorController.Initialization();
+
+            UnityEventMediator.Register(autoConnector);
+            UnityEventMediator.Register(roomSelectorController);
+            UnityEventMediator.Register(settingsServerController);
+
+            _disposables.Add(mainMenuController);
+            _disposables.Add(lobbyPlayerInfo);
+            _disposables.Add(roomCreatorController);
+            _disposables.Add((IDisposable) audioControllerBuilder);
+            _disposables.Add(_container.Resolve<IShopBankController>());
+            _disposables.Add(_container.Resolve<IShopSkinsController>());
+        }
+
+        private void BindLobby()
+        {
+            _container.Bind<IWindowController<ELobbyWindowType>>().To<WindowControllerLobby<ELobbyWindowType>>().AsSingle();
+            _container.Bind<IWindowFSM<ELobbyWindowType>>().To<LobbyWindowFsm>().AsSingle();
+            _container.Bind<IStateController<ELobbyState>>().To<StateController<ELobbyState>>().AsSingle();
+            _container.Bind<I2DAudioController>().To<AudioController2D>().AsSingle();
+            _container.Bind<I3DAudioController>().To<AudioController3D>().AsSingle();
+            _container.Bind<IAudioController>().To<SimpleAudioController>().AsSingle();
+            _container.Bind<IMessageBox>().To<MessageBoxController>().AsSingle();
+            _container.Bind<IAutoConnector>().To<AutoConnector>().AsSingle();
+            _container.Bind<INicknameValidator>().To<NicknameValidator>().AsSingle();
+
+            _container.Bind<ILobbyWindowsController>().To<LobbyWindowsController>().AsSingle();
+            _container.Bind<IMainMenuController>().To<MainMenuController>().AsSingle();
+            _container.Bind<ILobbyPlayerInfo>().To<LobbyPlayerInfoController>().AsSingle();
+            _container.Bind<ISelectModeController>().To<SelectModeController>().AsSingle();
+            _container.Bind<IStartModeGameController>().To<StartModeGameController>().AsSingle();
+            _container.Bind<ISearchGameController>().To<SearchGameController>().AsSingle();
+            _container.Bind<IRoomSelectorController>().To<RoomSelectorController>().AsSingle();
+            _container.Bind<IRoomCreatorController>().To<RoomCreatorController>().AsSingle();
+            _container.Bind<IMapSelector>().To<MapSelectorController>().AsSingle();
+            _container.Bind<ISettingsGeneralController<ELobbyWindowType>>().To<SettingsGeneralController<ELobbyWindowType>>().AsSingle();
+            _container.Bind<ISettingsControlsController<ELobbyWindowType>>().To<SettingsControlsController<ELobbyWindowType>>().AsSingle();
+            _container.Bind<ISettingsLanguageController>().To<SettingsLanguageController>().AsSingle();
+            _container.Bind<ISettingsServerController>().To<SettingsServerController>().AsSingle();
+
+            _container.Bind<IAudioControllerBuilder>().To<AudioControllerBuilder>().AsSingle();
+            _container.Bind<IWindowControllerBuilder>().To<WindowControllerBuilder>().AsSingle();
+            _container.Bind<IMainMenuControllerBuilder>().To<MainMenuControllerBuilder>().AsSingle();
+            _container.Bind<ISelectModeControllerBuilder>().To<SelectModeControllerBuilder>().AsSingle();
+            _container.Bind<IRoomCreatorControllerBuilder>().To<RoomCreatorControllerBuilder>().AsSingle();
+            _container.Bind<INetworkLobbyBuilder>().To<NetworkLobbyBuilder>().AsSingle();
+        }
+
+        // The windows of "The Lobby scene, part 2" (issue 7), bound only so that WindowControllerBuilder registers them;
+        // their data, Initialization() and the lobby avatar (no implementation yet) come with issue 7.
+        private void BindLobbyPart2Windows()
+        {
+            _container.Bind<ILobbyAvatarController>().FromInstance(null);
+            _container.Bind<IItemAwardWindowController>().To<ItemAwardWindowController>().AsSingle();
+            _container.Bind<IShopIAPsDataProvider>().To<ShopIAPsDataProvider>().AsSingle();
+            _container.Bind<IShopBankController>().To<ShopBankController>().AsSingle();
+            _container.Bind<IShopSkinsController>().To<ShopSkinsController>().AsSingle();
+            _container.Bind<IPurchaseInProgressController>().To<PurchaseInProgressController>().AsSingle();
+            _container.Bind<IRankWindowController>().To<RankWindowController>().AsSingle();
+        }
+
+        // TEMPORARY: the shared services of issue 5 until branch `shared` binds them in SharedContainer; delete after that merge.
+        private void BindSharedServicesUntilSharedLands()
+        {
+            var mapInfoDataProvider = new MapInfoDataProvider(_container.Resolve<IUnityResourceProvider>());
+            mapInfoDataProvider.LoadData("Jsons/Maps");
+            _container.Bind<IMapInfoDataProvider>().FromInstance(mapInfoDataProvider);
+
+            var gameModeProvider = new GameModeProvider();
+            gameModeProvider.SetGameModeState(EGameMode.Survival, true);
+            gameModeProvider.SetGameModeState(EGameMode.Deathmatch, true);
+            gameModeProvider.SetGameModeState(EGameMode.Polygon, true);
+            _container.Bind<IGameModeProvider>().FromInstance(gameModeProvider);
+
+            _container.Bind<IPoolWrapper>().To<PoolWrapper>().AsSingle();
+            _container.Bind<IIconsDataProvider>().To<IconsDataProvider>().AsSingle();
+            _container.Bind<ILeagueDataProvider>().To<LeagueDataProvider>().AsSingle();
+            _container.Bind<IShopSkinsStorage>().To<ShopSkinsStorage>().AsSingle();
+            _container.Bind<ISkinsDataProvider>().FromInstance(null);
+            _container.Bind<IIAPController>().FromInstance(null);
+        }
+
+        public override void Dispose()
+        {
+            foreach (IDisposable disposable in _disposables)
+            {
+                disposable.Dispose();
+            }
+
+            base.Dispose();
         }
     }
 }

@@ -311,6 +311,23 @@ namespace UnityEngine
                 return string.Empty;
             }
 
+            if (type.IsArray && type.GetArrayRank() == 1 && IsSerializableEntry(type.GetElementType(), path, out var key))
+            {
+                var members = Enum.GetValues(key.FieldType);
+                var entries = Array.CreateInstance(type.GetElementType(), members.Length);
+                for (var i = 0; i < members.Length; i++)
+                {
+                    var entry = Activator.CreateInstance(type.GetElementType());
+                    key.SetValue(entry, members.GetValue(i));
+                    path.Add(entry.GetType());
+                    Fill(entry, Child(owner, members.GetValue(i).ToString()).gameObject, path);
+                    path.Remove(entry.GetType());
+                    entries.SetValue(entry, i);
+                }
+
+                return entries;
+            }
+
             if (type.IsArray && type.GetArrayRank() == 1)
             {
                 var element = MakeBlank(type.GetElementType(), name, owner, path);
@@ -377,6 +394,21 @@ namespace UnityEngine
             }
 
             return null;
+        }
+
+        /// <summary>A serializable project class keyed by one enum field (a tab bar's tab, a league's row): an array of
+        /// them holds one entry per enum member, its objects under a child named after the member.</summary>
+        private static bool IsSerializableEntry(Type type, HashSet<Type> path, out FieldInfo key)
+        {
+            key = null;
+            if (!type.IsClass || !IsProjectType(type) || !type.IsDefined(typeof(SerializableAttribute), false) || type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null || path.Contains(type))
+            {
+                return false;
+            }
+
+            var keys = type.GetFields(AllInstance).Where(f => f.FieldType.IsEnum && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))).ToList();
+            key = keys.Count == 1 ? keys[0] : null;
+            return key != null;
         }
 
         private static Transform Child(GameObject owner, string name)

@@ -1,9 +1,11 @@
-// Stand-in for UnityEngine.UI.Slider (Unity UI): a value kept between its bounds; a change fires onValueChanged.
+// Stand-in for UnityEngine.UI.Slider (Unity UI): a value kept between its bounds; a change fires onValueChanged;
+// a horizontal drag across its rect's width moves the value over its whole range.
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         public class SliderEvent : UnityEvent<float>
         {
@@ -28,6 +30,14 @@ namespace UnityEngine.UI
                     _value = clamped;
                     onValueChanged.Invoke(clamped);
                 }
+            }
+        }
+
+        public void OnDrag(PointerEventData eventData)
+        {
+            if (IsInteractable())
+            {
+                value += eventData.delta.x / ((RectTransform)transform).rect.width * (maxValue - minValue);
             }
         }
     }

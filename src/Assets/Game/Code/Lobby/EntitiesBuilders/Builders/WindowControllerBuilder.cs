@@ -10,6 +10,7 @@ using ShooterEngine.GameCore.Lobby.Leagues.RankWindow.Interfaces;
 using ShooterEngine.GameCore.Lobby.MainMenu.Interfaces;
 using ShooterEngine.GameCore.Lobby.PurchaseInProgress.Interfaces;
 using ShooterEngine.GameCore.Lobby.RoomCreator.Interfaces;
+using ShooterEngine.GameCore.Lobby.RoomSelector.Interfaces;
 using ShooterEngine.GameCore.Lobby.SelectMode.Interfaces;
 using Zenject;
 
@@ -29,6 +30,7 @@ namespace ShooterEngine.GameCore.Lobby.EntitiesBuilders.Builders
         public void Build()
         {
             _windowController.AddWindow(ELobbyWindowType.RoomCreatorWindow, _container.Resolve<IRoomCreatorController>());
+            _windowController.AddWindow(ELobbyWindowType.RoomSelectorWindow, _container.Resolve<IRoomSelectorController>());
             _windowController.AddWindow(ELobbyWindowType.SettingsLanguage, _container.Resolve<ISettingsLanguageController>());
             _windowController.AddWindow(ELobbyWindowType.SettingsServer, _container.Resolve<ISettingsServerController>());
             _windowController.AddWindow(ELobbyWindowType.MainMenu, _container.Resolve<IMainMenuController>());
