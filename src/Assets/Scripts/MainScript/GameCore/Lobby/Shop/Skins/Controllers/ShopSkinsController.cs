@@ -388,6 +388,8 @@ namespace ShooterEngine.GameCore.Lobby.Shop.Skins.Controllers
 
         private void OnLanguageChange()
         {
+            if (_skinViews == null) return;
+
             foreach (var skinView in _skinViews)
             {
                 skinView.Value.Retranslate();
