@@ -133,7 +133,7 @@ public static class PhotonNetwork
             return false;
         }
 
-        var name = roomName ?? Guid.NewGuid().ToString();
+        var name = string.IsNullOrEmpty(roomName) ? Guid.NewGuid().ToString() : roomName;
         var lobby = typedLobby ?? _lobby;
         Answer(() =>
         {
