@@ -1,0 +1,89 @@
+using System.IO;
+using System.Reflection;
+using Engine.Bootstrapper;
+using Engine.Extensions.SceneNavigation.Interfaces;
+using General.Enums;
+using ShooterEngine.GameCore.Shared;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityPlayer;
+
+namespace LobbyTests
+{
+    public class LobbyTests
+    {
+        private static void StartInLobby(string dataPath)
+        {
+            Player.Start(dataPath);
+            Player.Execute("wait 1");
+            Player.Execute("type _nicknameInputField Player42");
+            Player.Execute("click _loginButton");
+            Player.Execute("wait 2");
+            Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+        }
+
+        private static string NewDataPath() => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        [Fact]
+        public void SurvivalFromTheModeWindowMatchesIntoARoomAndLoadsTheGameScene()
+        {
+            StartInLobby(NewDataPath());
+
+            Player.Execute("click _battleGameButton");
+            Player.Execute("click SelectModeView/_survivalButton");
+            Player.Execute("wait 3");
+
+            Assert.Equal("Game", SceneManager.GetActiveScene().name);
+            Assert.Equal("Survival", PhotonNetwork.room.CustomProperties["C2"]);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void ARoomMadeInTheRoomCreatorIsListedInTheRoomSelectorAndJoined()
+        {
+            StartInLobby(NewDataPath());
+            Player.Execute("click RoomSelectorWindow/Button");
+            Player.Execute("click RoomSelectorControllerView/_createButton");
+            Player.Execute("click RoomCreatorControllerView/_survivalButton");
+            Player.Execute("type _roomNameInputField MyRoom");
+            Player.Execute("click _createRoomButton");
+            Player.Execute("wait 3");
+            Assert.Equal("Game", SceneManager.GetActiveScene().name);
+
+            // Back to the lobby the way the Game scene's exit (issue 8) will go.
+            var bootstrapper = Object.FindObjectOfType<Bootstrapper>();
+            var navigation = typeof(BootstrapperTemplate<Bootstrapper>).GetProperty("SceneNavigation", BindingFlags.Instance | BindingFlags.NonPublic);
+            ((ISceneNavigation<ESceneType>) navigation.GetValue(bootstrapper)).LoadScene(ESceneType.Lobby);
+            Player.Execute("wait 3");
+            Player.Execute("click RoomSelectorWindow/Button");
+
+            Assert.Contains("RoomRow/_roomNameText: \"MyRoom\"", Player.Screen());
+            Assert.Contains("RoomRow/_playerCountText: \"0/30\"", Player.Screen());
+            Player.Execute("click RoomRow/_joinButton");
+            Player.Execute("wait 3");
+
+            Assert.Equal("Game", SceneManager.GetActiveScene().name);
+            Assert.Equal("MyRoom", PhotonNetwork.room.Name);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void MusicVolumeAndLanguageSetInTheSettingsAreKeptAfterARestart()
+        {
+            var dataPath = NewDataPath();
+            StartInLobby(dataPath);
+            Player.Execute("click SettingsGeneralView/_openButton");
+            Player.Execute("drag _musicVolumeSlider -30 0");
+            Player.Execute("click SettingsLanguageView/_openButton");
+            Player.Execute("click _russianButton");
+            UnityHost.Quit();
+
+            StartInLobby(dataPath);
+
+            Assert.Equal(0.2f, new SharedDataLoader().Load().MusicVolume);
+            Assert.Contains("_musicVolumeSlider: 0.2", Player.Screen());
+            Assert.Contains("_playerDangerText: \"Уважение: 1000\"", Player.Screen());
+            Assert.Empty(UnityHost.Exceptions);
+        }
+    }
+}
