@@ -114,7 +114,5 @@ namespace UnityEngine
                 coroutine.Done = true;
             }
         }
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -7,11 +7,7 @@ namespace UnityEngine
     {
         public static void Log(object message) => UnityHost.Output?.Invoke(Convert.ToString(message));
 
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-
         public static void LogWarning(object message) => Log("WARNING: " + message);
-
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
 
         public static void LogError(object message) => Log("ERROR: " + message);
 

@@ -18,8 +18,6 @@ namespace UnityEngine
                 : new Dictionary<string, object>();
         }
 
-        public static bool HasKey(string key) => _values.ContainsKey(key);
-
         public static string GetString(string key) => GetString(key, string.Empty);
 
         public static string GetString(string key, string defaultValue) => _values.TryGetValue(key, out var value) && value is string s ? s : defaultValue;
@@ -28,25 +26,13 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue) => _values.TryGetValue(key, out var value) && value is long l ? (int)l : defaultValue;
 
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-
-        public static float GetFloat(string key, float defaultValue) => _values.TryGetValue(key, out var value) && value is double d ? (float)d : defaultValue;
-
         public static void SetString(string key, string value) => Set(key, value);
 
         public static void SetInt(string key, int value) => Set(key, (long)value);
 
-        public static void SetFloat(string key, float value) => Set(key, (double)value);
-
         public static void DeleteKey(string key)
         {
             _values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            _values.Clear();
             Save();
         }
 

@@ -12,8 +12,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-
-        public bool isLoaded => name == UnityHost.ActiveSceneName;
     }
 
     public static class SceneManager

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform Parent;
         internal List<Transform> Children = new List<Transform>();
@@ -112,22 +112,9 @@ namespace UnityEngine
             rotation = newRotation;
         }
 
-        public void Translate(Vector3 translation) => position += rotation * translation;
-
         public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
 
         public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle));
-
-        public void LookAt(Transform target) => LookAt(target.position);
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            var direction = worldPosition - position;
-            if (direction.sqrMagnitude > 0f)
-            {
-                rotation = Quaternion.LookRotation(direction);
-            }
-        }
 
         public int GetSiblingIndex() => Parent == null ? 0 : Parent.Children.IndexOf(this);
 
@@ -154,29 +141,6 @@ namespace UnityEngine
 
             return current;
         }
-
-        public void DetachChildren()
-        {
-            foreach (var child in Children.ToList())
-            {
-                child.SetParent(null);
-            }
-        }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (var t = this; t != null; t = t.Parent)
-            {
-                if (t == other)
-                {
-                    return true;
-                }
-            }
-
-            return false;
-        }
-
-        public IEnumerator GetEnumerator() => Children.ToList().GetEnumerator();
 
         internal IEnumerable<Transform> SelfAndDescendants()
         {
