@@ -16,6 +16,7 @@ namespace UnityEngine
         internal bool Done;
         internal object Waiting;
         internal float ResumeTime;
+        internal int StepFrame;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {

@@ -635,12 +635,13 @@ namespace UnityEngine
                 case AsyncOperation operation:
                     return operation.isDone;
                 default:
-                    return true;
+                    return Time.frameCount > coroutine.StepFrame;
             }
         }
 
         private static void Step(Coroutine coroutine)
         {
+            coroutine.StepFrame = Time.frameCount;
             while (!coroutine.Done)
             {
                 var top = coroutine.Stack.Peek();
