@@ -24,6 +24,7 @@ using Engine.PluginWrappers.SecurityData.Interfaces;
 using Engine.PluginWrappers.ShowVideo.Controllers;
 using Engine.PluginWrappers.ShowVideo.Interfaces;
 using General.Enums;
+using LitJson;
 using Lobby.Matchmaking.Implematations;
 using Network.Interfaces;
 using Network.PhotonCloud;
@@ -50,8 +51,7 @@ public class SharedContainer
 {
     private const string ConfigsPath = "Jsons/Configs";
     private const string ABTestsPath = "Jsons/ABTests";
-    private const string UnityAdsGameId = "BattleRoyaleShooter";
-    private const string SecurityDataPassword = "BattleRoyaleShooter";
+    private const string SettingsPath = "Jsons/Settings";
 
     private readonly IList<IApplicationQuitListener> _quitListeners = new List<IApplicationQuitListener>();
     private readonly IList<IApplicationPauseListener> _pauseListeners = new List<IApplicationPauseListener>();
@@ -70,6 +70,9 @@ public class SharedContainer
         var configsProvider = new ConfigsProvider<EConfigProperty>(Container.Resolve<IUnityResourceProvider>());
         configsProvider.LoadData(ConfigsPath);
         Container.Bind<IConfigsProvider<EConfigProperty>>().FromInstance(configsProvider);
+
+        var settings = JsonMapper.ToObject<Dictionary<string, string>>(
+            Container.Resolve<IUnityResourceProvider>().LoadAsset<TextAsset>(SettingsPath).text);
 
         SharedData sharedData = new SharedDataLoader().Load();
         Container.Bind<SharedData>().FromInstance(sharedData);
@@ -92,7 +95,7 @@ public class SharedContainer
         Container.Bind<ITranslator>().FromInstance(translator);
 
         BindNetwork();
-        BindPluginWrappers(unityApi, sharedData);
+        BindPluginWrappers(unityApi, sharedData, settings);
         BindABTests();
 
         Container.Bind<IMatchmakingRules>().To<EloMatchmakingRules>().AsSingle();
@@ -129,9 +132,9 @@ public class SharedContainer
         Container.Bind<INetworkObjectEventProvider>().FromInstance(objectCreator);
     }
 
-    private void BindPluginWrappers(IUnityAPI unityApi, SharedData sharedData)
+    private void BindPluginWrappers(IUnityAPI unityApi, SharedData sharedData, IDictionary<string, string> settings)
     {
-        var ads = new UnityAdsController(UnityAdsGameId);
+        var ads = new UnityAdsController(settings["UnityAdsGameId"]);
         ads.Initialize(null, unityApi, EAdsType.Interstitial | EAdsType.Rewarded);
         Container.Bind<IAds>().FromInstance(ads);
 
@@ -160,12 +163,12 @@ public class SharedContainer
         var externalConfigProvider = new ExternalConfigProvider(Container.Resolve<IExternalDataProvider>());
         externalConfigProvider.Initialization(new Dictionary<EConfigType, string>
                                               {
-                                                  { EConfigType.ABTests, EConfigType.ABTests.ToString() },
-                                                  { EConfigType.Offerwall, EConfigType.Offerwall.ToString() }
+                                                  { EConfigType.ABTests, settings["ABTestsFileId"] },
+                                                  { EConfigType.Offerwall, settings["OfferwallFileId"] }
                                               });
         Container.Bind<IExternalConfigProvider>().FromInstance(externalConfigProvider);
 
-        Container.Bind<IEncryptController>().FromInstance(new EncryptController(SecurityDataPassword));
+        Container.Bind<IEncryptController>().FromInstance(new EncryptController(settings["SecurityDataPassword"]));
         Container.Bind<ISecurityDataProvider>().To<SecurityDataProvider>().AsSingle();
     }
 
