@@ -6,6 +6,7 @@ using Engine.Extensions.CurrencyStorage.Interfaces;
 using Engine.Extensions.SceneNavigation.Controllers;
 using Engine.Extensions.SceneNavigation.Interfaces;
 using Engine.Extensions.Unity.Interfaces;
+using Engine.Extensions.Unity.UnityApi.Controllers;
 using Engine.Extensions.Unity.UnityApi.Interfaces;
 using Engine.Extensions.Unity.UnityResourceProviders.Controllers;
 using Engine.Extensions.Unity.UnityResourceProviders.Interfaces;
@@ -17,6 +18,9 @@ using Engine.PluginWrappers.Advertisings.UnityAdsSDK;
 using Engine.PluginWrappers.ExternalProvider.Controllers;
 using Engine.PluginWrappers.ExternalProvider.Enums;
 using Engine.PluginWrappers.ExternalProvider.Interfaces;
+using Engine.PluginWrappers.IAPs.Controllers;
+using Engine.PluginWrappers.IAPs.Interfaces;
+using Engine.PluginWrappers.IAPs.UnityIAP;
 using Engine.PluginWrappers.Localization.Controllers;
 using Engine.PluginWrappers.Localization.Interfaces;
 using Engine.PluginWrappers.SecurityData.Controllers;
@@ -31,19 +35,37 @@ using Network.PhotonCloud;
 using PluginWrappers.Analytics.Interface;
 using PluginWrappers.Analytics.UnityAnalytics;
 using Shared.Interfaces;
+using ShooterEngine.GameCore.Lobby.IconsDataProvider.Controllers;
+using ShooterEngine.GameCore.Lobby.IconsDataProvider.Interfaces;
+using ShooterEngine.GameCore.Lobby.Leagues.LeagueDataProvider.Implementations;
+using ShooterEngine.GameCore.Lobby.Leagues.LeagueDataProvider.Interfaces;
+using ShooterEngine.GameCore.Lobby.MapInfoDataProvider.Controllers;
+using ShooterEngine.GameCore.Lobby.MapInfoDataProvider.Interfaces;
 using ShooterEngine.GameCore.Lobby.Matchmaking.Interafeces;
+using ShooterEngine.GameCore.Lobby.Shop.Skins.Controllers;
+using ShooterEngine.GameCore.Lobby.Shop.Skins.Interfaces;
 using ShooterEngine.GameCore.Shared;
 using ShooterEngine.General.ABTests.Implementations;
 using ShooterEngine.General.ABTests.Interfaces;
 using ShooterEngine.General.AnalyticsEvents.Implementations;
 using ShooterEngine.General.AnalyticsEvents.Interfaces;
+using ShooterEngine.General.DailyTasks.General.Controllers;
+using ShooterEngine.General.DailyTasks.General.Interfaces;
 using ShooterEngine.General.Enums;
+using ShooterEngine.General.GameModeProvider.Controllers;
+using ShooterEngine.General.GameModeProvider.Interfaces;
 using ShooterEngine.General.GameStatistic.Controllers;
 using ShooterEngine.General.GameStatistic.Interfaces;
 using ShooterEngine.General.Offerwall.AppRuntime.Controllers;
 using ShooterEngine.General.Offerwall.AppRuntime.Interfaces;
+using ShooterEngine.General.Offerwall.Storage.Controllers;
+using ShooterEngine.General.Offerwall.Storage.Interfaces;
 using ShooterEngine.General.PlayerSettings.Controllers;
 using ShooterEngine.General.PlayerSettings.Interfaces;
+using ShooterEngine.General.Pool;
+using ShooterEngine.General.Pool.Interfaces;
+using ShooterEngine.General.SkinsDataProvider.Controllers;
+using ShooterEngine.General.SkinsDataProvider.Interfaces;
 using UnityEngine;
 using Zenject;
 
@@ -52,15 +74,27 @@ public class SharedContainer
     private const string ConfigsPath = "Jsons/Configs";
     private const string ABTestsPath = "Jsons/ABTests";
     private const string SettingsPath = "Jsons/Settings";
+    private const string SkinsPath = "Jsons/Skins";
+    private const string SKUPath = "Jsons/SKU";
+    private const string DailyTasksPath = "Jsons/DailyTasks";
+    private const string OfferwallPath = "Jsons/Offerwall";
+    private const string MapsPath = "Jsons/Maps";
+    private const string LeaguesPath = "Jsons/Leagues";
 
     private readonly IList<IApplicationQuitListener> _quitListeners = new List<IApplicationQuitListener>();
     private readonly IList<IApplicationPauseListener> _pauseListeners = new List<IApplicationPauseListener>();
+
+    private readonly IUnityAPI _sharedCoroutines;
 
     public DiContainer Container { get; }
 
     public SharedContainer(IUnityAPI unityApi)
     {
         Container = new DiContainer();
+
+        var coroutineHost = new GameObject("SharedCoroutineHost").AddComponent<SharedCoroutineHost>();
+        Object.DontDestroyOnLoad(coroutineHost.gameObject);
+        _sharedCoroutines = new UnityAPI(coroutineHost.StartCoroutine, coroutineHost.StopCoroutine, coroutineHost.StopAllCoroutines);
 
         Container.Bind<IUnityAPI>().FromInstance(unityApi);
         Container.Bind<ISceneNavigation<ESceneType>>().To<SceneNavigation<ESceneType>>().AsSingle();
@@ -97,11 +131,14 @@ public class SharedContainer
         BindNetwork();
         BindPluginWrappers(unityApi, sharedData, settings);
         BindABTests();
+        BindShop();
+        BindGameData();
 
         Container.Bind<IMatchmakingRules>().To<EloMatchmakingRules>().AsSingle();
 
-        Container.Bind<IPlayerSettingsDataProvider>().To<PlayerSettingsDataProvider>().AsSingle();
-        Container.Resolve<IPlayerSettingsDataProvider>().Load();
+        var playerSettings = new PlayerSettingsDataProvider(_sharedCoroutines);
+        playerSettings.Load();
+        Container.Bind<IPlayerSettingsDataProvider>().FromInstance(playerSettings);
 
         var appRuntime = new AppRuntimeController();
         appRuntime.Initialize();
@@ -157,7 +194,7 @@ public class SharedContainer
         textureStorage.Initialization();
         Container.Bind<IExternalStringStorage>().FromInstance(stringStorage);
         Container.Bind<IExternalTextureStorage>().FromInstance(textureStorage);
-        Container.Bind<IExternalDataLoader>().To<GoogleDriveDataLoader>().AsSingle();
+        Container.Bind<IExternalDataLoader>().FromInstance(new GoogleDriveDataLoader(_sharedCoroutines));
         Container.Bind<IExternalDataProvider>().To<ExternalDataProvider>().AsSingle();
 
         var externalConfigProvider = new ExternalConfigProvider(Container.Resolve<IExternalDataProvider>());
@@ -185,6 +222,50 @@ public class SharedContainer
         Container.Bind<IABTestLobbyShopFirstTab>().To<ABTestLobbyShopFirstTab>().AsSingle();
         Container.Resolve<IABTestLandingAreaTime>().Initialize();
         Container.Resolve<IABTestLobbyShopFirstTab>().Initialize();
+    }
+
+    private void BindShop()
+    {
+        Container.Bind<ISkinsDataProvider>().To<SkinsDataProvider>().AsSingle();
+        Container.Resolve<ISkinsDataProvider>().LoadData(SkinsPath);
+        Container.Bind<IShopSkinsStorage>().To<ShopSkinsStorage>().AsSingle();
+        Container.Resolve<IShopSkinsStorage>().Load();
+        Container.Bind<IIconsDataProvider>().To<IconsDataProvider>().AsSingle();
+
+        Container.Bind<ISKUDataProvider>().To<SKUDataProvider>().AsSingle();
+        Container.Resolve<ISKUDataProvider>().LoadData(SKUPath);
+        Container.Bind<IPurchaseController>().To<PurchaseController>().AsSingle();
+        var iapController = new UnityIAPController(Container.Resolve<IPurchaseController>());
+        iapController.Initialize(Container.Resolve<ISKUDataProvider>().GetAllSKU());
+        Container.Bind<IIAPController>().FromInstance(iapController);
+    }
+
+    private void BindGameData()
+    {
+        Container.Bind<IDailyTasksDataProvider>().To<DailyTasksDataProvider>().AsSingle();
+        Container.Bind<IDailyTasksProgressStorage>().To<DailyTasksProgressStorage>().AsSingle();
+        Container.Resolve<IDailyTasksDataProvider>().LoadData(DailyTasksPath);
+        Container.Resolve<IDailyTasksProgressStorage>().Initialization();
+
+        Container.Bind<IOfferwallStorage>().To<OfferwallStorage>().AsSingle();
+        Container.Bind<IOfferwallInternalDataProvider>().To<OfferwallInternalDataProvider>().AsSingle();
+        Container.Bind<IOfferwallExternalDataProvider>().To<OfferwallExternalDataProvider>().AsSingle();
+        Container.Resolve<IOfferwallStorage>().Initialization();
+        Container.Resolve<IOfferwallInternalDataProvider>().LoadData(OfferwallPath);
+        Container.Resolve<IOfferwallExternalDataProvider>().LoadData();
+
+        Container.Bind<IMapInfoDataProvider>().To<MapInfoDataProvider>().AsSingle();
+        Container.Resolve<IMapInfoDataProvider>().LoadData(MapsPath);
+        Container.Bind<ILeagueDataProvider>().To<LeagueDataProvider>().AsSingle();
+        Container.Resolve<ILeagueDataProvider>().LoadData(LeaguesPath);
+
+        var gameModeProvider = new GameModeProvider();
+        gameModeProvider.SetGameModeState(EGameMode.Survival, true);
+        gameModeProvider.SetGameModeState(EGameMode.Deathmatch, true);
+        gameModeProvider.SetGameModeState(EGameMode.Polygon, true);
+        Container.Bind<IGameModeProvider>().FromInstance(gameModeProvider);
+
+        Container.Bind<IPoolWrapper>().To<PoolWrapper>().AsSingle();
     }
 
     public void Inject(DiContainer container)
