@@ -6,24 +6,18 @@ using Engine.Extensions.CurrencyStorage.Interfaces;
 using Engine.Extensions.StateController.Controllers;
 using Engine.Extensions.StateController.Interfaces;
 using Engine.Extensions.Unity.UnityApi.Interfaces;
-using Engine.Extensions.Unity.UnityResourceProviders.Interfaces;
 using Engine.Extensions.WindowController.Controllers;
 using Engine.Extensions.WindowController.Interfaces;
 using Engine.Extensions.WindowFSM.Interfaces;
 using Engine.Infrastructure;
 using Engine.LBV.Controllers;
-using Engine.PluginWrappers.IAPs.Interfaces;
 using Infrastructures.MonoBehaviorStorages;
 using ShooterEngine.GameCore.Lobby;
 using ShooterEngine.GameCore.Lobby.EntitiesBuilders.Builders;
 using ShooterEngine.GameCore.Lobby.EntitiesBuilders.Interfaces;
 using ShooterEngine.GameCore.Lobby.Enums;
-using ShooterEngine.GameCore.Lobby.IconsDataProvider.Controllers;
-using ShooterEngine.GameCore.Lobby.IconsDataProvider.Interfaces;
 using ShooterEngine.GameCore.Lobby.ItemAwardWindow.Controllers;
 using ShooterEngine.GameCore.Lobby.ItemAwardWindow.Interfaces;
-using ShooterEngine.GameCore.Lobby.Leagues.LeagueDataProvider.Implementations;
-using ShooterEngine.GameCore.Lobby.Leagues.LeagueDataProvider.Interfaces;
 using ShooterEngine.GameCore.Lobby.Leagues.RankWindow.Controllers;
 using ShooterEngine.GameCore.Lobby.Leagues.RankWindow.Interfaces;
 using ShooterEngine.GameCore.Lobby.LobbyAvatarController.Interfaces;
@@ -31,8 +25,6 @@ using ShooterEngine.GameCore.Lobby.LobbyWindows.Controllers;
 using ShooterEngine.GameCore.Lobby.LobbyWindows.Interfaces;
 using ShooterEngine.GameCore.Lobby.MainMenu.Controllers;
 using ShooterEngine.GameCore.Lobby.MainMenu.Interfaces;
-using ShooterEngine.GameCore.Lobby.MapInfoDataProvider.Controllers;
-using ShooterEngine.GameCore.Lobby.MapInfoDataProvider.Interfaces;
 using ShooterEngine.GameCore.Lobby.MapSelector.Controllers;
 using ShooterEngine.GameCore.Lobby.MapSelector.Interfaces;
 using ShooterEngine.GameCore.Lobby.PlayerInfo.Controllers;
@@ -59,15 +51,10 @@ using ShooterEngine.GameCore.Shared;
 using ShooterEngine.General.AutoConnector.Controllers;
 using ShooterEngine.General.AutoConnector.Interfaces;
 using ShooterEngine.General.Enums;
-using ShooterEngine.General.GameModeProvider.Controllers;
-using ShooterEngine.General.GameModeProvider.Interfaces;
 using ShooterEngine.General.MessageBox.Controllers;
 using ShooterEngine.General.MessageBox.Interfaces;
-using ShooterEngine.General.Pool;
-using ShooterEngine.General.Pool.Interfaces;
 using ShooterEngine.General.SettingsWindow.Controllers;
 using ShooterEngine.General.SettingsWindow.Interfaces;
-using ShooterEngine.General.SkinsDataProvider.Interfaces;
 using ShooterEngine.General.WindowFSM.Controllers;
 using Zenject;
 using Object = UnityEngine.Object;
@@ -92,7 +79,6 @@ namespace Infrastructures
         {
             LobbyMonoBehaviorStorage monoBehaviorStorage = Object.FindObjectOfType<LobbyMonoBehaviorStorage>();
 
-            BindSharedServicesUntilSharedLands();
             BindLobby();
             BindLobbyPart2Windows();
 
@@ -213,27 +199,6 @@ namespace Infrastructures
             _container.Bind<IShopSkinsController>().To<ShopSkinsController>().AsSingle();
             _container.Bind<IPurchaseInProgressController>().To<PurchaseInProgressController>().AsSingle();
             _container.Bind<IRankWindowController>().To<RankWindowController>().AsSingle();
-        }
-
-        // TEMPORARY: the shared services of issue 5 until branch `shared` binds them in SharedContainer; delete after that merge.
-        private void BindSharedServicesUntilSharedLands()
-        {
-            var mapInfoDataProvider = new MapInfoDataProvider(_container.Resolve<IUnityResourceProvider>());
-            mapInfoDataProvider.LoadData("Jsons/Maps");
-            _container.Bind<IMapInfoDataProvider>().FromInstance(mapInfoDataProvider);
-
-            var gameModeProvider = new GameModeProvider();
-            gameModeProvider.SetGameModeState(EGameMode.Survival, true);
-            gameModeProvider.SetGameModeState(EGameMode.Deathmatch, true);
-            gameModeProvider.SetGameModeState(EGameMode.Polygon, true);
-            _container.Bind<IGameModeProvider>().FromInstance(gameModeProvider);
-
-            _container.Bind<IPoolWrapper>().To<PoolWrapper>().AsSingle();
-            _container.Bind<IIconsDataProvider>().To<IconsDataProvider>().AsSingle();
-            _container.Bind<ILeagueDataProvider>().To<LeagueDataProvider>().AsSingle();
-            _container.Bind<IShopSkinsStorage>().To<ShopSkinsStorage>().AsSingle();
-            _container.Bind<ISkinsDataProvider>().FromInstance(null);
-            _container.Bind<IIAPController>().FromInstance(null);
         }
 
         public override void Dispose()
