@@ -11,7 +11,9 @@ using Engine.Extensions.WindowController.Interfaces;
 using Engine.Extensions.WindowFSM.Interfaces;
 using Engine.Infrastructure;
 using Engine.LBV.Controllers;
+using Engine.PluginWrappers.Advertisings.Interfaces;
 using Infrastructures.MonoBehaviorStorages;
+using Network.Interfaces;
 using ShooterEngine.GameCore.Lobby;
 using ShooterEngine.GameCore.Lobby.EntitiesBuilders.Builders;
 using ShooterEngine.GameCore.Lobby.EntitiesBuilders.Interfaces;
@@ -208,6 +210,8 @@ namespace Infrastructures
                 disposable.Dispose();
             }
 
+            _container.Resolve<INetworkDiconnectObserver>().SetDisconnectCallback(null);
+            _container.Resolve<IAds>().SetOnShowAd(null);
             base.Dispose();
         }
     }
