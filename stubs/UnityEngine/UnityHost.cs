@@ -396,8 +396,8 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>A serializable project class keyed by one enum field (a tab bar's tab, a league's row): an array of
-        /// them holds one entry per enum member, its objects under a child named after the member.</summary>
+        /// <summary>A serializable project class keyed by one enum field (a tab bar's tab, a league's row) whose objects can
+        /// all be made: an array of them holds one entry per enum member, its objects under a child named after the member.</summary>
         private static bool IsSerializableEntry(Type type, HashSet<Type> path, out FieldInfo key)
         {
             key = null;
@@ -406,8 +406,9 @@ namespace UnityEngine
                 return false;
             }
 
-            var keys = type.GetFields(AllInstance).Where(f => f.FieldType.IsEnum && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))).ToList();
-            key = keys.Count == 1 ? keys[0] : null;
+            var fields = type.GetFields(AllInstance).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField), false)).ToList();
+            var keys = fields.Where(f => f.FieldType.IsEnum).ToList();
+            key = keys.Count == 1 && fields.All(f => !typeof(Object).IsAssignableFrom(f.FieldType) || !f.FieldType.IsAbstract) ? keys[0] : null;
             return key != null;
         }
 
