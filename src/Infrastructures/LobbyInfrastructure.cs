@@ -22,7 +22,10 @@ using ShooterEngine.GameCore.Lobby.ItemAwardWindow.Controllers;
 using ShooterEngine.GameCore.Lobby.ItemAwardWindow.Interfaces;
 using ShooterEngine.GameCore.Lobby.Leagues.RankWindow.Controllers;
 using ShooterEngine.GameCore.Lobby.Leagues.RankWindow.Interfaces;
+using ShooterEngine.GameCore.Lobby.LobbyAvatarController.Controllers;
 using ShooterEngine.GameCore.Lobby.LobbyAvatarController.Interfaces;
+using ShooterEngine.GameCore.Lobby.LobbyAvatarInputController.Controllers;
+using ShooterEngine.GameCore.Lobby.LobbyAvatarInputController.Interfaces;
 using ShooterEngine.GameCore.Lobby.LobbyWindows.Controllers;
 using ShooterEngine.GameCore.Lobby.LobbyWindows.Interfaces;
 using ShooterEngine.GameCore.Lobby.MainMenu.Controllers;
@@ -52,9 +55,15 @@ using ShooterEngine.GameCore.Login.Interfaces;
 using ShooterEngine.GameCore.Shared;
 using ShooterEngine.General.AutoConnector.Controllers;
 using ShooterEngine.General.AutoConnector.Interfaces;
+using ShooterEngine.General.ABTests.Implementations;
+using ShooterEngine.General.ABTests.Interfaces;
+using ShooterEngine.General.DailyTasks.Lobby.Controllers;
+using ShooterEngine.General.DailyTasks.Lobby.Interfaces;
 using ShooterEngine.General.Enums;
 using ShooterEngine.General.MessageBox.Controllers;
 using ShooterEngine.General.MessageBox.Interfaces;
+using ShooterEngine.General.Offerwall.Common.Controllers;
+using ShooterEngine.General.Offerwall.Common.Interfaces;
 using ShooterEngine.General.SettingsWindow.Controllers;
 using ShooterEngine.General.SettingsWindow.Interfaces;
 using ShooterEngine.General.WindowFSM.Controllers;
@@ -67,6 +76,7 @@ namespace Infrastructures
     {
         private const string LobbySoundsPath = "Sounds/Lobby";
         private const int LobbyAudioSourcesCount = 10;
+        private const string BankPath = "Jsons/Bank";
 
         private readonly DiContainer _container;
         private readonly IList<IDisposable> _disposables = new List<IDisposable>();
@@ -82,7 +92,7 @@ namespace Infrastructures
             LobbyMonoBehaviorStorage monoBehaviorStorage = Object.FindObjectOfType<LobbyMonoBehaviorStorage>();
 
             BindLobby();
-            BindLobbyPart2Windows();
+            BindShopsAndAwards();
 
             IAudioController audioController = _container.Resolve<IAudioController>();
             audioController.Initialize2DAudio(LobbySoundsPath, LobbyAudioSourcesCount);
@@ -117,6 +127,12 @@ namespace Infrastructures
             _container.Resolve<IShopSkinsController>().Bind(monoBehaviorStorage.ShopSkinsView);
             _container.Resolve<IPurchaseInProgressController>().Bind(monoBehaviorStorage.PurchaseInProgressView);
             _container.Resolve<IRankWindowController>().Bind(monoBehaviorStorage.RankWindowView);
+            _container.Resolve<IItemAwardWindowController>().Bind(monoBehaviorStorage.ItemAwardWindowView);
+            _container.Resolve<ILobbyAvatarInputController>().Bind(monoBehaviorStorage.LobbyAvatarInputView);
+            _container.Resolve<IDailyTasksWindowController>().Bind(monoBehaviorStorage.DailyTasksWindowView);
+            _container.Resolve<IDailyTaskSkipMessage>().Bind(monoBehaviorStorage.DailyTaskSkipMessageView);
+            _container.Resolve<IOfferwallInfoController>().Bind(monoBehaviorStorage.OfferwallInfoLobbyView);
+            _container.Resolve<IOfferwallWindowController>().Bind(monoBehaviorStorage.OfferwallWindowView);
 
             IAudioControllerBuilder audioControllerBuilder = _container.Resolve<IAudioControllerBuilder>();
             audioControllerBuilder.Build();
@@ -143,6 +159,7 @@ namespace Infrastructures
             settingsGeneralController.Initialize();
             mapSelector.Initialization();
             roomSelectorController.Initialization();
+            InitializeShopsAndAwards();
 
             UnityEventMediator.Register(autoConnector);
             UnityEventMediator.Register(roomSelectorController);
@@ -190,17 +207,47 @@ namespace Infrastructures
             _container.Bind<INetworkLobbyBuilder>().To<NetworkLobbyBuilder>().AsSingle();
         }
 
-        // The windows of "The Lobby scene, part 2" (issue 7), bound only so that WindowControllerBuilder registers them;
-        // their data, Initialization() and the lobby avatar (no implementation yet) come with issue 7.
-        private void BindLobbyPart2Windows()
+        private void BindShopsAndAwards()
         {
-            _container.Bind<ILobbyAvatarController>().FromInstance(null);
+            _container.Bind<ILobbyAvatarInputController>().To<LobbyAvatarInputController>().AsSingle();
+            _container.Bind<ILobbyAvatarController>().To<LobbyAvatarController>().AsSingle();
             _container.Bind<IItemAwardWindowController>().To<ItemAwardWindowController>().AsSingle();
             _container.Bind<IShopIAPsDataProvider>().To<ShopIAPsDataProvider>().AsSingle();
             _container.Bind<IShopBankController>().To<ShopBankController>().AsSingle();
             _container.Bind<IShopSkinsController>().To<ShopSkinsController>().AsSingle();
             _container.Bind<IPurchaseInProgressController>().To<PurchaseInProgressController>().AsSingle();
             _container.Bind<IRankWindowController>().To<RankWindowController>().AsSingle();
+            _container.Bind<IDailyTaskAwardBehavior>().To<DailyTaskAwardBehavior>().AsSingle();
+            _container.Bind<IDailyTaskSkipMessage>().To<DailyTaskSkipMessageController>().AsSingle();
+            _container.Bind<IDailyTasksWindowController>().To<DailyTasksWindowController>().AsSingle();
+            _container.Bind<IOfferwallInfoController>().To<OfferwallInfoControllerLobby>().AsSingle();
+            _container.Bind<IOfferwallWindowController>().To<OfferwallWindowController>().AsSingle();
+            _container.Bind<IOfferwallController>().To<OfferwallController>().AsSingle();
+            _container.Bind<IABTestLobbyShopFirstLots>().To<ABTestLobbyShopFirstLots>().AsSingle();
+            _container.Bind<IABTestLobbyShopOneAdLot>().To<ABTestLobbyShopOneAdLot>().AsSingle();
+        }
+
+        private void InitializeShopsAndAwards()
+        {
+            IDailyTasksWindowController dailyTasksWindowController = _container.Resolve<IDailyTasksWindowController>();
+            IOfferwallInfoController offerwallInfoController = _container.Resolve<IOfferwallInfoController>();
+
+            _container.Resolve<IShopIAPsDataProvider>().LoadData(BankPath);
+            _container.Resolve<IShopBankController>().Initialization();
+            _container.Resolve<IShopSkinsController>().Initialization();
+            _container.Resolve<IABTestLobbyShopFirstLots>().Initialize();
+            _container.Resolve<IABTestLobbyShopOneAdLot>().Initialize();
+            _container.Resolve<IRankWindowController>().Initialize();
+            dailyTasksWindowController.Initialization();
+            offerwallInfoController.HideButton();
+            _container.Resolve<IOfferwallController>().Initialization();
+
+            UnityEventMediator.Register(dailyTasksWindowController);
+            _disposables.Add(dailyTasksWindowController);
+            _disposables.Add(_container.Resolve<IDailyTaskSkipMessage>());
+            _disposables.Add(offerwallInfoController);
+            _disposables.Add((IDisposable) _container.Resolve<IOfferwallWindowController>());
+            _disposables.Add((IDisposable) _container.Resolve<IItemAwardWindowController>());
         }
 
         public override void Dispose()

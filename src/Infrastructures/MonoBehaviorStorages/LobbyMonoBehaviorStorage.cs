@@ -1,5 +1,7 @@
 using ShooterEngine.GameCore.Lobby.CurrencyShop.Views;
+using ShooterEngine.GameCore.Lobby.ItemAwardWindow.Views;
 using ShooterEngine.GameCore.Lobby.Leagues.RankWindow.View;
+using ShooterEngine.GameCore.Lobby.LobbyAvatarInputController.Views;
 using ShooterEngine.GameCore.Lobby.LobbyWindows.Views;
 using ShooterEngine.GameCore.Lobby.MainMenu.Views;
 using ShooterEngine.GameCore.Lobby.MapSelector.Views;
@@ -11,7 +13,9 @@ using ShooterEngine.GameCore.Lobby.SearchGame.Views;
 using ShooterEngine.GameCore.Lobby.SelectMode.Views;
 using ShooterEngine.GameCore.Lobby.Shop.Bank.Views;
 using ShooterEngine.GameCore.Lobby.Shop.Skins.Views;
+using ShooterEngine.General.DailyTasks.Lobby.Views;
 using ShooterEngine.General.MessageBox.Views;
+using ShooterEngine.General.Offerwall.Common.Views;
 using ShooterEngine.General.SettingsWindow.Views;
 using UnityEngine;
 
@@ -37,5 +41,11 @@ namespace Infrastructures.MonoBehaviorStorages
         public ShopSkinsView ShopSkinsView;
         public PurchaseInProgressView PurchaseInProgressView;
         public RankWindowView RankWindowView;
+        public ItemAwardWindowView ItemAwardWindowView;
+        public LobbyAvatarInputView LobbyAvatarInputView;
+        public DailyTasksWindowView DailyTasksWindowView;
+        public DailyTaskSkipMessageView DailyTaskSkipMessageView;
+        public OfferwallInfoLobbyView OfferwallInfoLobbyView;
+        public OfferwallWindowView OfferwallWindowView;
     }
 }
