@@ -239,6 +239,9 @@ namespace Infrastructures
             _container.Resolve<IABTestLobbyShopOneAdLot>().Initialize();
             _container.Resolve<IRankWindowController>().Initialize();
             dailyTasksWindowController.Initialization();
+            _container.Resolve<IItemAwardWindowController>().Close();
+            _container.Resolve<IDailyTaskSkipMessage>().Close();
+            _container.Resolve<IOfferwallWindowController>().Close();
             offerwallInfoController.HideButton();
             _container.Resolve<IOfferwallController>().Initialization();
 
