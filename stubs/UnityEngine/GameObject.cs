@@ -11,6 +11,7 @@ namespace UnityEngine
         internal string SceneName;
         internal bool IsAsset;
         internal bool IsPlaceholder;
+        internal bool IsPrefab;
         internal bool ActiveSelfInternal = true;
 
         public GameObject() : this("New Game Object") { }

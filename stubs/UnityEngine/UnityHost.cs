@@ -414,16 +414,17 @@ namespace UnityEngine
 
         private static Transform Child(GameObject owner, string name)
         {
-            var child = new GameObject(name, owner.IsAsset) { IsPlaceholder = true };
+            var child = new GameObject(name, owner.IsAsset) { IsPlaceholder = true, IsPrefab = owner.IsPrefab };
             child.transform.SetParent(owner.transform, false);
             return child.transform;
         }
 
-        internal static GameObject CreatePrefabPlaceholder(string name) => new GameObject(name, true) { IsPlaceholder = true };
+        internal static GameObject CreatePrefabPlaceholder(string name) => new GameObject(name, true) { IsPlaceholder = true, IsPrefab = true };
 
         internal static Component AddPlaceholderComponent(GameObject go, Type type)
         {
-            return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract ? AddComponent(go, type, new HashSet<Type>()) : null;
+            var asked = typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && (go.IsPrefab || (IsProjectType(type) && typeof(MonoBehaviour).IsAssignableFrom(type)));
+            return asked ? AddComponent(go, type, new HashSet<Type>()) : null;
         }
 
         #endregion
@@ -440,6 +441,7 @@ namespace UnityEngine
                 var clone = new GameObject(original == source ? original.name + "(Clone)" : original.name, true)
                 {
                     IsPlaceholder = original.IsPlaceholder,
+                    IsPrefab = original.IsPrefab,
                     ActiveSelfInternal = original.ActiveSelfInternal,
                     layer = original.layer,
                     tag = original.tag
