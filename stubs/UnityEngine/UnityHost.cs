@@ -314,7 +314,7 @@ namespace UnityEngine
             if (type.IsArray && type.GetArrayRank() == 1)
             {
                 var element = MakeBlank(type.GetElementType(), name, owner, path);
-                var array = Array.CreateInstance(type.GetElementType(), element != null && typeof(Object).IsAssignableFrom(type.GetElementType()) ? 1 : 0);
+                var array = Array.CreateInstance(type.GetElementType(), element != null ? 1 : 0);
                 if (array.Length == 1)
                 {
                     array.SetValue(element, 0);
