@@ -3,23 +3,35 @@ using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo.Enums;
 using ShooterEngine.GameCore.Game.Common.Interfaces;
 using ShooterEngine.GameCore.Game.Polygon.SpawnPoints.Enums;
+using ShooterEngine.GameCore.Game.Common.EntitiesBuilders.Interfaces;
+using ShooterEngine.GameCore.Game.Common.GameRound.Interfaces;
+using ShooterEngine.GameCore.Game.Common.SpawnPoints.Interfaces;
+using ShooterEngine.General.Enums;
 using Zenject;
 
 namespace GameCore.Game.Polygon
 {
     public class GameModeStatePolygon : IGameModeState
     {
+        private readonly DiContainer _container;
+        private IGameRoundController _gameRoundController;
+
         public GameModeStatePolygon(DiContainer container, IView<EPlayerInfoLogicUnit> playerInfoView,
             IView<ESpawnPointProviderPolygonLogicUnit> pointProviderPolygonView)
         {
+            _container = container;
         }
 
         public void Initialize(IPlayer localPlayer)
         {
+            _gameRoundController = _container.Resolve<IGameRoundController>();
+            _gameRoundController.Initialize(EGameMode.Polygon);
+            _container.Resolve<IWalkingCameraBuilder>().Build(localPlayer, _container.Resolve<ISpawnPointProviderPlayer>().GetRandomSpawnPoint());
         }
 
         public void CustomUpdate(float deltaTime)
         {
+            _gameRoundController.CustomUpdate(deltaTime);
         }
 
         public void Dispose()

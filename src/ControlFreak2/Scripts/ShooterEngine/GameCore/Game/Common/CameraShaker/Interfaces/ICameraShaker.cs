@@ -1,6 +1,9 @@
+using Engine.LBV.Interfaces;
+using ShooterEngine.GameCore.Game.Common.CameraShaker.Enums;
+
 namespace ShooterEngine.GameCore.Game.Common.CameraShaker.Interfaces
 {
-    public interface ICameraShaker
+    public interface ICameraShaker : ILogic<ECameraShakerLogicUnit>
     {
     }
 }
