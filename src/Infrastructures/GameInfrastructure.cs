@@ -140,6 +140,7 @@ namespace Infrastructures
         private const string WeaponsPath = "Jsons/Weapons";
         private const string AmmoPath = "Jsons/Ammo";
         private const string UiLayoutFolderPath = "Jsons/UiLayout/";
+        private const string BulletsParentName = "_BulletsParent";
         private const string HudObjectName = "HUD";
         private const string SpawnPointsParentName = "_spawnPointsParent";
         private const float FloorSize = 1000f;
@@ -205,6 +206,7 @@ namespace Infrastructures
             FurnishBlankBulletPrefabs(_container.Resolve<IWeaponDataProvider>().GetAllWeaponDatas());
             _container.Resolve<IAmmoDataProvider>().LoadData(AmmoPath);
             _container.Resolve<IUiLayoutDataProvider>().LoadData(UiLayoutFolderPath);
+            _container.Resolve<IGameObjectParentStorage>().CreateGameObject(BulletsParentName);
             _container.Resolve<ISpawnPointProviderPlayer>().Initialize();
             _container.Resolve<ISpawnPointProviderWalkingCamera>().Initialize();
             _container.Resolve<IGameTimeProvider>().Initialize();
@@ -291,6 +293,12 @@ namespace Infrastructures
                 var floor = new GameObject("Floor", typeof(BoxCollider));
                 floor.transform.localScale = new Vector3(FloorSize, 1f, FloorSize);
                 floor.transform.position = Vector3.down / 2f;
+            }
+
+            if (storage.MapNorthEast == storage.MapSouthWest)
+            {
+                storage.MapNorthEast = new Vector3(FloorSize, 0f, FloorSize) / 2f;
+                storage.MapSouthWest = -storage.MapNorthEast;
             }
         }
 
