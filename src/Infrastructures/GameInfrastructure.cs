@@ -11,6 +11,7 @@ using Engine.Extensions.WindowController.Interfaces;
 using Engine.Extensions.WindowFSM.Interfaces;
 using Engine.Infrastructure;
 using Engine.LBV.Controllers;
+using Engine.PluginWrappers.Advertisings.Interfaces;
 using GameCore.Game.Common.CameraControllerSwitcher.Controllers;
 using GameCore.Game.Common.Characters.Enums;
 using GameCore.Game.Common.CameraControllerSwitcher.Controllers.Builders;
@@ -244,6 +245,21 @@ namespace Infrastructures
             gameSceneLogic.OnExit += () => sceneNavigation.LoadScene(restartGameDataController.HasData ? ESceneType.Loading : ESceneType.Lobby);
             _container.Resolve<INetworkDiconnectObserver>().SetDisconnectCallback(_container.Resolve<IDisconnectEventBuilder>().Disconnect);
 
+            foreach (object disposable in new object[]
+                                          {
+                                              _container.Resolve<IAudioControllerBuilder>(), _container.Resolve<IUiLayoutDataProviderBuilder>(),
+                                              _container.Resolve<IWeaponSelectorBuilder>(), _container.Resolve<IBattleResultsBuilder>(),
+                                              _container.Resolve<IPlayerKillsAndDeathsSaver>(), _container.Resolve<IDisconnectEventBuilder>(),
+                                              _container.Resolve<IGameEventsBinder>(), _container.Resolve<ICameraControllerSwitcherBuilder>(),
+                                              _container.Resolve<IInputBuilder>(), _container.Resolve<IWindowFSM<EGameWindowType>>(),
+                                              gameRoundController, gameRoundLandingAreaController, _container.Resolve<IGameTimeProvider>(),
+                                              radar, fullScreenMap, _container.Resolve<IDecalController>(), _container.Resolve<IPlayersTableController>(),
+                                              _container.Resolve<ICharacterEvents>(), _container.Resolve<ICharactersStorage>(), inputController
+                                          })
+            {
+                _disposables.Add((IDisposable) disposable);
+            }
+
             UnityEventMediator.Register(_container.Resolve<IWindowFSM<EGameWindowType>>() as Engine.Extensions.Unity.Interfaces.IUpdatable);
             UnityEventMediator.Register((Engine.Extensions.Unity.Interfaces.IUpdatable) _container.Resolve<IScreenFadeController>());
             UnityEventMediator.Register(_container.Resolve<IWalkingCamera>());
@@ -459,6 +475,8 @@ namespace Infrastructures
                 disposable.Dispose();
             }
 
+            _container.Resolve<INetworkDiconnectObserver>().SetDisconnectCallback(null);
+            _container.Resolve<IAds>().SetOnShowAd(null);
             base.Dispose();
         }
     }
