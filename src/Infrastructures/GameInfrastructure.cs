@@ -201,6 +201,7 @@ namespace Infrastructures
             _container.Resolve<IGameEventsInfoController>().Bind(monoBehaviorStorage.GameEventsInfoView);
             _container.Resolve<IDecalController>().Bind(monoBehaviorStorage.DecalControllerView);
             _container.Resolve<ICameraShaker>().Bind(monoBehaviorStorage.CameraShakerView);
+            _container.Resolve<ISettingsGeneralController<EGameWindowType>>().Bind(monoBehaviorStorage.SettingsGeneralView);
             _container.Resolve<ISettingsControlsController<EGameWindowType>>().Bind(monoBehaviorStorage.SettingsControlsView);
 
             _container.Resolve<IWeaponDataProvider>().LoadData(WeaponsPath);
@@ -216,6 +217,7 @@ namespace Infrastructures
             _container.Resolve<IGameEventsBinder>().BindEvents();
             _container.Resolve<IGameEventsInfoController>().LoadGameEventIcons();
             _container.Resolve<ICrosshairHitController>().Inititalize();
+            _container.Resolve<ISettingsGeneralController<EGameWindowType>>().Initialize();
 
             _container.Resolve<IAudioControllerBuilder>().Build();
             _container.Resolve<IWindowControllerBuilder>().Build();

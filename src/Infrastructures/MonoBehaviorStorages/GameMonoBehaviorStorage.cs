@@ -44,6 +44,7 @@ namespace Infrastructures.MonoBehaviorStorages
         public RadarView RadarView;
         public Vector3 MapNorthEast;
         public Vector3 MapSouthWest;
+        public SettingsGeneralView SettingsGeneralView;
         public SettingsControlsView SettingsControlsView;
 
         public WalkingCameraView WalkingCameraView;
