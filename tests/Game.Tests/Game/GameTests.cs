@@ -1,0 +1,92 @@
+using System.IO;
+using System.Reflection;
+using Engine.Bootstrapper;
+using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces.Builders;
+using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces.Factories;
+using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
+using ShooterEngine.GameCore.Shared;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityPlayer;
+using Zenject;
+
+namespace GameTests
+{
+    public class GameTests
+    {
+        private static void StartDeathmatch()
+        {
+            Player.Start(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            Player.Execute("wait 1");
+            Player.Execute("type _nicknameInputField Player42");
+            Player.Execute("click _loginButton");
+            Player.Execute("wait 2");
+            Player.Execute("click _battleGameButton");
+            Player.Execute("click SelectModeView/_deathmatchButton");
+            Player.Execute("wait 8");
+            Assert.Equal("Game", SceneManager.GetActiveScene().name);
+        }
+
+        private static DiContainer GameContainer()
+        {
+            object infrastructure = typeof(BootstrapperTemplate<Bootstrapper>)
+                                    .GetProperty("CurrentInfrastructure", BindingFlags.Instance | BindingFlags.NonPublic)
+                                    .GetValue(Object.FindObjectOfType<Bootstrapper>());
+            return (DiContainer) infrastructure.GetType().GetField("_container", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(infrastructure);
+        }
+
+        [Fact]
+        public void ThePlayerSpawnsWithTheStartRifleShootsAndReloads()
+        {
+            StartDeathmatch();
+            Assert.NotNull(GameObject.Find("Player_Player42_LOCAL"));
+            Assert.Contains("_currentWeaponBulletCountText: \"30/∞\"", Player.Screen());
+
+            Player.Execute("press _shotButton");
+            Player.Execute("wait 0.05");
+            Player.Execute("release _shotButton");
+            Assert.Contains("_currentWeaponBulletCountText: \"29/∞\"", Player.Screen());
+
+            Player.Execute("click _reloadButton");
+            Player.Execute("wait 2.1");
+            Assert.Contains("_currentWeaponBulletCountText: \"30/∞\"", Player.Screen());
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void AShotThatHitsACharacterLowersItsHealthByTheWeaponsDamage()
+        {
+            StartDeathmatch();
+            DiContainer container = GameContainer();
+            var player = (IPlayer) container.Resolve<ICharactersStorage>().GetLocalCharacter();
+            Vector3 target = player.AvatarTransformPoints.transform.position;
+
+            GameObject enemyView = container.Resolve<IPlayerViewsFactory>().CreateLocalViewGameObject(container.Resolve<SharedData>().SkinName);
+            new GameObject("Model", typeof(SkinnedMeshRenderer)).transform.SetParent(enemyView.transform);
+            IPlayer enemy = container.Resolve<IPlayerBuilder>().BuildRemotePlayer("Enemy", enemyView);
+            enemy.WeaponsContainer.SetCurrentWeapon(container.Resolve<IInventoryItemFactory>().CreateWeapon(enemy, "Rifle"));
+            enemyView.transform.position = target + Vector3.forward * 5f;
+
+            enemyView.GetComponent<PhotonView>().RPC("OnWeaponShot", PhotonTargets.All, enemyView.transform.position, Vector3.back, PhotonNetwork.time);
+
+            Assert.Equal(100 - enemy.WeaponsContainer.CurrentWeapon.WeaponData.Damage, player.Model.Hp);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void TheExitButtonLeavesTheMatchForTheLobby()
+        {
+            StartDeathmatch();
+
+            Player.Execute("click _exitButton");
+            Assert.Contains("_messageText: \"Leave the battle?\"", Player.Screen());
+            Player.Execute("click MessageBoxControllerView/_actionButton");
+            Player.Execute("wait 2");
+
+            Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+    }
+}
