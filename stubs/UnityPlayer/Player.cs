@@ -130,7 +130,7 @@ namespace UnityPlayer
             }
 
             Send<IBeginDragHandler>(target, h => h.OnBeginDrag(new PointerEventData()));
-            Send<IDragHandler>(target, h => h.OnDrag(new PointerEventData { delta = delta }));
+            Send<IDragHandler>(target, h => h.OnDrag(new PointerEventData { delta = delta, position = delta }));
             Send<IEndDragHandler>(target, h => h.OnEndDrag(new PointerEventData()));
         }
 
