@@ -5,6 +5,7 @@ using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Views;
 using ShooterEngine.GameCore.Game.Common.Inventory.Bullets.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Components;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Data;
+using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Weapon.Enums;
 using UnityEngine;
 
@@ -15,6 +16,7 @@ namespace GameCore.Game.Common.Inventory.Weapons.Weapon.Views
         private const string RpcOnWeaponShot = "OnWeaponShot";
         private const string RpcOnPlayerReload = "OnPlayerReload";
         private const float ShotDistance = 1000f;
+        private const float MeleeDistance = 2.5f;
 
         private IBinder<EWeaponLogicUnit> _binder;
         private INetworkRPCController _rpcController;
@@ -89,7 +91,9 @@ namespace GameCore.Game.Common.Inventory.Weapons.Weapon.Views
             _shotFlashHolder?.ShotFlashStart();
             bullet.InitializationView(position, direction, shotTime);
 
-            if (Physics.Raycast(position, direction, out RaycastHit hit, ShotDistance))
+            EWeaponType weaponType = bullet.OwnerWeaponData.WeaponType;
+            float distance = weaponType == EWeaponType.Default || weaponType == EWeaponType.Melee ? MeleeDistance : ShotDistance;
+            if (Physics.Raycast(position, direction, out RaycastHit hit, distance))
             {
                 hit.collider.GetComponentInParent<HitCollider>()?.Hit(bullet.OwnerId, bullet.OwnerWeaponData, bullet.Damage);
             }

@@ -54,6 +54,7 @@ namespace GameCore.Game.Common.Inventory.Weapons.Weapon.Controllers
         {
             WeaponData weaponData = _weaponDataProvider.GetWeaponData(weaponKey);
             IPlayer localPlayer = owner.IsLocal ? owner as IPlayer : null;
+            bool isMelee = weaponData.WeaponType == EWeaponType.Default || weaponData.WeaponType == EWeaponType.Melee;
 
             IDispersionBehavior dispersion = weaponData.WeaponType == EWeaponType.Shotgun
                 ? (IDispersionBehavior) new StaticDipersion()
@@ -63,8 +64,9 @@ namespace GameCore.Game.Common.Inventory.Weapons.Weapon.Controllers
             var weaponAnimatorController = new WeaponAnimatorController();
             var weapon = new Weapon(owner, weaponData,
                 new InventoryItemData(weaponData.WeaponName, weaponData.WeaponIcon, EInventoryItemType.Weapon, 1),
-                _bulletFactory, dispersion, new DefaultMagazine(owner, weaponData, _unityEventMediator),
-                weaponAnimatorController, CreateAimBehavior(weaponData.WeaponType, localPlayer != null), _timeProvider, _audioController);
+                _bulletFactory, dispersion, isMelee ? (IWeaponMagazine) new MeleeMagazine(weaponData) : new DefaultMagazine(owner, weaponData, _unityEventMediator),
+                weaponAnimatorController, isMelee ? new NothingWeaponAimBehavior() : CreateAimBehavior(weaponData.WeaponType, localPlayer != null),
+                _timeProvider, _audioController);
 
             GameObject weaponView = Object.Instantiate(_resourceProvider.LoadAsset<GameObject>(weaponData.WeaponName));
             weapon.Bind(weaponView.AddComponent<WeaponView>());
@@ -80,18 +82,14 @@ namespace GameCore.Game.Common.Inventory.Weapons.Weapon.Controllers
 
         private IWeaponAimBehavior CreateAimBehavior(EWeaponType weaponType, bool isLocalPlayer)
         {
-            switch (weaponType)
+            if (weaponType == EWeaponType.Sniper)
             {
-                case EWeaponType.Default:
-                case EWeaponType.Melee:
-                    return new NothingWeaponAimBehavior();
-                case EWeaponType.Sniper:
-                    return isLocalPlayer
-                        ? new SniperWeaponAimBehavior(_inputController, _hudController, _cameraControllerSwitcher)
-                        : new SniperWeaponAimBehavior(null, null, null);
-                default:
-                    return new NormalWeaponAimBehavior(isLocalPlayer ? _hudController : null);
+                return isLocalPlayer
+                    ? new SniperWeaponAimBehavior(_inputController, _hudController, _cameraControllerSwitcher)
+                    : new SniperWeaponAimBehavior(null, null, null);
             }
+
+            return new NormalWeaponAimBehavior(isLocalPlayer ? _hudController : null);
         }
     }
 }
