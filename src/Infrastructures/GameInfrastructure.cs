@@ -4,6 +4,7 @@ using System.Linq;
 using Engine.Extensions.AudioController.Controllers;
 using Engine.Extensions.AudioController.Interfaces;
 using Engine.Extensions.SceneNavigation.Interfaces;
+using Engine.Extensions.Unity.Interfaces;
 using Engine.Extensions.Unity.UnityApi.Interfaces;
 using Engine.Extensions.Unity.UnityEventMediator.Interfaces;
 using Engine.Extensions.WindowController.Controllers;
@@ -172,7 +173,6 @@ namespace Infrastructures
 
             IInputController inputController = _container.Resolve<IInputController>();
             IHudController hudController = _container.Resolve<IHudController>();
-            IGameSceneLogic gameSceneLogic;
             IGameRoundController gameRoundController = _container.Resolve<IGameRoundController>();
             IGameRoundLandingAreaController gameRoundLandingAreaController = _container.Resolve<IGameRoundLandingAreaController>();
             IRadar radar = _container.Resolve<IRadar>();
@@ -182,7 +182,7 @@ namespace Infrastructures
             hudController.Bind(monoBehaviorStorage.HudControllerView);
             _container.Resolve<IMessageBox>().Bind(monoBehaviorStorage.MessageBoxControllerView);
             _container.Resolve<IScreenFadeController>().Bind(monoBehaviorStorage.ScreenFadeView);
-            gameSceneLogic = _container.Resolve<IGameSceneLogic>();
+            IGameSceneLogic gameSceneLogic = _container.Resolve<IGameSceneLogic>();
             gameSceneLogic.Bind(monoBehaviorStorage.GameSceneLogicView);
             gameRoundController.Bind(monoBehaviorStorage.GameRoundView);
             gameRoundLandingAreaController.Bind(monoBehaviorStorage.GameRoundLandingAreaView);
@@ -262,18 +262,18 @@ namespace Infrastructures
                 _disposables.Add((IDisposable) disposable);
             }
 
-            UnityEventMediator.Register(_container.Resolve<IWindowFSM<EGameWindowType>>() as Engine.Extensions.Unity.Interfaces.IUpdatable);
-            UnityEventMediator.Register((Engine.Extensions.Unity.Interfaces.IUpdatable) _container.Resolve<IScreenFadeController>());
+            UnityEventMediator.Register((IUpdatable) _container.Resolve<IWindowFSM<EGameWindowType>>());
+            UnityEventMediator.Register((IUpdatable) _container.Resolve<IScreenFadeController>());
             UnityEventMediator.Register(_container.Resolve<IWalkingCamera>());
             UnityEventMediator.Register(_container.Resolve<IFollowingCamera>());
-            UnityEventMediator.Register((Engine.Extensions.Unity.Interfaces.IUpdatable) radar);
-            UnityEventMediator.Register((Engine.Extensions.Unity.Interfaces.IUpdatable) fullScreenMap);
-            UnityEventMediator.Register((Engine.Extensions.Unity.Interfaces.IUpdatable) _container.Resolve<IDecalController>());
+            UnityEventMediator.Register((IUpdatable) radar);
+            UnityEventMediator.Register((IUpdatable) fullScreenMap);
+            UnityEventMediator.Register((IUpdatable) _container.Resolve<IDecalController>());
             UnityEventMediator.Register(_container.Resolve<ICrosshairHitController>());
             UnityEventMediator.Register(_gameModeState);
-            UnityEventMediator.Register((Engine.Extensions.Unity.Interfaces.IApplicationQuitListener) gameSceneLogic);
-            UnityEventMediator.Register((Engine.Extensions.Unity.Interfaces.IApplicationPauseListener) gameRoundController);
-            UnityEventMediator.Register((Engine.Extensions.Unity.Interfaces.IApplicationPauseListener) gameRoundLandingAreaController);
+            UnityEventMediator.Register((IApplicationQuitListener) gameSceneLogic);
+            UnityEventMediator.Register((IApplicationPauseListener) gameRoundController);
+            UnityEventMediator.Register((IApplicationPauseListener) gameRoundLandingAreaController);
         }
 
         private IPlayer BuildLocalPlayer()
