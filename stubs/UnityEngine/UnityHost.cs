@@ -331,7 +331,7 @@ namespace UnityEngine
             if (type.IsArray && type.GetArrayRank() == 1)
             {
                 var element = MakeBlank(type.GetElementType(), name, owner, path);
-                var array = Array.CreateInstance(type.GetElementType(), element != null && typeof(Object).IsAssignableFrom(type.GetElementType()) ? 1 : 0);
+                var array = Array.CreateInstance(type.GetElementType(), element != null ? 1 : 0);
                 if (array.Length == 1)
                 {
                     array.SetValue(element, 0);
@@ -414,17 +414,16 @@ namespace UnityEngine
 
         private static Transform Child(GameObject owner, string name)
         {
-            var child = new GameObject(name, owner.IsAsset) { IsPlaceholder = true, IsPrefab = owner.IsPrefab };
+            var child = new GameObject(name, owner.IsAsset) { IsPlaceholder = true };
             child.transform.SetParent(owner.transform, false);
             return child.transform;
         }
 
-        internal static GameObject CreatePrefabPlaceholder(string name) => new GameObject(name, true) { IsPlaceholder = true, IsPrefab = true };
+        internal static GameObject CreatePrefabPlaceholder(string name) => new GameObject(name, true) { IsPlaceholder = true };
 
         internal static Component AddPlaceholderComponent(GameObject go, Type type)
         {
-            var asked = typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && (go.IsPrefab || (IsProjectType(type) && typeof(MonoBehaviour).IsAssignableFrom(type)));
-            return asked ? AddComponent(go, type, new HashSet<Type>()) : null;
+            return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract ? AddComponent(go, type, new HashSet<Type>()) : null;
         }
 
         #endregion
@@ -441,7 +440,6 @@ namespace UnityEngine
                 var clone = new GameObject(original == source ? original.name + "(Clone)" : original.name, true)
                 {
                     IsPlaceholder = original.IsPlaceholder,
-                    IsPrefab = original.IsPrefab,
                     ActiveSelfInternal = original.ActiveSelfInternal,
                     layer = original.layer,
                     tag = original.tag
