@@ -1,8 +1,4 @@
 using System.IO;
-using System.Reflection;
-using Engine.Bootstrapper;
-using Engine.Extensions.SceneNavigation.Interfaces;
-using General.Enums;
 using ShooterEngine.GameCore.Shared;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -50,10 +46,8 @@ namespace LobbyTests
             Player.Execute("wait 3");
             Assert.Equal("Game", SceneManager.GetActiveScene().name);
 
-            // Back to the lobby the way the Game scene's exit (issue 8) will go.
-            var bootstrapper = Object.FindObjectOfType<Bootstrapper>();
-            var navigation = typeof(BootstrapperTemplate<Bootstrapper>).GetProperty("SceneNavigation", BindingFlags.Instance | BindingFlags.NonPublic);
-            ((ISceneNavigation<ESceneType>) navigation.GetValue(bootstrapper)).LoadScene(ESceneType.Lobby);
+            Player.Execute("click _exitButton");
+            Player.Execute("click MessageBoxControllerView/_actionButton");
             Player.Execute("wait 3");
             Player.Execute("click RoomSelectorWindow/Button");
 
