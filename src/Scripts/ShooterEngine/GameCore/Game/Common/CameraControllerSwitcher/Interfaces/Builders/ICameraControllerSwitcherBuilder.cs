@@ -1,4 +1,5 @@
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
+using ShooterEngine.GameCore.Game.Survival.Landing.Airplane.Interfaces;
 using UnityEngine;
 
 namespace ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces.Builders
@@ -8,5 +9,7 @@ namespace ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces
         void Initialize(IPlayer player);
 
         ICameraControllerSwitcher BuildCameraControllerSwitcher(GameObject playerView);
+
+        ICameraControllerSwitcher BuildCameraControllerSwitcher(IAirplaneController airplaneController, GameObject playerView);
     }
 }
