@@ -27,6 +27,7 @@ using General.Enums;
 using Infrastructures.MonoBehaviorStorages;
 using Network.Interfaces;
 using Shared.Interfaces;
+using GameCore.Game.Common.BattleResults.Controllers;
 using ShooterEngine.GameCore.Game.Common.BattleResults.Controllers;
 using ShooterEngine.GameCore.Game.Common.BattleResults.Interfaces;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces;
@@ -114,6 +115,9 @@ using ShooterEngine.GameCore.Game.Common.WalkingCamera.Interfaces;
 using ShooterEngine.GameCore.Game.Deathmatch.StartItems;
 using ShooterEngine.GameCore.Game.Survival.DeathArea.Controllers;
 using ShooterEngine.GameCore.Game.Survival.DeathArea.Interfaces;
+using ShooterEngine.GameCore.Game.Survival.Landing.Airplane.Implementations.Factories;
+using ShooterEngine.GameCore.Game.Survival.Landing.Airplane.Interfaces.Factories;
+using ShooterEngine.GameCore.Game.Survival.Landing.Parachute.Implementations.Factories;
 using ShooterEngine.GameCore.Game.Survival.Landing.Parachute.Interfaces.Factories;
 using ShooterEngine.GameCore.Game.Survival.SpawnPoints.Controllers;
 using ShooterEngine.GameCore.Game.Survival.SpawnPoints.Interfaces;
@@ -170,6 +174,7 @@ namespace Infrastructures
             BindWindows();
             BindBuilders();
             BindUntilLaterIssues();
+            BindModes(monoBehaviorStorage);
 
             IInputController inputController = _container.Resolve<IInputController>();
             IHudController hudController = _container.Resolve<IHudController>();
@@ -461,11 +466,91 @@ namespace Infrastructures
             _container.Bind<IInputBuilder>().To<GameInputBuilder>().AsSingle();
         }
 
-        // The drop items (issue 9) and the parachute (issue 11) have no implementation yet: the bots' factory and builder take them unused.
+        // The drop items (issue 9) have no implementation yet: the bots' factory and builder take them unused.
         private void BindUntilLaterIssues()
         {
             _container.Bind<IDropItemMediator>().FromInstance(null);
-            _container.Bind<IParachuteFactory>().FromInstance(null);
+        }
+
+        // The survival landing and the battle results. A blank scene (the Unity stand-in's) gets the landing area, the airplane's
+        // way over a jump area, an airplane that meets it, a death area that characters meet, and the results window's layout.
+        private void BindModes(GameMonoBehaviorStorage storage)
+        {
+            _container.Bind<IParachuteFactory>().To<ParachuteFactory>().AsSingle();
+            _container.Bind<IAirplaneFactory>().To<AirplaneFactory>().AsSingle();
+            _container.Bind<ISpawnPointProviderAirplane>().To<SpawnPointProviderAirplaneController>().AsSingle();
+            _container.Bind<IBattleResultsPerson>().To<BattleResultsPersonController>().AsSingle();
+
+            Transform landingAreaPoints = storage.SpawnPointProviderLandingAreaView.transform.Find(SpawnPointsParentName);
+            Transform airplanePoints = storage.SpawnPointProviderAirplaneView.transform.Find(SpawnPointsParentName);
+            if (landingAreaPoints != null && landingAreaPoints.childCount == 0)
+            {
+                new GameObject("SpawnPoint").transform.SetParent(landingAreaPoints, false);
+            }
+
+            if (airplanePoints != null && airplanePoints.childCount == 0)
+            {
+                const float airplaneWayLength = 700f;
+                foreach (float side in new[] { -1f, 1f })
+                {
+                    Transform point = new GameObject("AirplaneWay" + side).transform;
+                    point.SetParent(airplanePoints, false);
+                    point.position = new Vector3(side * airplaneWayLength / 2f, airplaneWayLength / 7f, 0f);
+                }
+
+                var jumpArea = new GameObject("JumpArea", typeof(BoxCollider)) { tag = "JumpArea" };
+                jumpArea.GetComponent<BoxCollider>().isTrigger = true;
+                jumpArea.transform.localScale = Vector3.one * airplaneWayLength * 0.7f;
+            }
+
+            GameObject airplanePrefab = Resources.Load<GameObject>("Airplane");
+            if (airplanePrefab.GetComponents<Collider>().Length == 0)
+            {
+                airplanePrefab.AddComponent<SphereCollider>().isTrigger = true;
+                airplanePrefab.GetComponent<Rigidbody>().isKinematic = true;
+            }
+
+            GameObject deathArea = storage.DeathAreaView.transform.Find("_areaObject")?.gameObject;
+            if (deathArea != null && deathArea.GetComponents<Collider>().Length == 0)
+            {
+                deathArea.AddComponent<SphereCollider>().isTrigger = true;
+                deathArea.tag = "DeathArea";
+                deathArea.SetActive(false);
+            }
+
+            Transform results = storage.BattleResultsView.transform;
+            Transform resultsTable = results.Find("_battleResultsTable");
+            if (resultsTable != null && resultsTable.childCount == 0)
+            {
+                results.Find("_takeRewardButton").SetParent(results.Find("_rewardWindow"), false);
+                results.Find("_rewardWithBonusText").SetParent(results.Find("_rewardWindow"), false);
+                results.Find("_rewardWindow").gameObject.SetActive(false);
+                storage.BattleResultsPersonView.transform.Find("_buttonPersone").SetParent(resultsTable, false);
+                for (int i = 0; i < results.childCount;)
+                {
+                    if (results.GetChild(i) != resultsTable && results.GetChild(i).GetComponents<Camera>().Length == 0)
+                    {
+                        results.GetChild(i).SetParent(resultsTable, false);
+                    }
+                    else
+                    {
+                        i++;
+                    }
+                }
+            }
+
+            foreach (Camera resultsCamera in storage.BattleResultsView.GetComponentsInChildren<Camera>(true).Concat(storage.BattleResultsPersonView.GetComponentsInChildren<Camera>(true)))
+            {
+                resultsCamera.enabled = false;
+            }
+
+            _container.Resolve<ISpawnPointProviderLandingArea>().Bind(storage.SpawnPointProviderLandingAreaView);
+            _container.Resolve<ISpawnPointProviderAirplane>().Bind(storage.SpawnPointProviderAirplaneView);
+            _container.Resolve<IBattleResultsController>().Bind(storage.BattleResultsView);
+            _container.Resolve<IBattleResultsPerson>().Bind(storage.BattleResultsPersonView);
+            _container.Resolve<ISpawnPointProviderLandingArea>().Initialize();
+            _container.Resolve<ISpawnPointProviderAirplane>().Initialize();
+            _container.Resolve<IBattleResultsController>().Close();
         }
 
         public override void Dispose()

@@ -1,3 +1,4 @@
+using ShooterEngine.GameCore.Game.Common.BattleResults.Views;
 using ShooterEngine.GameCore.Game.Common.CameraShaker.Views;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.BotManagerUi.Views;
 using ShooterEngine.GameCore.Game.Common.Characters.Decals.Views;
@@ -19,6 +20,7 @@ using ShooterEngine.GameCore.Game.Common.TabMenu.Views;
 using ShooterEngine.GameCore.Game.Common.WalkingCamera.View;
 using ShooterEngine.GameCore.Game.Polygon.SpawnPoints.Views;
 using ShooterEngine.GameCore.Game.Survival.DeathArea.Views;
+using ShooterEngine.GameCore.Game.Survival.SpawnPoints.Views;
 using ShooterEngine.General.MessageBox.Views;
 using ShooterEngine.General.ScreenFade.Views;
 using ShooterEngine.General.SettingsWindow.Views;
@@ -62,5 +64,10 @@ namespace Infrastructures.MonoBehaviorStorages
         public DeathAreaView DeathAreaView;
         public AidKitsView AidKitsView;
         public SpawnPointProviderPolygonView SpawnPointProviderPolygonView;
+
+        public SpawnPointProviderLandingAreaView SpawnPointProviderLandingAreaView;
+        public SpawnPointProviderAirplaneView SpawnPointProviderAirplaneView;
+        public BattleResultsView BattleResultsView;
+        public BattleResultsPersonView BattleResultsPersonView;
     }
 }
