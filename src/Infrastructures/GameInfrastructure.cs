@@ -94,6 +94,7 @@ using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackW
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Implementations;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Data;
+using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Weapon.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Interfaces;
 using ShooterEngine.GameCore.Game.Common.KillCamera.Controller;
@@ -473,13 +474,15 @@ namespace Infrastructures
         }
 
         // The survival landing and the battle results. A blank scene (the Unity stand-in's) gets the landing area, the airplane's
-        // way over a jump area, an airplane that meets it, a death area that characters meet, and the results window's layout.
+        // way over a jump area, an airplane that meets it, a death area that characters meet, the results window's layout, and
+        // every character (the results' person too) the transform points of a blank character prefab.
         private void BindModes(GameMonoBehaviorStorage storage)
         {
             _container.Bind<IParachuteFactory>().To<ParachuteFactory>().AsSingle();
             _container.Bind<IAirplaneFactory>().To<AirplaneFactory>().AsSingle();
             _container.Bind<ISpawnPointProviderAirplane>().To<SpawnPointProviderAirplaneController>().AsSingle();
             _container.Bind<IBattleResultsPerson>().To<BattleResultsPersonController>().AsSingle();
+            _container.Resolve<ICharactersStorage>().OnAddCharacter += character => FurnishBlankCharacterView(character.AvatarTransformPoints.gameObject);
 
             Transform landingAreaPoints = storage.SpawnPointProviderLandingAreaView.transform.Find(SpawnPointsParentName);
             Transform airplanePoints = storage.SpawnPointProviderAirplaneView.transform.Find(SpawnPointsParentName);
@@ -501,6 +504,26 @@ namespace Infrastructures
                 var jumpArea = new GameObject("JumpArea", typeof(BoxCollider)) { tag = "JumpArea" };
                 jumpArea.GetComponent<BoxCollider>().isTrigger = true;
                 jumpArea.transform.localScale = Vector3.one * airplaneWayLength * 0.7f;
+            }
+
+            Transform polygon = storage.SpawnPointProviderPolygonView.transform;
+            Transform polygonDropItemsPoints = polygon.Find("_spawnPointsDropItemsParent");
+            if (polygonDropItemsPoints != null && polygonDropItemsPoints.childCount == 0)
+            {
+                int weaponTypesCount = Enum.GetValues(typeof(EWeaponType)).Length;
+                string[] parentNames = { "_spawnPointsDropItemsParent", "_spawnPointsAreaParent", "_spawnPointsStandParent" };
+                for (int parent = 0; parent < parentNames.Length; parent++)
+                {
+                    for (int i = 0; i < weaponTypesCount; i++)
+                    {
+                        Transform point = new GameObject(parentNames[parent] + i).transform;
+                        point.SetParent(polygon.Find(parentNames[parent]), false);
+                        point.position = new Vector3((i - weaponTypesCount / 2) * 3f, 0f, parent == 0 ? 3f : parent * 15f + i % 3 * 4f);
+                    }
+                }
+
+                polygon.Find("StartPoint").position = new Vector3(-10f, 0f, 40f);
+                polygon.Find("FinishPoint").position = new Vector3(10f, 0f, 40f);
             }
 
             GameObject airplanePrefab = Resources.Load<GameObject>("Airplane");

@@ -1,11 +1,18 @@
+using Engine.Extensions.ConfigsProvider.Interfaces;
+using Engine.LBV.Controllers;
 using Engine.LBV.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo.Enums;
+using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Interfaces;
+using ShooterEngine.GameCore.Game.Polygon.SpawnPoints.Controllers;
 using ShooterEngine.GameCore.Game.Polygon.SpawnPoints.Enums;
+using ShooterEngine.GameCore.Game.Polygon.SpawnPoints.Interfaces;
 using ShooterEngine.GameCore.Game.Common.EntitiesBuilders.Interfaces;
 using ShooterEngine.GameCore.Game.Common.GameRound.Interfaces;
-using ShooterEngine.GameCore.Game.Common.SpawnPoints.Interfaces;
+using ShooterEngine.GameCore.Game.Survival.AliveCounterBehavior.Implementations;
+using ShooterEngine.GameCore.Game.Survival.AliveCounterBehavior.Interfaces;
 using ShooterEngine.General.Enums;
 using Zenject;
 
@@ -14,28 +21,57 @@ namespace GameCore.Game.Polygon
     public class GameModeStatePolygon : IGameModeState
     {
         private readonly DiContainer _container;
+        private readonly IView<EPlayerInfoLogicUnit> _playerInfoView;
+        private readonly IView<ESpawnPointProviderPolygonLogicUnit> _pointProviderPolygonView;
+
         private IGameRoundController _gameRoundController;
+        private IAliveCounterBehavior _aliveCounterBehavior;
+        private IPlayerInfoController _playerInfoController;
 
         public GameModeStatePolygon(DiContainer container, IView<EPlayerInfoLogicUnit> playerInfoView,
             IView<ESpawnPointProviderPolygonLogicUnit> pointProviderPolygonView)
         {
             _container = container;
+            _playerInfoView = playerInfoView;
+            _pointProviderPolygonView = pointProviderPolygonView;
+
+            _container.Bind<ISpawnPointProviderPolygon>().To<SpawnPointProviderPolygonController>().AsSingle();
+            _container.Bind<IAliveCounterBehavior>().To<AliveCounterBehavior>().AsSingle();
+            _container.Bind<IPlayerInfoController>().To<PlayerInfoControllerSurvival>().AsSingle();
         }
 
         public void Initialize(IPlayer localPlayer)
         {
+            ISpawnPointProviderPolygon spawnPointProvider = _container.Resolve<ISpawnPointProviderPolygon>();
+
             _gameRoundController = _container.Resolve<IGameRoundController>();
+            _aliveCounterBehavior = _container.Resolve<IAliveCounterBehavior>();
+            _playerInfoController = _container.Resolve<IPlayerInfoController>();
+
+            spawnPointProvider.Bind(_pointProviderPolygonView);
+            spawnPointProvider.Initialize();
+
             _gameRoundController.Initialize(EGameMode.Polygon);
-            _container.Resolve<IWalkingCameraBuilder>().Build(localPlayer, _container.Resolve<ISpawnPointProviderPlayer>().GetRandomSpawnPoint());
+
+            _aliveCounterBehavior.SetMaxCharactersCount(_container.Resolve<IConfigsProvider<EConfigProperty>>().GetIntegerValue(EConfigProperty.MaxCharactersCountInPolygon));
+            _aliveCounterBehavior.Initialize();
+
+            _playerInfoController.Bind(_playerInfoView);
+            _playerInfoController.Initialization(localPlayer.Model, localPlayer.StatisticContainer);
+
+            _container.Resolve<IWalkingCameraBuilder>().Build(localPlayer, spawnPointProvider.GetPlayerPoint());
         }
 
         public void CustomUpdate(float deltaTime)
         {
             _gameRoundController.CustomUpdate(deltaTime);
+            _aliveCounterBehavior.CustomUpdate(deltaTime);
+            _playerInfoController.CustomUpdate(deltaTime);
         }
 
         public void Dispose()
         {
+            _playerInfoController?.Dispose();
         }
     }
 }
