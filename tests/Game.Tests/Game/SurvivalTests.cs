@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Engine.Bootstrapper;
+using Engine.Extensions.CurrencyStorage.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;
+using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
+using ShooterEngine.GameCore.Shared;
+using ShooterEngine.General.Enums;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityPlayer;
+using Zenject;
+
+namespace GameTests
+{
+    public class SurvivalTests
+    {
+        private static object Infrastructure() => typeof(BootstrapperTemplate<Bootstrapper>)
+            .GetProperty("CurrentInfrastructure", BindingFlags.Instance | BindingFlags.NonPublic)
+            .GetValue(Object.FindObjectOfType<Bootstrapper>());
+
+        private static DiContainer GameContainer() => (DiContainer) Infrastructure().GetType()
+            .GetField("_container", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Infrastructure());
+
+        private static int Soft() => GameContainer().Resolve<ICurrencyStorage<ECurrencyType>>().GetCurrency(ECurrencyType.Soft);
+
+        // Landing area, airplane, jump with the Airdrop button, parachute to the ground, then the player dies as in the death area.
+        private static string PlaySurvivalToItsResults()
+        {
+            Player.Start(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            Player.Execute("wait 1");
+            Player.Execute("type _nicknameInputField Player42");
+            Player.Execute("click _loginButton");
+            Player.Execute("wait 2");
+            Player.Execute("click _battleGameButton");
+            Player.Execute("click SelectModeView/_survivalButton");
+            Player.Execute("wait 38");
+            ICharacter player = GameContainer().Resolve<ICharactersStorage>().GetLocalCharacter();
+            string room = PhotonNetwork.room.Name;
+
+            Player.Execute("click _airdropButton");
+            Player.Execute("wait 1");
+            Assert.True(player.Position.y > 50f);
+            Player.Execute("wait 12");
+            Assert.True(player.Position.y < 2f);
+
+            player.Model.TakeDamage(player.Model.Hp, EHitType.Normal, EDamageType.DeathArea, EWeaponType.None, 0, player.Id);
+            Player.Execute("wait 8");
+            return room;
+        }
+
+        [Fact]
+        public void ASurvivalMatchEndsWithTheResultsAndTheRewardPaidOnce()
+        {
+            PlaySurvivalToItsResults();
+            int reward = Soft();
+
+            Assert.True(reward > 0);
+            Assert.Contains("_rankText: \"Top #1\"", Player.Screen());
+            Assert.Contains($"_rewardText: \"{reward}\"", Player.Screen());
+
+            Player.Execute("wait 5");
+            Player.Execute("click _battleResultsTable/_closeButton");
+            Player.Execute("wait 2");
+
+            Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+            Assert.Equal(reward, Soft());
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void PlayAgainRestartsThroughTheLoadingSceneIntoANewRoom()
+        {
+            string firstRoom = PlaySurvivalToItsResults();
+            var scenes = new List<string>();
+            SceneManager.sceneLoaded += (scene, mode) => scenes.Add(scene.name);
+
+            Player.Execute("click _battleResultsTable/_okButton");
+            Player.Execute("wait 3");
+
+            Assert.Equal("Loading", scenes.First());
+            Assert.Equal("Game", scenes.Last());
+            Assert.NotEqual(firstRoom, PhotonNetwork.room.Name);
+            Assert.Equal(EGameMode.Survival, GameContainer().Resolve<Network.Interfaces.INetworkRoomDataProvider<EGameMode>>().GetGameMode());
+            Assert.Empty(UnityHost.Exceptions);
+        }
+    }
+}
