@@ -10,6 +10,8 @@ using ShooterEngine.GameCore.Game.Common.Characters.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
 using ShooterEngine.GameCore.Shared;
 using ShooterEngine.General.Enums;
+using ShooterEngine.General.GameStatistic.Enums;
+using ShooterEngine.General.GameStatistic.Interfaces;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityPlayer;
@@ -28,7 +30,8 @@ namespace GameTests
 
         private static int Soft() => GameContainer().Resolve<ICurrencyStorage<ECurrencyType>>().GetCurrency(ECurrencyType.Soft);
 
-        // Landing area, airplane, jump with the Airdrop button, parachute to the ground, then the player dies as in the death area.
+        // Landing area (its time has an AB test), airplane, the Airdrop button works in the jump area, parachute to the ground,
+        // then the player dies as in the death area.
         private static string PlaySurvivalToItsResults()
         {
             Player.Start(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
@@ -38,12 +41,17 @@ namespace GameTests
             Player.Execute("wait 2");
             Player.Execute("click _battleGameButton");
             Player.Execute("click SelectModeView/_survivalButton");
-            Player.Execute("wait 38");
+            Player.Execute("wait 8");
             ICharacter player = GameContainer().Resolve<ICharactersStorage>().GetLocalCharacter();
             string room = PhotonNetwork.room.Name;
 
-            Player.Execute("click _airdropButton");
-            Player.Execute("wait 1");
+            for (int second = 0; second < 60 && player.Position.y < 50f; second++)
+            {
+                Player.Execute("wait 1");
+                Player.Execute("click _airdropButton");
+                Player.Execute("wait 0.1");
+            }
+
             Assert.True(player.Position.y > 50f);
             Player.Execute("wait 12");
             Assert.True(player.Position.y < 2f);
@@ -69,6 +77,8 @@ namespace GameTests
 
             Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
             Assert.Equal(reward, Soft());
+            Assert.Equal(1, GameContainer().Resolve<SharedData>().GamesCount);
+            Assert.Equal(1, GameContainer().Resolve<IGameStatisticStorage>().Get(EStatisticType.GameWin));
             Assert.Empty(UnityHost.Exceptions);
         }
 
