@@ -1,6 +1,7 @@
 using Engine.LBV.Interfaces;
 using GameCore.Game.Common.Inventory.Weapons.Components;
 using Network.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Barrels.Views;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Views;
 using ShooterEngine.GameCore.Game.Common.Inventory.Bullets.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Components;
@@ -96,6 +97,7 @@ namespace GameCore.Game.Common.Inventory.Weapons.Weapon.Views
             if (Physics.Raycast(position, direction, out RaycastHit hit, distance))
             {
                 hit.collider.GetComponentInParent<HitCollider>()?.Hit(bullet.OwnerId, bullet.OwnerWeaponData, bullet.Damage);
+                hit.collider.GetComponentInParent<BarrelView>()?.Hit(bullet);
             }
         }
 

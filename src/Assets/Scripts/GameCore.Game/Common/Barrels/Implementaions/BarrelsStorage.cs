@@ -31,7 +31,7 @@ namespace ShooterEngine.GameCore.Game.Common.Barrels.Implementations
             if (_barrels.Contains(barrel) == false)
             {
                 _barrels.Add(barrel);
-                OnAddBarrel.Invoke(barrel);
+                OnAddBarrel?.Invoke(barrel);
             }
         }
 
@@ -45,7 +45,7 @@ namespace ShooterEngine.GameCore.Game.Common.Barrels.Implementations
             if (_barrels.Contains(barrel))
             {
                 _barrels.Remove(barrel);
-                OnRemoveBarrel.Invoke(barrel);
+                OnRemoveBarrel?.Invoke(barrel);
             }
         }
 

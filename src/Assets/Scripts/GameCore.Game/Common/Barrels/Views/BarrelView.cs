@@ -27,6 +27,11 @@ namespace ShooterEngine.GameCore.Game.Common.Barrels.Views
             _binder.AddListenerObject(EBarrelLogicUnit.Despawn, Despawn);
         }
 
+        public void Hit(IBullet bullet)
+        {
+            _binder.InvokeEvent(EBarrelLogicUnit.Hit, bullet);
+        }
+
         private void SetPosition(Vector3 position)
         {
             transform.position = position;
@@ -58,7 +63,7 @@ namespace ShooterEngine.GameCore.Game.Common.Barrels.Views
             var bullet = collision.gameObject.GetComponent(typeof(IBullet)) as IBullet;
             if (bullet != null)
             {
-                _binder.InvokeEvent(EBarrelLogicUnit.Hit, bullet);
+                Hit(bullet);
             }
         }
     }

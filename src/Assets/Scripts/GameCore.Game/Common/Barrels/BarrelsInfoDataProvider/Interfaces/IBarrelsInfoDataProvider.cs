@@ -5,6 +5,8 @@ namespace ShooterEngine.GameCore.Game.Common.Barrels.BarrelsInfoDataProvider.Int
 {
     public interface IBarrelsInfoDataProvider
     {
+        void LoadData(string assetPath);
+
         BarrelsData GetBarrelData(EBarrelType barrelType);
     }
 }
