@@ -131,6 +131,17 @@ using ShooterEngine.General.SettingsWindow.Controllers;
 using ShooterEngine.General.SettingsWindow.Interfaces;
 using ShooterEngine.General.UiUtility;
 using ShooterEngine.General.WindowFSM.Controllers;
+using System.Reflection;
+using ShooterEngine.GameCore.Game.Common.Barrels.BarrelsInfoDataProvider.Implementations;
+using ShooterEngine.GameCore.Game.Common.Barrels.BarrelsInfoDataProvider.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Barrels.Implementations;
+using ShooterEngine.GameCore.Game.Common.Barrels.Interfaces;
+using ShooterEngine.GameCore.Game.Common.DropItems.Implementations;
+using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Views;
+using ShooterEngine.GameCore.Game.Survival.ItemsCollector.Implementations;
+using ShooterEngine.GameCore.Game.Survival.ItemsCollector.Interfaces;
+using ShooterEngine.General.ABTests.Implementations;
+using ShooterEngine.General.ABTests.Interfaces;
 using UnityEngine;
 using Zenject;
 using Object = UnityEngine.Object;
@@ -170,6 +181,7 @@ namespace Infrastructures
             BindWindows();
             BindBuilders();
             BindUntilLaterIssues();
+            BindItems(monoBehaviorStorage);
 
             IInputController inputController = _container.Resolve<IInputController>();
             IHudController hudController = _container.Resolve<IHudController>();
@@ -233,6 +245,7 @@ namespace Infrastructures
             _container.Resolve<IHudControllerBuilder>().Build(player);
             _container.Resolve<IMapBuilder>().Build(player, monoBehaviorStorage.MapNorthEast, monoBehaviorStorage.MapSouthWest);
             _container.Resolve<IWeaponSelectorBuilder>().Build(player, monoBehaviorStorage.WeaponSelectorParent);
+            FurnishBlankWeaponSelectors(monoBehaviorStorage.WeaponSelectorParent, player.Inventory.Weapons.MaxEquipItemsCount);
             _container.Resolve<IDisconnectEventBuilder>().Build(player);
             _container.Resolve<IPlayerKillsAndDeathsSaver>().Build(player);
             _container.Resolve<IKillCameraController>().Initialize(player);
@@ -332,6 +345,39 @@ namespace Infrastructures
                     point.localPosition = Vector3.up * EyeHeight;
                     return new TransformInfo { Key = key, Transform = point };
                 }).ToArray();
+            }
+        }
+
+        // A blank weapon-selector prefab holds one weapon slot: it gets one per equipped weapon, made like the first, before a weapon comes.
+        private static void FurnishBlankWeaponSelectors(Transform weaponSelectorParent, int slotsCount)
+        {
+            foreach (MonoBehaviour view in weaponSelectorParent.GetComponentsInChildren<MonoBehaviour>(true))
+            {
+                FieldInfo elementsField = view.GetType().GetField("_elements", BindingFlags.Instance | BindingFlags.NonPublic);
+                if (!(elementsField?.GetValue(view) is Array elements) || elements.Length != 1)
+                {
+                    continue;
+                }
+
+                Array slots = Array.CreateInstance(elements.GetType().GetElementType(), slotsCount);
+                slots.SetValue(elements.GetValue(0), 0);
+                for (var i = 1; i < slotsCount; i++)
+                {
+                    object slot = Activator.CreateInstance(slots.GetType().GetElementType());
+                    Transform slotParent = new GameObject(elementsField.Name + i).transform;
+                    slotParent.SetParent(view.transform, false);
+                    foreach (FieldInfo field in slot.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)))
+                    {
+                        var slotObject = new GameObject(field.Name);
+                        slotObject.transform.SetParent(slotParent, false);
+                        field.SetValue(slot, field.FieldType == typeof(GameObject) ? slotObject : (object) slotObject.AddComponent(field.FieldType));
+                    }
+
+                    slots.SetValue(slot, i);
+                }
+
+                elementsField.SetValue(view, slots);
+                view.GetType().GetMethod("Initialize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { null });
             }
         }
 
@@ -461,11 +507,132 @@ namespace Infrastructures
             _container.Bind<IInputBuilder>().To<GameInputBuilder>().AsSingle();
         }
 
-        // The drop items (issue 9) and the parachute (issue 11) have no implementation yet: the bots' factory and builder take them unused.
+        // The parachute (issue 11) has no implementation yet: the bots' builder takes it unused.
         private void BindUntilLaterIssues()
         {
-            _container.Bind<IDropItemMediator>().FromInstance(null);
             _container.Bind<IParachuteFactory>().FromInstance(null);
+        }
+
+        // Items: loot backpacks, the inventory and take-backpack windows, armor, aid kits and explosive barrels. A blank scene
+        // gets drop-item and barrel spawn points, a blank backpack prefab its trigger, a blank barrel prefab its collider and a
+        // blank inventory group one element per place of its group; the local player's inventory joins the window when it is added.
+        private void BindItems(GameMonoBehaviorStorage storage)
+        {
+            const int StartDropItemsCount = 60;
+            const float DropItemsSpacing = 12f;
+            const string DropItemPrefabName = "DropItem";
+            const string BarrelPrefabName = "Barrel";
+
+            _container.Bind<IDropItemMediator>().To<DropItemMediator>().AsSingle();
+            _container.Bind<IDropItemFactory>().To<DropItemFactory>().AsSingle();
+            _container.Bind<IDropItemSpawner>().To<DropItemSpawner>().AsSingle();
+            _container.Bind<IDropItemSyncManager>().To<DropItemSyncManager>().AsSingle();
+            _container.Bind<ISpawnPointProviderDropItem>().To<SpawnPointProviderDropItemController>().AsSingle();
+            _container.Bind<IItemsCollector>().To<ItemsCollector>().AsSingle();
+            _container.Bind<IArmorController>().To<ArmorController>().AsSingle();
+            _container.Bind<IAidKitsController>().To<AidKitsController>().AsSingle();
+            _container.Bind<IABTestFirstDropItemGoodWeapon>().To<ABTestFirstDropItemGoodWeapon>().AsSingle();
+            _container.Bind<IBarrelsInfoDataProvider>().To<BarrelsInfoDataProvider>().AsSingle();
+            _container.Bind<IBarrelsStorage>().To<BarrelsStorage>().AsSingle();
+            _container.Bind<IBarrelsFactory>().To<BarrelsFactory>().AsSingle();
+            _container.Bind<IBarrelsSpawner>().To<BarrelsSpawner>().AsSingle();
+            _container.Bind<ISpawnPointProviderBarrels>().To<SpawnPointProviderBarrelsController>().AsSingle();
+
+            Transform dropItemPoints = storage.SpawnPointProviderDropItemView.transform.Find(SpawnPointsParentName);
+            for (var i = 0; dropItemPoints != null && dropItemPoints.childCount < StartDropItemsCount; i++)
+            {
+                var point = new GameObject("SpawnPoint").transform;
+                point.SetParent(dropItemPoints, false);
+                point.localPosition = new Vector3((i % 8 - 4) * DropItemsSpacing, 0f, (i / 8 - 3.5f) * DropItemsSpacing);
+            }
+
+            Transform barrelPoints = storage.SpawnPointProviderBarrelsView.transform.Find(SpawnPointsParentName);
+            if (barrelPoints != null && barrelPoints.childCount == 0)
+            {
+                foreach (float x in new[] { -DropItemsSpacing, 0f, DropItemsSpacing })
+                {
+                    var point = new GameObject("SpawnPoint").transform;
+                    point.SetParent(barrelPoints, false);
+                    point.localPosition = new Vector3(x, 1f, DropItemsSpacing);
+                }
+            }
+
+            GameObject dropItemPrefab = Resources.Load<GameObject>(DropItemPrefabName);
+            if (dropItemPrefab.GetComponents<Collider>().Length == 0)
+            {
+                dropItemPrefab.tag = DropItemPrefabName;
+                dropItemPrefab.layer = 2;
+                SphereCollider trigger = dropItemPrefab.AddComponent<SphereCollider>();
+                trigger.isTrigger = true;
+                trigger.radius = 1.5f;
+            }
+
+            GameObject barrelPrefab = Resources.Load<GameObject>(BarrelPrefabName);
+            if (barrelPrefab.GetComponents<Collider>().Length == 0)
+            {
+                barrelPrefab.AddComponent<CapsuleCollider>();
+            }
+
+            void FurnishBlankGroup(Component groupView, int count)
+            {
+                FieldInfo field = groupView.GetType().GetField("_elements", BindingFlags.Instance | BindingFlags.NonPublic);
+                var elements = (InventoryGroupElementView[]) field.GetValue(groupView);
+                if (elements.Length == 1)
+                {
+                    field.SetValue(groupView, elements.Concat(Enumerable.Range(1, count - 1)
+                                                                   .Select(i =>
+                                                                   {
+                                                                       InventoryGroupElementView element = Object.Instantiate(elements[0], elements[0].transform.parent);
+                                                                       element.name = elements[0].name + i;
+                                                                       return element;
+                                                                   })).ToArray());
+                }
+            }
+
+            IInventoryWindow inventoryWindow = _container.Resolve<IInventoryWindow>();
+            ITakeBackpackWindowController takeBackpackWindow = _container.Resolve<ITakeBackpackWindowController>();
+            inventoryWindow.Bind(storage.InventoryWindowView);
+            takeBackpackWindow.Bind(storage.TakeBackpackWindowView);
+            takeBackpackWindow.Close();
+            _container.Resolve<ICharactersStorage>().OnAddPlayer += player =>
+            {
+                if (player.IsLocal)
+                {
+                    FurnishBlankGroup(storage.InventoryWindowView.InventoryGroupBackpackWindowView, player.Inventory.Ammos.MaxItemsCount);
+                    FurnishBlankGroup(storage.InventoryWindowView.InventoryGroupArmorWindowView, player.Inventory.Armor.MaxItemsCount);
+                    FurnishBlankGroup(storage.InventoryWindowView.InventoryGroupWeaponWindowView, player.Inventory.Weapons.MaxItemsCount);
+                    FurnishBlankGroup(storage.InventoryWindowView.InventoryGroupAidKitsWindowView, player.Inventory.AidKits.MaxItemsCount);
+                    inventoryWindow.Initialize(player.Inventory);
+                    inventoryWindow.Close();
+                    _container.Resolve<IArmorController>().Initialize(player);
+                }
+            };
+
+            _container.Resolve<IArmorDataProvider>().LoadData("Jsons/Armor");
+            _container.Resolve<IAidKitsDataProvider>().LoadData("Jsons/AidKits");
+            _container.Resolve<IBarrelsInfoDataProvider>().LoadData("Jsons/Barrels");
+            _container.Resolve<IGameObjectParentStorage>().CreateGameObject("_DropItemsParent");
+            _container.Resolve<IGameObjectParentStorage>().CreateGameObject("_BarrelsParent");
+            _container.Resolve<ISpawnPointProviderDropItem>().Bind(storage.SpawnPointProviderDropItemView);
+            _container.Resolve<ISpawnPointProviderDropItem>().Initialize();
+            _container.Resolve<ISpawnPointProviderBarrels>().Bind(storage.SpawnPointProviderBarrelsView);
+            _container.Resolve<ISpawnPointProviderBarrels>().Initialize();
+            _container.Resolve<IDropItemSyncManager>().Initialize();
+            _container.Resolve<IABTestFirstDropItemGoodWeapon>().Initialize();
+
+            if (_container.Resolve<INetworkProperties>().LocalPlayerIsMaster)
+            {
+                _container.Resolve<IBarrelsSpawner>().CreateAndSpawnBarrels(_container.Resolve<ISpawnPointProviderBarrels>().GetAllSpawnPoints().Count());
+            }
+
+            foreach (object disposable in new object[]
+                                          {
+                                              inventoryWindow, _container.Resolve<IArmorController>(), _container.Resolve<IDropItemSyncManager>(),
+                                              _container.Resolve<IDropItemMediator>(), _container.Resolve<IBarrelsStorage>()
+                                          })
+            {
+                _disposables.Add((IDisposable) disposable);
+            }
         }
 
         public override void Dispose()

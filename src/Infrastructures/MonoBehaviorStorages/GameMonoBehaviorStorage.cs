@@ -10,6 +10,8 @@ using ShooterEngine.GameCore.Game.Common.GameSceneLogic.Views;
 using ShooterEngine.GameCore.Game.Common.HudController.Views;
 using ShooterEngine.GameCore.Game.Common.InputController.Views;
 using ShooterEngine.GameCore.Game.Common.Inventory.AidKits.Views;
+using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Views;
+using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Views;
 using ShooterEngine.GameCore.Game.Common.KillCamera.View;
 using ShooterEngine.GameCore.Game.Common.Map.FullScreen.Views;
 using ShooterEngine.GameCore.Game.Common.Map.Radar.View;
@@ -19,6 +21,7 @@ using ShooterEngine.GameCore.Game.Common.TabMenu.Views;
 using ShooterEngine.GameCore.Game.Common.WalkingCamera.View;
 using ShooterEngine.GameCore.Game.Polygon.SpawnPoints.Views;
 using ShooterEngine.GameCore.Game.Survival.DeathArea.Views;
+using ShooterEngine.GameCore.Game.Survival.SpawnPoints.Views;
 using ShooterEngine.General.MessageBox.Views;
 using ShooterEngine.General.ScreenFade.Views;
 using ShooterEngine.General.SettingsWindow.Views;
@@ -62,5 +65,10 @@ namespace Infrastructures.MonoBehaviorStorages
         public DeathAreaView DeathAreaView;
         public AidKitsView AidKitsView;
         public SpawnPointProviderPolygonView SpawnPointProviderPolygonView;
+
+        public InventoryWindowView InventoryWindowView;
+        public TakeBackpackWindowView TakeBackpackWindowView;
+        public SpawnPointProviderDropItemView SpawnPointProviderDropItemView;
+        public SpawnPointProviderBarrelsView SpawnPointProviderBarrelsView;
     }
 }
