@@ -1,4 +1,4 @@
-// Stand-in for UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager (Unity Standard Assets): named virtual axes set by on-screen controls.
+// Stand-in for UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager (Unity Standard Assets): named virtual axes set by on-screen controls, gone with the host's world.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,6 +7,8 @@ namespace UnityStandardAssets.CrossPlatformInput
     public static class CrossPlatformInputManager
     {
         private static readonly Dictionary<string, VirtualAxis> Axes = new Dictionary<string, VirtualAxis>();
+
+        static CrossPlatformInputManager() => UnityHost.Resetting += Axes.Clear;
 
         public class VirtualAxis
         {
