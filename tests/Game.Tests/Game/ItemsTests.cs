@@ -1,0 +1,114 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Engine.Bootstrapper;
+using ShooterEngine.GameCore.Game.Common.Barrels.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
+using ShooterEngine.GameCore.Game.Common.DropItems.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Enums;
+using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Implementations;
+using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
+using UnityEngine;
+using UnityPlayer;
+using Zenject;
+
+namespace GameTests
+{
+    public class ItemsTests
+    {
+        private static DiContainer StartMatch(string modeButton)
+        {
+            Player.Start(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            Player.Execute("wait 1");
+            Player.Execute("type _nicknameInputField Player42");
+            Player.Execute("click _loginButton");
+            Player.Execute("wait 2");
+            Player.Execute("click _battleGameButton");
+            Player.Execute("click SelectModeView/" + modeButton);
+            Player.Execute("wait 8");
+            object infrastructure = typeof(BootstrapperTemplate<Bootstrapper>)
+                                    .GetProperty("CurrentInfrastructure", BindingFlags.Instance | BindingFlags.NonPublic)
+                                    .GetValue(Object.FindObjectOfType<Bootstrapper>());
+            return (DiContainer) infrastructure.GetType().GetField("_container", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(infrastructure);
+        }
+
+        private static void Shoot(int shots)
+        {
+            for (var i = 0; i < shots; i++)
+            {
+                Player.Execute("press _shotButton");
+                Player.Execute("wait 0.05");
+                Player.Execute("release _shotButton");
+                Player.Execute("wait 0.1");
+            }
+        }
+
+        [Fact]
+        public void WalkingOntoABackpackListsItsItemsAndTakesThemIntoTheInventory()
+        {
+            DiContainer container = StartMatch("_survivalButton");
+            var player = (IPlayer) container.Resolve<ICharactersStorage>().GetLocalCharacter();
+            string items = string.Join("#", new[]
+            {
+                new InventoryItemData("Pistol", null, EInventoryItemType.Weapon, 1),
+                new InventoryItemData("9mm", null, EInventoryItemType.Ammo, 30),
+                new InventoryItemData("ARMOR_LIGHT", null, EInventoryItemType.Armor, 50),
+                new InventoryItemData("AID_KIT_SMALL", null, EInventoryItemType.AidKit, 1)
+            }.Select(i => i.Serialize()));
+            container.Resolve<IDropItemSpawner>().CreateAndSpawnDropItem(player.Position + Vector3.forward * 8f, items);
+
+            Player.Execute("press _moveStickController");
+            Player.Execute("drag _moveStickController 0 80");
+            Player.Execute("wait 1");
+            Player.Execute("release _moveStickController");
+            Assert.Contains("TakeBackpackItem/_name: \"Light armor\"", Player.Screen());
+            Assert.Contains("TakeBackpackItem/_name: \"Small aid kit\"", Player.Screen());
+
+            Player.Execute("wait 2");
+            Assert.Contains(player.Inventory.Weapons.GetContainsItems(), w => w.Name == "Pistol");
+            Assert.Contains(player.Inventory.Ammos.GetContainsItems(), a => a.Name == "9mm" && a.Quantity == 30);
+            Assert.Equal(1, player.Inventory.AidKits.ItemsCount);
+            Assert.Equal(50, player.Model.Armor);
+            Assert.Equal(0, container.Resolve<IDropItemMediator>().Count);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void AnAidKitRestoresHealthOverItsTimeUpToTheMaximum()
+        {
+            DiContainer container = StartMatch("_survivalButton");
+            var player = (IPlayer) container.Resolve<ICharactersStorage>().GetLocalCharacter();
+            player.Inventory.AidKits.Push(container.Resolve<IInventoryItemFactory>().CreateAidKit(player, "AID_KIT_SMALL"));
+            player.Model.SetHp(60);
+
+            Player.Execute("click _aidKitButton");
+            Player.Execute("wait 1");
+            Assert.Equal(60, player.Model.Hp);
+
+            Player.Execute("wait 2.5");
+            Assert.Equal(75, player.Model.Hp);
+            Assert.Equal(0, player.Inventory.AidKits.ItemsCount);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void ABarrelExplosionDamagesCharactersInItsRadiusAndNotThoseOutsideIt()
+        {
+            DiContainer container = StartMatch("_deathmatchButton");
+            var player = (IPlayer) container.Resolve<ICharactersStorage>().GetLocalCharacter();
+            IBarrelsStorage barrels = container.Resolve<IBarrelsStorage>();
+            Assert.Equal(3, barrels.Count);
+
+            Shoot(4);
+            Assert.Equal(2, barrels.Count);
+            Assert.Equal(100, player.Model.Hp);
+
+            barrels.GetBarrels().First().SetPosition(player.Position + Vector3.forward * 3f);
+            Shoot(4);
+            Assert.Equal(1, barrels.Count);
+            Assert.Equal(100 - Mathf.FloorToInt((5f + 1.6f - 3f) * 80f / 5f), player.Model.Hp);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+    }
+}
