@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Engine.Extensions.AudioController.Controllers;
 using Engine.Extensions.AudioController.Interfaces;
 using Engine.Extensions.SceneNavigation.Interfaces;
@@ -27,6 +28,10 @@ using General.Enums;
 using Infrastructures.MonoBehaviorStorages;
 using Network.Interfaces;
 using Shared.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Barrels.BarrelsInfoDataProvider.Implementations;
+using ShooterEngine.GameCore.Game.Common.Barrels.BarrelsInfoDataProvider.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Barrels.Implementations;
+using ShooterEngine.GameCore.Game.Common.Barrels.Interfaces;
 using ShooterEngine.GameCore.Game.Common.BattleResults.Controllers;
 using ShooterEngine.GameCore.Game.Common.BattleResults.Interfaces;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces;
@@ -58,6 +63,7 @@ using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces.Builders;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces.Factories;
 using ShooterEngine.GameCore.Game.Common.CrosshairHit.Controllers;
 using ShooterEngine.GameCore.Game.Common.CrosshairHit.Interfaces;
+using ShooterEngine.GameCore.Game.Common.DropItems.Implementations;
 using ShooterEngine.GameCore.Game.Common.DropItems.Interfaces;
 using ShooterEngine.GameCore.Game.Common.EntitiesBuilders.Builders;
 using ShooterEngine.GameCore.Game.Common.EntitiesBuilders.Interfaces;
@@ -90,6 +96,7 @@ using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Controllers;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Implementations;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Views;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Implementations;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Data;
@@ -114,12 +121,16 @@ using ShooterEngine.GameCore.Game.Common.WalkingCamera.Interfaces;
 using ShooterEngine.GameCore.Game.Deathmatch.StartItems;
 using ShooterEngine.GameCore.Game.Survival.DeathArea.Controllers;
 using ShooterEngine.GameCore.Game.Survival.DeathArea.Interfaces;
+using ShooterEngine.GameCore.Game.Survival.ItemsCollector.Implementations;
+using ShooterEngine.GameCore.Game.Survival.ItemsCollector.Interfaces;
 using ShooterEngine.GameCore.Game.Survival.Landing.Parachute.Interfaces.Factories;
 using ShooterEngine.GameCore.Game.Survival.SpawnPoints.Controllers;
 using ShooterEngine.GameCore.Game.Survival.SpawnPoints.Interfaces;
 using ShooterEngine.GameCore.Login.Controllers;
 using ShooterEngine.GameCore.Login.Interfaces;
 using ShooterEngine.GameCore.Shared;
+using ShooterEngine.General.ABTests.Implementations;
+using ShooterEngine.General.ABTests.Interfaces;
 using ShooterEngine.General.Enums;
 using ShooterEngine.General.MessageBox.Controllers;
 using ShooterEngine.General.MessageBox.Interfaces;
@@ -131,17 +142,6 @@ using ShooterEngine.General.SettingsWindow.Controllers;
 using ShooterEngine.General.SettingsWindow.Interfaces;
 using ShooterEngine.General.UiUtility;
 using ShooterEngine.General.WindowFSM.Controllers;
-using System.Reflection;
-using ShooterEngine.GameCore.Game.Common.Barrels.BarrelsInfoDataProvider.Implementations;
-using ShooterEngine.GameCore.Game.Common.Barrels.BarrelsInfoDataProvider.Interfaces;
-using ShooterEngine.GameCore.Game.Common.Barrels.Implementations;
-using ShooterEngine.GameCore.Game.Common.Barrels.Interfaces;
-using ShooterEngine.GameCore.Game.Common.DropItems.Implementations;
-using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Views;
-using ShooterEngine.GameCore.Game.Survival.ItemsCollector.Implementations;
-using ShooterEngine.GameCore.Game.Survival.ItemsCollector.Interfaces;
-using ShooterEngine.General.ABTests.Implementations;
-using ShooterEngine.General.ABTests.Interfaces;
 using UnityEngine;
 using Zenject;
 using Object = UnityEngine.Object;
@@ -539,7 +539,7 @@ namespace Infrastructures
             _container.Bind<ISpawnPointProviderBarrels>().To<SpawnPointProviderBarrelsController>().AsSingle();
 
             Transform dropItemPoints = storage.SpawnPointProviderDropItemView.transform.Find(SpawnPointsParentName);
-            for (var i = 0; dropItemPoints != null && dropItemPoints.childCount < StartDropItemsCount; i++)
+            for (var i = 0; dropItemPoints != null && dropItemPoints.childCount == i && i < StartDropItemsCount; i++)
             {
                 var point = new GameObject("SpawnPoint").transform;
                 point.SetParent(dropItemPoints, false);
@@ -561,7 +561,7 @@ namespace Infrastructures
             if (dropItemPrefab.GetComponents<Collider>().Length == 0)
             {
                 dropItemPrefab.tag = DropItemPrefabName;
-                dropItemPrefab.layer = 2;
+                dropItemPrefab.layer = LayerMask.NameToLayer("Ignore Raycast");
                 SphereCollider trigger = dropItemPrefab.AddComponent<SphereCollider>();
                 trigger.isTrigger = true;
                 trigger.radius = 1.5f;
@@ -576,17 +576,15 @@ namespace Infrastructures
             void FurnishBlankGroup(Component groupView, int count)
             {
                 FieldInfo field = groupView.GetType().GetField("_elements", BindingFlags.Instance | BindingFlags.NonPublic);
-                var elements = (InventoryGroupElementView[]) field.GetValue(groupView);
-                if (elements.Length == 1)
+                List<InventoryGroupElementView> elements = ((InventoryGroupElementView[]) field.GetValue(groupView)).ToList();
+                while (elements.Count < count)
                 {
-                    field.SetValue(groupView, elements.Concat(Enumerable.Range(1, count - 1)
-                                                                   .Select(i =>
-                                                                   {
-                                                                       InventoryGroupElementView element = Object.Instantiate(elements[0], elements[0].transform.parent);
-                                                                       element.name = elements[0].name + i;
-                                                                       return element;
-                                                                   })).ToArray());
+                    InventoryGroupElementView element = Object.Instantiate(elements[0], elements[0].transform.parent);
+                    element.name = elements[0].name + elements.Count;
+                    elements.Add(element);
                 }
+
+                field.SetValue(groupView, elements.ToArray());
             }
 
             IInventoryWindow inventoryWindow = _container.Resolve<IInventoryWindow>();
