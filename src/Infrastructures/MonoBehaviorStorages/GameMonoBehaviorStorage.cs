@@ -11,6 +11,8 @@ using ShooterEngine.GameCore.Game.Common.GameSceneLogic.Views;
 using ShooterEngine.GameCore.Game.Common.HudController.Views;
 using ShooterEngine.GameCore.Game.Common.InputController.Views;
 using ShooterEngine.GameCore.Game.Common.Inventory.AidKits.Views;
+using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Views;
+using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Views;
 using ShooterEngine.GameCore.Game.Common.KillCamera.View;
 using ShooterEngine.GameCore.Game.Common.Map.FullScreen.Views;
 using ShooterEngine.GameCore.Game.Common.Map.Radar.View;
@@ -64,6 +66,11 @@ namespace Infrastructures.MonoBehaviorStorages
         public DeathAreaView DeathAreaView;
         public AidKitsView AidKitsView;
         public SpawnPointProviderPolygonView SpawnPointProviderPolygonView;
+
+        public InventoryWindowView InventoryWindowView;
+        public TakeBackpackWindowView TakeBackpackWindowView;
+        public SpawnPointProviderDropItemView SpawnPointProviderDropItemView;
+        public SpawnPointProviderBarrelsView SpawnPointProviderBarrelsView;
 
         public SpawnPointProviderLandingAreaView SpawnPointProviderLandingAreaView;
         public SpawnPointProviderAirplaneView SpawnPointProviderAirplaneView;

@@ -8,7 +8,10 @@ using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Interfaces;
+using ShooterEngine.GameCore.Game.Common.InputController.Enums;
+using ShooterEngine.GameCore.Game.Common.InputController.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.AidKits.Enums;
+using ShooterEngine.GameCore.Game.Common.Inventory.AidKits.Interfaces;
 using ShooterEngine.GameCore.Game.Common.RankCalculator.Interfaces;
 using ShooterEngine.GameCore.Game.Common.RewardCalculator.Interfaces;
 using ShooterEngine.GameCore.Game.DangerCalculator.Implementations;
@@ -34,11 +37,13 @@ namespace GameCore.Game.Survival
 
         private readonly DiContainer _container;
         private readonly IView<EPlayerInfoLogicUnit> _playerInfoView;
+        private readonly IView<EAidsControllerLogicUnit> _aidKitsView;
 
         private IGameRoundController _gameRoundController;
         private IGameRoundLandingAreaController _gameRoundLandingAreaController;
         private IAliveCounterBehavior _aliveCounterBehavior;
         private IPlayerInfoController _playerInfoController;
+        private IInventoryOperationsSurvival _inventoryOperations;
         private ILandingOperationsSurvival _landingOperations;
         private ISurvivalResultsOperations _survivalResultsOperations;
 
@@ -47,6 +52,7 @@ namespace GameCore.Game.Survival
         {
             _container = container;
             _playerInfoView = playerInfoView;
+            _aidKitsView = aidKitsView;
 
             _container.Bind<IAliveCounterBehavior>().To<AliveCounterBehavior>().AsSingle();
             _container.Bind<IRankCalculator>().To<RankCalculatorSurvival>().AsSingle();
@@ -66,6 +72,7 @@ namespace GameCore.Game.Survival
             _gameRoundLandingAreaController = _container.Resolve<IGameRoundLandingAreaController>();
             _aliveCounterBehavior = _container.Resolve<IAliveCounterBehavior>();
             _playerInfoController = _container.Resolve<IPlayerInfoController>();
+            _inventoryOperations = new InventoryOperationsSurvival(_container);
             _landingOperations = _container.Resolve<ILandingOperationsSurvival>();
             _survivalResultsOperations = _container.Resolve<ISurvivalResultsOperations>();
 
@@ -85,10 +92,19 @@ namespace GameCore.Game.Survival
                 deathAreaController.Run();
             });
 
-            _landingOperations.Initialize(localPlayer, null);
+            _container.Resolve<IAidKitsController>().Bind(_aidKitsView);
+            _inventoryOperations.Initialize(localPlayer);
+            _landingOperations.Initialize(localPlayer, _inventoryOperations);
             _survivalResultsOperations.Initialize(localPlayer);
 
-            _container.Resolve<IWalkingCameraBuilder>().Build(localPlayer, _container.Resolve<ISpawnPointProviderLandingArea>().GetRandomSpawnPoint());
+            _container.Resolve<IWalkingCameraBuilder>().Build(localPlayer, _container.Resolve<ISpawnPointProviderLandingArea>().GetRandomSpawnPoint(), SubscribeItemsButtons);
+        }
+
+        private void SubscribeItemsButtons()
+        {
+            IInputController inputController = _container.Resolve<IInputController>();
+            inputController.SubscribeButtons(EInputEvents.ActionButton, _inventoryOperations.OpenAndCollectDropItems);
+            inputController.SubscribeButtons(EInputEvents.AidKitButton, _inventoryOperations.TryToUseAidKit);
         }
 
         public void CustomUpdate(float deltaTime)
@@ -98,11 +114,13 @@ namespace GameCore.Game.Survival
             _aliveCounterBehavior.CustomUpdate(deltaTime);
             _playerInfoController.CustomUpdate(deltaTime);
             _landingOperations.CustomUpdate(deltaTime);
+            _inventoryOperations.CustomUpdate(deltaTime);
         }
 
         public void Dispose()
         {
             _landingOperations?.Dispose();
+            _inventoryOperations?.Dispose();
             _survivalResultsOperations?.Dispose();
             _playerInfoController?.Dispose();
         }

@@ -145,12 +145,8 @@ namespace ShooterEngine.GameCore.Game.Survival.Operations.Implementations
         {
             _localPlayer.AvatarHittingController.OnTouchGround -= OnTouchGround;
             _inputBuilder.BuildLocalPlayerInput(_localPlayer);
-
-            if (_inventoryOperations != null)
-            {
-                _inputController.SubscribeButtons(EInputEvents.ActionButton, _inventoryOperations.OpenAndCollectDropItems);
-                _inputController.SubscribeButtons(EInputEvents.AidKitButton, _inventoryOperations.TryToUseAidKit);
-            }
+            _inputController.SubscribeButtons(EInputEvents.ActionButton, _inventoryOperations.OpenAndCollectDropItems);
+            _inputController.SubscribeButtons(EInputEvents.AidKitButton, _inventoryOperations.TryToUseAidKit);
         }
 
         public void CustomUpdate(float deltaTime)
