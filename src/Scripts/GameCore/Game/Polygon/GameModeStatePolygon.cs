@@ -6,6 +6,10 @@ using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Interfaces;
+using ShooterEngine.GameCore.Game.Common.InputController.Enums;
+using ShooterEngine.GameCore.Game.Common.InputController.Interfaces;
+using ShooterEngine.GameCore.Game.Polygon.Operations.Implementations;
+using ShooterEngine.GameCore.Game.Polygon.Operations.Interfaces;
 using ShooterEngine.GameCore.Game.Polygon.SpawnPoints.Controllers;
 using ShooterEngine.GameCore.Game.Polygon.SpawnPoints.Enums;
 using ShooterEngine.GameCore.Game.Polygon.SpawnPoints.Interfaces;
@@ -27,6 +31,7 @@ namespace GameCore.Game.Polygon
         private IGameRoundController _gameRoundController;
         private IAliveCounterBehavior _aliveCounterBehavior;
         private IPlayerInfoController _playerInfoController;
+        private IInventoryOperationsPolygon _inventoryOperations;
 
         public GameModeStatePolygon(DiContainer container, IView<EPlayerInfoLogicUnit> playerInfoView,
             IView<ESpawnPointProviderPolygonLogicUnit> pointProviderPolygonView)
@@ -47,6 +52,7 @@ namespace GameCore.Game.Polygon
             _gameRoundController = _container.Resolve<IGameRoundController>();
             _aliveCounterBehavior = _container.Resolve<IAliveCounterBehavior>();
             _playerInfoController = _container.Resolve<IPlayerInfoController>();
+            _inventoryOperations = new InventoryOperationsPolygon(_container);
 
             spawnPointProvider.Bind(_pointProviderPolygonView);
             spawnPointProvider.Initialize();
@@ -59,7 +65,12 @@ namespace GameCore.Game.Polygon
             _playerInfoController.Bind(_playerInfoView);
             _playerInfoController.Initialization(localPlayer.Model, localPlayer.StatisticContainer);
 
-            _container.Resolve<IWalkingCameraBuilder>().Build(localPlayer, spawnPointProvider.GetPlayerPoint());
+            _inventoryOperations.Initialize(localPlayer);
+
+            _container.Resolve<IWalkingCameraBuilder>().Build(localPlayer, spawnPointProvider.GetPlayerPoint(), () =>
+            {
+                _container.Resolve<IInputController>().SubscribeButtons(EInputEvents.ActionButton, _inventoryOperations.OpenAndCollectDropItems);
+            });
         }
 
         public void CustomUpdate(float deltaTime)
@@ -67,11 +78,13 @@ namespace GameCore.Game.Polygon
             _gameRoundController.CustomUpdate(deltaTime);
             _aliveCounterBehavior.CustomUpdate(deltaTime);
             _playerInfoController.CustomUpdate(deltaTime);
+            _inventoryOperations.CustomUpdate(deltaTime);
         }
 
         public void Dispose()
         {
             _playerInfoController?.Dispose();
+            _inventoryOperations?.Dispose();
         }
     }
 }
