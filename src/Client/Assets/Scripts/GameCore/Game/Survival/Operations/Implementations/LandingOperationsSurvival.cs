@@ -5,6 +5,7 @@ using Network.Interfaces;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Enums;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces.Builders;
+using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Enums;
 using ShooterEngine.GameCore.Game.Common.GameRound.Interfaces;
@@ -36,6 +37,7 @@ namespace ShooterEngine.GameCore.Game.Survival.Operations.Implementations
         private readonly IInputBuilder _inputBuilder;
         private readonly IHudController _hudController;
         private readonly IWindowFSM<EGameWindowType> _windowFsm;
+        private readonly ICharactersStorage _charactersStorage;
 
         private IPlayer _localPlayer;
         private IInventoryOperationsSurvival _inventoryOperations;
@@ -53,7 +55,8 @@ namespace ShooterEngine.GameCore.Game.Survival.Operations.Implementations
             IInputController inputController,
             IInputBuilder inputBuilder,
             IHudController hudController,
-            IWindowFSM<EGameWindowType> windowFsm)
+            IWindowFSM<EGameWindowType> windowFsm,
+            ICharactersStorage charactersStorage)
         {
             _gameRoundLandingAreaController = gameRoundLandingAreaController;
             _networkProperties = networkProperties;
@@ -67,6 +70,7 @@ namespace ShooterEngine.GameCore.Game.Survival.Operations.Implementations
             _inputBuilder = inputBuilder;
             _hudController = hudController;
             _windowFsm = windowFsm;
+            _charactersStorage = charactersStorage;
         }
 
         public void Initialize(IPlayer localPlayer, IInventoryOperationsSurvival inventoryOperations)
@@ -74,9 +78,15 @@ namespace ShooterEngine.GameCore.Game.Survival.Operations.Implementations
             _localPlayer = localPlayer;
             _inventoryOperations = inventoryOperations;
 
-            _localPlayer.AvatarsContainer.SetParachuteController(_parachuteFactory.CreateParachute(_localPlayer));
+            SetParachute(_localPlayer);
+            _charactersStorage.OnAddPlayer += SetParachute;
             _networkProperties.SubscribeChangeProperty(AirplaneWayProperty, BoardAirplane);
             _gameRoundLandingAreaController.AddOnComplete(OnLandingAreaComplete);
+        }
+
+        private void SetParachute(IPlayer player)
+        {
+            player.AvatarsContainer.SetParachuteController(_parachuteFactory.CreateParachute(player));
         }
 
         private void OnLandingAreaComplete()
@@ -156,6 +166,7 @@ namespace ShooterEngine.GameCore.Game.Survival.Operations.Implementations
         public void Dispose()
         {
             _networkProperties.UnSubscribeChangeProperty(AirplaneWayProperty, BoardAirplane);
+            _charactersStorage.OnAddPlayer -= SetParachute;
 
             if (_airplane != null)
             {
