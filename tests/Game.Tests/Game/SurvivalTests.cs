@@ -7,6 +7,8 @@ using Engine.Extensions.CurrencyStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces.Builders;
+using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces.Factories;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
 using ShooterEngine.GameCore.Shared;
 using ShooterEngine.General.Enums;
@@ -30,8 +32,8 @@ namespace GameTests
 
         private static int Soft() => GameContainer().Resolve<ICurrencyStorage<ECurrencyType>>().GetCurrency(ECurrencyType.Soft);
 
-        // Landing area (its time has an AB test), airplane, the Airdrop button works in the jump area, parachute to the ground,
-        // then the player dies as in the death area.
+        // A second player joins; landing area (its time has an AB test), airplane, the Airdrop button works in the jump area,
+        // parachute to the ground, then the player dies as in the death area and the other player is the last one alive.
         private static string PlaySurvivalToItsResults()
         {
             Player.Start(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
@@ -44,6 +46,9 @@ namespace GameTests
             Player.Execute("wait 8");
             ICharacter player = GameContainer().Resolve<ICharactersStorage>().GetLocalCharacter();
             string room = PhotonNetwork.room.Name;
+            GameObject otherView = GameContainer().Resolve<IPlayerViewsFactory>().CreateLocalViewGameObject(GameContainer().Resolve<SharedData>().SkinName);
+            new GameObject("Model", typeof(SkinnedMeshRenderer)).transform.SetParent(otherView.transform);
+            GameContainer().Resolve<IPlayerBuilder>().BuildRemotePlayer("Other", otherView).Spawn();
 
             for (int second = 0; second < 60 && player.Position.y < 50f; second++)
             {
@@ -68,7 +73,7 @@ namespace GameTests
             int reward = Soft();
 
             Assert.True(reward > 0);
-            Assert.Contains("_rankText: \"Top #1\"", Player.Screen());
+            Assert.Contains("_rankText: \"#2\"", Player.Screen());
             Assert.Contains($"_rewardText: \"{reward}\"", Player.Screen());
 
             Player.Execute("wait 5");
@@ -78,7 +83,7 @@ namespace GameTests
             Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
             Assert.Equal(reward, Soft());
             Assert.Equal(1, GameContainer().Resolve<SharedData>().GamesCount);
-            Assert.Equal(1, GameContainer().Resolve<IGameStatisticStorage>().Get(EStatisticType.GameWin));
+            Assert.Equal(1, GameContainer().Resolve<IGameStatisticStorage>().Get(EStatisticType.GameLose));
             Assert.Empty(UnityHost.Exceptions);
         }
 

@@ -126,7 +126,7 @@ namespace ShooterEngine.GameCore.Game.Common.BattleResults.SurvivalResultsOperat
 
         private void OtherPlayerDie()
         {
-            if (_aliveCounterBehavior.CurrentAlive == 1)
+            if (_aliveCounterBehavior.CurrentAlive == 1 && _localPlayer.Model.IsLive)
             {
                 ShowResultsTableWithFade();
             }
