@@ -40,6 +40,8 @@ using ShooterEngine.GameCore.Game.Common.Characters.Bots.BotsDispersionDataProvi
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.BotsDispersionDataProvider.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.Implementations;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Bots.Sync;
+using ShooterEngine.GameCore.Game.Common.Characters.Bots.Sync.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.CharacterEvents;
 using ShooterEngine.GameCore.Game.Common.Characters.CharacterEvents.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage;
@@ -170,6 +172,7 @@ namespace Infrastructures
             BindWindows();
             BindBuilders();
             BindUntilLaterIssues();
+            BindBots(monoBehaviorStorage);
 
             IInputController inputController = _container.Resolve<IInputController>();
             IHudController hudController = _container.Resolve<IHudController>();
@@ -466,6 +469,55 @@ namespace Infrastructures
         {
             _container.Bind<IDropItemMediator>().FromInstance(null);
             _container.Bind<IParachuteFactory>().FromInstance(null);
+        }
+
+        // The bots of every mode: their names, aim and sync; a blank scene gets spawn points to spread and walk between, and a
+        // blank character its body where the bots' aim looks (the feet at its position, on the layer their line of sight sees).
+        private void BindBots(GameMonoBehaviorStorage storage)
+        {
+            const int blankSpawnPointsCount = 8;
+            const float blankSpawnPointsRadius = 20f;
+
+            _container.Bind<IBotSyncSender>().To<BotSyncSender>().AsSingle();
+            _container.Bind<IBotSyncReceiver>().To<BotSyncReceiver>().AsSingle();
+            _container.Resolve<IBotNamesProvider>().LoadData("BotNames");
+            _container.Resolve<IBotsDispersionDataProvider>().LoadData("Jsons/BotsDispersion");
+
+            Transform spawnPointsParent = storage.SpawnPointProviderPlayerView.transform.Find(SpawnPointsParentName);
+            if (spawnPointsParent != null && spawnPointsParent.childCount == 1)
+            {
+                for (int i = 1; i < blankSpawnPointsCount; i++)
+                {
+                    Transform spawnPoint = new GameObject("SpawnPoint").transform;
+                    spawnPoint.SetParent(spawnPointsParent, false);
+                    spawnPoint.localPosition = Quaternion.Euler(0f, 360f * i / blankSpawnPointsCount, 0f) * Vector3.forward * blankSpawnPointsRadius;
+                }
+            }
+
+            int bodyLayer = LayerMask.NameToLayer("Ignore Raycast");
+            _container.Resolve<ICharactersStorage>().OnAddCharacter += character =>
+            {
+                CapsuleCollider body = character.AvatarTransformPoints.GetComponent<CapsuleCollider>();
+                if (body.center == Vector3.zero)
+                {
+                    body.center = Vector3.up;
+                    body.gameObject.layer = bodyLayer;
+                }
+
+                if (character is IBot bot)
+                {
+                    FurnishBlankCharacterView(body.gameObject);
+                    bot.WeaponsContainer.CurrentWeapon?.SetParent(bot.AvatarTransformPoints.GetTransformByKey(ETransformPointKeys.ThirdPersonWeaponPivot.ToString()));
+                }
+            };
+
+            IBotSyncSender botSyncSender = _container.Resolve<IBotSyncSender>();
+            IBotSyncReceiver botSyncReceiver = _container.Resolve<IBotSyncReceiver>();
+            botSyncSender.BindSendEvents();
+            botSyncReceiver.BindReceiveEvents();
+            UnityEventMediator.Register(botSyncSender);
+            _disposables.Add(botSyncSender);
+            _disposables.Add(botSyncReceiver);
         }
 
         public override void Dispose()

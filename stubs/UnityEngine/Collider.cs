@@ -62,14 +62,14 @@ namespace UnityEngine
 
     public class CapsuleCollider : Collider
     {
-        internal Vector3 Center;
+        public Vector3 center { get; set; }
         internal float RadiusLocal = 0.5f;
         internal float Height = 2f;
         internal int Direction = 1;
 
         internal override float Radius => RadiusLocal * MaxScale;
 
-        internal override Vector3 Middle => transform.TransformPoint(Center);
+        internal override Vector3 Middle => transform.TransformPoint(center);
 
         internal override float Extent => Mathf.Max(Radius, Height * MaxScale / 2f);
 

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Reflection;
 using Engine.Bootstrapper;
+using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces.Builders;
@@ -16,7 +17,7 @@ namespace GameTests
 {
     public class GameTests
     {
-        private static void StartDeathmatch()
+        internal static void StartDeathmatch(bool withBots = false)
         {
             Player.Start(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
             Player.Execute("wait 1");
@@ -25,11 +26,21 @@ namespace GameTests
             Player.Execute("wait 2");
             Player.Execute("click _battleGameButton");
             Player.Execute("click SelectModeView/_deathmatchButton");
-            Player.Execute("wait 8");
+            for (int i = 0; i < 80 && SceneManager.GetActiveScene().name != "Game"; i++)
+            {
+                Player.Execute("wait 0.1");
+            }
+
+            if (!withBots)
+            {
+                GameContainer().Resolve<IBotManager>().RemoveAllBots();
+            }
+
+            Player.Execute("wait 7");
             Assert.Equal("Game", SceneManager.GetActiveScene().name);
         }
 
-        private static DiContainer GameContainer()
+        internal static DiContainer GameContainer()
         {
             object infrastructure = typeof(BootstrapperTemplate<Bootstrapper>)
                                     .GetProperty("CurrentInfrastructure", BindingFlags.Instance | BindingFlags.NonPublic)

@@ -17,6 +17,7 @@ namespace GameCore.Game.Common.Inventory.Weapons.Weapon.Views
         private const string RpcOnPlayerReload = "OnPlayerReload";
         private const float ShotDistance = 1000f;
         private const float MeleeDistance = 2.5f;
+        private const int AllLayers = ~0;
 
         private IBinder<EWeaponLogicUnit> _binder;
         private INetworkRPCController _rpcController;
@@ -93,7 +94,7 @@ namespace GameCore.Game.Common.Inventory.Weapons.Weapon.Views
 
             EWeaponType weaponType = bullet.OwnerWeaponData.WeaponType;
             float distance = weaponType == EWeaponType.Default || weaponType == EWeaponType.Melee ? MeleeDistance : ShotDistance;
-            if (Physics.Raycast(position, direction, out RaycastHit hit, distance))
+            if (Physics.Raycast(new Ray(position, direction), out RaycastHit hit, distance, AllLayers))
             {
                 hit.collider.GetComponentInParent<HitCollider>()?.Hit(bullet.OwnerId, bullet.OwnerWeaponData, bullet.Damage);
             }
