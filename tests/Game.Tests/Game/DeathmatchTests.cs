@@ -1,0 +1,96 @@
+using System;
+using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;
+using ShooterEngine.GameCore.Game.Common.Characters.Bots.AI.Enums;
+using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
+using UnityEngine;
+using UnityPlayer;
+using Zenject;
+
+namespace GameTests
+{
+    public class DeathmatchTests
+    {
+        private static readonly Vector3 FarAway = new Vector3(0f, 0f, 300f);
+
+        private static IBot SpawnBot(DiContainer container, Vector3 position)
+        {
+            IBot bot = container.Resolve<IBotManager>().CreateSpawnDetmatchBot(true);
+            bot.ControllersContainer.AvatarController.SetPosition(position);
+            return bot;
+        }
+
+        private static void WaitUntil(Func<bool> condition)
+        {
+            for (int i = 0; i < 30 && !condition(); i++)
+            {
+                Player.Execute("wait 0.1");
+            }
+        }
+
+        [Fact]
+        public void ABotThatSeesATargetAttacksItAndOneWithNoneMoves()
+        {
+            GameTests.StartDeathmatch();
+            DiContainer container = GameTests.GameContainer();
+            var player = (IPlayer) container.Resolve<ICharactersStorage>().GetLocalCharacter();
+            IBot attacker = SpawnBot(container, player.Position + Vector3.forward * 10f);
+            attacker.AiModel.SetLockTargetDispersion(0.05f);
+            IBot loner = SpawnBot(container, FarAway);
+
+            WaitUntil(() => attacker.AiModel.CurrentAiAimState == EBotAiState.AttacksTarget);
+            Assert.Same(player, attacker.AiModel.TargetCharacter);
+            WaitUntil(() => player.Model.Hp < player.Model.MaxHp);
+            Assert.True(player.Model.Hp < player.Model.MaxHp);
+
+            Player.Execute("wait 1");
+            Assert.Null(loner.AiModel.TargetCharacter);
+            Assert.NotNull(loner.AiModel.TargetPosition);
+            Assert.True(Vector3.Distance(FarAway, loner.Position) > 3f);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void ABotKilledByThePlayerCountsInThePlayersKills()
+        {
+            GameTests.StartDeathmatch();
+            DiContainer container = GameTests.GameContainer();
+            var player = (IPlayer) container.Resolve<ICharactersStorage>().GetLocalCharacter();
+            Transform camera = Camera.main.transform;
+            Vector3 inSight = camera.position + camera.forward * 5f;
+            IBot bot = SpawnBot(container, new Vector3(inSight.x, player.Position.y, inSight.z));
+            bot.Model.SetHp(1);
+
+            Player.Execute("press _shotButton");
+            Player.Execute("wait 0.05");
+            Player.Execute("release _shotButton");
+
+            Assert.False(bot.Model.IsLive);
+            Assert.Equal(1, player.StatisticContainer.Kills);
+            Assert.Contains("_killedText: \"Kills: 1\"", Player.Screen());
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void ThePlayerRespawnsAfterADeath()
+        {
+            GameTests.StartDeathmatch();
+            DiContainer container = GameTests.GameContainer();
+            var player = (IPlayer) container.Resolve<ICharactersStorage>().GetLocalCharacter();
+            IBot killer = SpawnBot(container, FarAway);
+
+            player.Model.TakeDamage(player.Model.MaxHp, EHitType.Normal, EDamageType.Weapon, EWeaponType.Rifle, 4, killer.Id);
+            Assert.False(player.Model.IsLive);
+            Assert.Contains("KILLED YOU WITH RIFLE", Player.Screen());
+
+            Player.Execute("wait 8");
+
+            Assert.Equal(player.Model.MaxHp, player.Model.Hp);
+            Assert.Equal(1, player.StatisticContainer.Deaths);
+            Assert.Contains("_currentWeaponBulletCountText: \"30/∞\"", Player.Screen());
+            Assert.Empty(UnityHost.Exceptions);
+        }
+    }
+}
