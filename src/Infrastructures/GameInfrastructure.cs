@@ -475,8 +475,8 @@ namespace Infrastructures
         // blank character its body where the bots' aim looks (the feet at its position, on the layer their line of sight sees).
         private void BindBots(GameMonoBehaviorStorage storage)
         {
-            const int blankSpawnPointsCount = 8;
-            const float blankSpawnPointsRadius = 20f;
+            const int ringSpawnPointsCount = 7;
+            const float ringSpawnPointsRadius = 20f;
 
             _container.Bind<IBotSyncSender>().To<BotSyncSender>().AsSingle();
             _container.Bind<IBotSyncReceiver>().To<BotSyncReceiver>().AsSingle();
@@ -486,11 +486,11 @@ namespace Infrastructures
             Transform spawnPointsParent = storage.SpawnPointProviderPlayerView.transform.Find(SpawnPointsParentName);
             if (spawnPointsParent != null && spawnPointsParent.childCount == 1)
             {
-                for (int i = 1; i < blankSpawnPointsCount; i++)
+                for (int i = 0; i < ringSpawnPointsCount; i++)
                 {
                     Transform spawnPoint = new GameObject("SpawnPoint").transform;
                     spawnPoint.SetParent(spawnPointsParent, false);
-                    spawnPoint.localPosition = Quaternion.Euler(0f, 360f * i / blankSpawnPointsCount, 0f) * Vector3.forward * blankSpawnPointsRadius;
+                    spawnPoint.localPosition = Quaternion.Euler(0f, 360f * i / ringSpawnPointsCount, 0f) * Vector3.forward * ringSpawnPointsRadius;
                 }
             }
 
