@@ -1,8 +1,7 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using Engine.Bootstrapper;
 using ShooterEngine.GameCore.Game.Common.Barrels.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
 using ShooterEngine.GameCore.Game.Common.DropItems.Interfaces;
@@ -10,6 +9,7 @@ using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Enums;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Implementations;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityPlayer;
 using Zenject;
 
@@ -26,11 +26,14 @@ namespace GameTests
             Player.Execute("wait 2");
             Player.Execute("click _battleGameButton");
             Player.Execute("click SelectModeView/" + modeButton);
-            Player.Execute("wait 8");
-            object infrastructure = typeof(BootstrapperTemplate<Bootstrapper>)
-                                    .GetProperty("CurrentInfrastructure", BindingFlags.Instance | BindingFlags.NonPublic)
-                                    .GetValue(Object.FindObjectOfType<Bootstrapper>());
-            return (DiContainer) infrastructure.GetType().GetField("_container", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(infrastructure);
+            for (int i = 0; i < 80 && SceneManager.GetActiveScene().name != "Game"; i++)
+            {
+                Player.Execute("wait 0.1");
+            }
+
+            GameTests.GameContainer().Resolve<IBotManager>().RemoveAllBots();
+            Player.Execute("wait 7");
+            return GameTests.GameContainer();
         }
 
         private static void Shoot(int shots)
@@ -99,6 +102,7 @@ namespace GameTests
             var player = (IPlayer) container.Resolve<ICharactersStorage>().GetLocalCharacter();
             IBarrelsStorage barrels = container.Resolve<IBarrelsStorage>();
             Assert.Equal(3, barrels.Count);
+            player.Model.SetPosition(Vector3.zero);
 
             Shoot(4);
             Assert.Equal(2, barrels.Count);
