@@ -517,20 +517,35 @@ namespace Infrastructures
 
         // The survival landing and the battle results. A blank scene (the Unity stand-in's) gets the landing area, the airplane's
         // way over a jump area, an airplane that meets it, a death area that characters meet, the results window's layout, and
-        // every character (the results' person too) the transform points of a blank character prefab.
+        // every character (the results' person too) the transform points of a blank character prefab and its items sphere as a trigger.
         private void BindModes(GameMonoBehaviorStorage storage)
         {
             _container.Bind<IParachuteFactory>().To<ParachuteFactory>().AsSingle();
             _container.Bind<IAirplaneFactory>().To<AirplaneFactory>().AsSingle();
             _container.Bind<ISpawnPointProviderAirplane>().To<SpawnPointProviderAirplaneController>().AsSingle();
             _container.Bind<IBattleResultsPerson>().To<BattleResultsPersonController>().AsSingle();
-            _container.Resolve<ICharactersStorage>().OnAddCharacter += character => FurnishBlankCharacterView(character.AvatarTransformPoints.gameObject);
+            _container.Resolve<ICharactersStorage>().OnAddCharacter += character =>
+            {
+                FurnishBlankCharacterView(character.AvatarTransformPoints.gameObject);
+                foreach (SphereCollider itemsTrigger in character.AvatarTransformPoints.GetComponents<SphereCollider>())
+                {
+                    itemsTrigger.isTrigger = true;
+                }
+            };
+
+            Transform playerPoints = storage.SpawnPointProviderPlayerView.transform.Find(SpawnPointsParentName);
+            if (playerPoints != null && playerPoints.childCount == 1 && playerPoints.localPosition == Vector3.zero)
+            {
+                playerPoints.localPosition = Vector3.up * 0.1f;
+            }
 
             Transform landingAreaPoints = storage.SpawnPointProviderLandingAreaView.transform.Find(SpawnPointsParentName);
             Transform airplanePoints = storage.SpawnPointProviderAirplaneView.transform.Find(SpawnPointsParentName);
-            if (landingAreaPoints != null && landingAreaPoints.childCount == 0)
+            for (int i = 0; landingAreaPoints != null && landingAreaPoints.childCount == i && i < 36; i++)
             {
-                new GameObject("SpawnPoint").transform.SetParent(landingAreaPoints, false);
+                Transform point = new GameObject("SpawnPoint").transform;
+                point.SetParent(landingAreaPoints, false);
+                point.localPosition = new Vector3((i % 6 - 2.5f) * 4f, 0f, (i / 6 - 2.5f) * 4f - 420f);
             }
 
             if (airplanePoints != null && airplanePoints.childCount == 0)

@@ -1,8 +1,13 @@
+using BelnoBex.GameCore.Game.Common.Characters.Bots.Implementations;
 using Engine.Extensions.ConfigsProvider.Interfaces;
 using Engine.LBV.Controllers;
 using Engine.LBV.Interfaces;
+using Network.Interfaces;
 using ShooterEngine.GameCore.Game.Common.BattleResults.SurvivalResultsOperations.Implementations;
 using ShooterEngine.GameCore.Game.Common.BattleResults.SurvivalResultsOperations.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Bots.BotManagerUi.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo.Enums;
@@ -14,6 +19,8 @@ using ShooterEngine.GameCore.Game.Common.Inventory.AidKits.Enums;
 using ShooterEngine.GameCore.Game.Common.Inventory.AidKits.Interfaces;
 using ShooterEngine.GameCore.Game.Common.RankCalculator.Interfaces;
 using ShooterEngine.GameCore.Game.Common.RewardCalculator.Interfaces;
+using ShooterEngine.GameCore.Game.Common.SpawnPoints.Containers;
+using ShooterEngine.GameCore.Game.Common.SpawnPoints.Containers.Interfaces;
 using ShooterEngine.GameCore.Game.DangerCalculator.Implementations;
 using ShooterEngine.GameCore.Game.DangerCalculator.Interfaces;
 using ShooterEngine.GameCore.Game.Survival.AliveCounterBehavior.Implementations;
@@ -46,6 +53,7 @@ namespace GameCore.Game.Survival
         private IInventoryOperationsSurvival _inventoryOperations;
         private ILandingOperationsSurvival _landingOperations;
         private ISurvivalResultsOperations _survivalResultsOperations;
+        private IBotSurvivalController _botSurvivalController;
 
         public GameModeStateSurvival(DiContainer container, IView<EDeathAreaLogicUnit> deathAreaView,
             IView<EPlayerInfoLogicUnit> playerInfoView, IView<EAidsControllerLogicUnit> aidKitsView)
@@ -61,6 +69,8 @@ namespace GameCore.Game.Survival
             _container.Bind<IPlayerInfoController>().To<PlayerInfoControllerSurvival>().AsSingle();
             _container.Bind<ILandingOperationsSurvival>().To<LandingOperationsSurvival>().AsSingle();
             _container.Bind<ISurvivalResultsOperations>().To<SurvivalResultsOperations>().AsSingle();
+            _container.Bind<ISpawnPointProvidersContainer>().To<SpawnPointProvidersContainer>().AsSingle();
+            _container.Bind<IBotSurvivalController>().To<BotSurvivalController>().AsSingle();
         }
 
         public void Initialize(IPlayer localPlayer)
@@ -75,6 +85,7 @@ namespace GameCore.Game.Survival
             _inventoryOperations = new InventoryOperationsSurvival(_container);
             _landingOperations = _container.Resolve<ILandingOperationsSurvival>();
             _survivalResultsOperations = _container.Resolve<ISurvivalResultsOperations>();
+            _botSurvivalController = _container.Resolve<IBotSurvivalController>();
 
             _container.Resolve<IDeathAreaDataProvider>().LoadData(DeathAreaDataPath);
             deathAreaController.Initialize(configsProvider.GetFloatValue(EConfigProperty.DeathAreaStartSize));
@@ -96,8 +107,22 @@ namespace GameCore.Game.Survival
             _inventoryOperations.Initialize(localPlayer);
             _landingOperations.Initialize(localPlayer, _inventoryOperations);
             _survivalResultsOperations.Initialize(localPlayer);
+            _botSurvivalController.Initialization();
+            _container.Resolve<IBotManagerUi>().Initialization();
+            FillRoomWithBots(configsProvider.GetIntegerValue(EConfigProperty.MaxCharactersCountInSurvival));
 
             _container.Resolve<IWalkingCameraBuilder>().Build(localPlayer, _container.Resolve<ISpawnPointProviderLandingArea>().GetRandomSpawnPoint(), SubscribeItemsButtons);
+        }
+
+        private void FillRoomWithBots(int maxCharactersCount)
+        {
+            ICharactersStorage charactersStorage = _container.Resolve<ICharactersStorage>();
+            IBotManager botManager = _container.Resolve<IBotManager>();
+
+            while (_container.Resolve<INetworkProperties>().LocalPlayerIsMaster && charactersStorage.CharactersCount < maxCharactersCount)
+            {
+                botManager.CreateSpawnSurvivalBot();
+            }
         }
 
         private void SubscribeItemsButtons()
@@ -114,6 +139,7 @@ namespace GameCore.Game.Survival
             _aliveCounterBehavior.CustomUpdate(deltaTime);
             _playerInfoController.CustomUpdate(deltaTime);
             _landingOperations.CustomUpdate(deltaTime);
+            _botSurvivalController.CustomUpdate(deltaTime);
             _inventoryOperations.CustomUpdate(deltaTime);
         }
 
@@ -122,6 +148,7 @@ namespace GameCore.Game.Survival
             _landingOperations?.Dispose();
             _inventoryOperations?.Dispose();
             _survivalResultsOperations?.Dispose();
+            _botSurvivalController?.Dispose();
             _playerInfoController?.Dispose();
         }
     }

@@ -5,6 +5,7 @@ using Network.Interfaces;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Enums;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces.Builders;
+using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Enums;
@@ -38,6 +39,7 @@ namespace ShooterEngine.GameCore.Game.Survival.Operations.Implementations
         private readonly IHudController _hudController;
         private readonly IWindowFSM<EGameWindowType> _windowFsm;
         private readonly ICharactersStorage _charactersStorage;
+        private readonly IBotSurvivalController _botSurvivalController;
 
         private IPlayer _localPlayer;
         private IInventoryOperationsSurvival _inventoryOperations;
@@ -56,7 +58,8 @@ namespace ShooterEngine.GameCore.Game.Survival.Operations.Implementations
             IInputBuilder inputBuilder,
             IHudController hudController,
             IWindowFSM<EGameWindowType> windowFsm,
-            ICharactersStorage charactersStorage)
+            ICharactersStorage charactersStorage,
+            IBotSurvivalController botSurvivalController)
         {
             _gameRoundLandingAreaController = gameRoundLandingAreaController;
             _networkProperties = networkProperties;
@@ -71,6 +74,7 @@ namespace ShooterEngine.GameCore.Game.Survival.Operations.Implementations
             _hudController = hudController;
             _windowFsm = windowFsm;
             _charactersStorage = charactersStorage;
+            _botSurvivalController = botSurvivalController;
         }
 
         public void Initialize(IPlayer localPlayer, IInventoryOperationsSurvival inventoryOperations)
@@ -104,6 +108,7 @@ namespace ShooterEngine.GameCore.Game.Survival.Operations.Implementations
             var way = (string[])_networkProperties.GetProperty(AirplaneWayProperty);
             _airplane = _airplaneFactory.CreateAirplane(way[0], way[1]);
             _airplane.OnJumpArea += OnJumpArea;
+            _botSurvivalController.StartFlight(_airplane);
 
             _localPlayer.AvatarsContainer.AvatarController.SetVisible(false);
             _localPlayer.AvatarsContainer.AvatarController.SetCollisionState(false);
