@@ -7,8 +7,7 @@ using Engine.Extensions.CurrencyStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Interfaces;
-using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces.Builders;
-using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces.Factories;
+using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
 using ShooterEngine.GameCore.Shared;
 using ShooterEngine.General.Enums;
@@ -32,8 +31,8 @@ namespace GameTests
 
         private static int Soft() => GameContainer().Resolve<ICurrencyStorage<ECurrencyType>>().GetCurrency(ECurrencyType.Soft);
 
-        // A second player joins; landing area (its time has an AB test), airplane, the Airdrop button works in the jump area,
-        // parachute to the ground, then the player dies as in the death area and the other player is the last one alive.
+        // One bot of the room's bots is kept; landing area (its time has an AB test), airplane, the Airdrop button works in the
+        // jump area, parachute to the ground, then the player dies as in the death area and the bot is the last one alive.
         private static string PlaySurvivalToItsResults()
         {
             Player.Start(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
@@ -43,13 +42,20 @@ namespace GameTests
             Player.Execute("wait 2");
             Player.Execute("click _battleGameButton");
             Player.Execute("click SelectModeView/_survivalButton");
-            Player.Execute("wait 8");
+            for (int i = 0; i < 80 && SceneManager.GetActiveScene().name != "Game"; i++)
+            {
+                Player.Execute("wait 0.1");
+            }
+
+            IBotManager botManager = GameContainer().Resolve<IBotManager>();
+            Assert.Equal(29, botManager.BotsCount);
+            while (botManager.BotsCount > 1)
+            {
+                botManager.RemoveRandomBot();
+            }
+
             ICharacter player = GameContainer().Resolve<ICharactersStorage>().GetLocalCharacter();
             string room = PhotonNetwork.room.Name;
-            GameObject otherView = GameContainer().Resolve<IPlayerViewsFactory>().CreateLocalViewGameObject(GameContainer().Resolve<SharedData>().SkinName);
-            new GameObject("Model", typeof(SkinnedMeshRenderer)).transform.SetParent(otherView.transform);
-            GameContainer().Resolve<IPlayerBuilder>().BuildRemotePlayer("Other", otherView).Spawn();
-
             for (int second = 0; second < 60 && player.Position.y < 50f; second++)
             {
                 Player.Execute("wait 1");

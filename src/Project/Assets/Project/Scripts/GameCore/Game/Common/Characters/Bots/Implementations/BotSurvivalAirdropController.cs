@@ -78,7 +78,7 @@ namespace BelnoBex.GameCore.Game.Common.Characters.Bots.Implementations
             var data = new BotSurvivalAirdropData(bot, positionStart, positionFinish);
             data.SetTouchGroundAction(BotTouchedGround);
             
-            _airdropList.Add(data);
+            (_airdropList ??= new List<BotSurvivalAirdropData>()).Add(data);
         }
 
         private void CheckLocalBots()
