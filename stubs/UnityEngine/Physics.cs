@@ -152,7 +152,7 @@ namespace UnityEngine
             normal = distance > 1e-5f ? gap / distance : (a.Middle - b.Middle).normalized;
             if (normal == Vector3.zero)
             {
-                normal = Vector3.up;
+                normal = Vector3.right;
             }
 
             depth = a.Radius + b.Radius - distance;
