@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AI.NavMeshAgent (Unity AI module): there is no nav mesh; each frame the agent walks straight to its destination at its speed.
+// Stand-in for UnityEngine.AI.NavMeshAgent (Unity AI module): there is no nav mesh; each frame the agent walks straight to its destination at its speed; enabling it again starts it afresh (no path, not stopped).
 namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
@@ -15,6 +15,12 @@ namespace UnityEngine.AI
         {
             _destination = target;
             return true;
+        }
+
+        private void OnEnable()
+        {
+            _destination = null;
+            isStopped = false;
         }
 
         private void Update()
