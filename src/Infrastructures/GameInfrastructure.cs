@@ -571,11 +571,12 @@ namespace Infrastructures
                 string[] parentNames = { "_spawnPointsDropItemsParent", "_spawnPointsAreaParent", "_spawnPointsStandParent" };
                 for (int parent = 0; parent < parentNames.Length; parent++)
                 {
-                    for (int i = 0; i < weaponTypesCount; i++)
+                    int count = parent == 0 ? weaponTypesCount : 3;
+                    for (int i = 0; i < count; i++)
                     {
                         Transform point = new GameObject(parentNames[parent] + i).transform;
                         point.SetParent(polygon.Find(parentNames[parent]), false);
-                        point.position = new Vector3((i - weaponTypesCount / 2) * 3f, 0f, parent == 0 ? 3f : parent * 15f + i % 3 * 4f);
+                        point.position = new Vector3((i - count / 2) * 3f * (parent + 1), 0f, parent == 0 ? 3f : parent * 15f);
                     }
                 }
 

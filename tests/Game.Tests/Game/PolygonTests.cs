@@ -32,7 +32,7 @@ namespace GameTests
         }
 
         [Fact]
-        public void InPolygonTheAmmoOfAWeaponPickedUpDoesNotRunOut()
+        public void InPolygonTheAmmoOfAWeaponPickedUpDoesNotRunOutAndItsShotsKillTrainingBots()
         {
             ICharacter player = StartPolygon();
 
@@ -53,6 +53,7 @@ namespace GameTests
             int shotsFired = 999999 - player.Inventory.Ammos.GetContainsItems().Single(a => a.Name == "12mm").Quantity;
             Assert.True(shotsFired > 2 * 6, $"{shotsFired} shots");
             Assert.Matches("_currentWeaponBulletCountText: \"[0-6]/∞\"", Player.Screen());
+            Assert.True(player.StatisticContainer.Kills > 0);
             Assert.Empty(UnityHost.Exceptions);
         }
     }

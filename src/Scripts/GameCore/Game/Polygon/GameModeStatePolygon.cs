@@ -1,6 +1,12 @@
+using System.Collections.Generic;
+using System.Linq;
 using Engine.Extensions.ConfigsProvider.Interfaces;
 using Engine.LBV.Controllers;
 using Engine.LBV.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Bots.Enums;
+using ShooterEngine.GameCore.Game.Common.Characters.Bots.Implementations;
+using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo.Enums;
@@ -18,6 +24,7 @@ using ShooterEngine.GameCore.Game.Common.GameRound.Interfaces;
 using ShooterEngine.GameCore.Game.Survival.AliveCounterBehavior.Implementations;
 using ShooterEngine.GameCore.Game.Survival.AliveCounterBehavior.Interfaces;
 using ShooterEngine.General.Enums;
+using ShooterEngine.General.SkinsDataProvider.Interfaces;
 using Zenject;
 
 namespace GameCore.Game.Polygon
@@ -43,6 +50,8 @@ namespace GameCore.Game.Polygon
             _container.Bind<ISpawnPointProviderPolygon>().To<SpawnPointProviderPolygonController>().AsSingle();
             _container.Bind<IAliveCounterBehavior>().To<AliveCounterBehavior>().AsSingle();
             _container.Bind<IPlayerInfoController>().To<PlayerInfoControllerSurvival>().AsSingle();
+            _container.Bind<IBotFactoryPolygon>().To<BotFactoryPolygon>().AsSingle();
+            _container.Bind<IBotSpawnerPolygon>().To<BotSpawnerPolygon>().AsSingle();
         }
 
         public void Initialize(IPlayer localPlayer)
@@ -59,18 +68,57 @@ namespace GameCore.Game.Polygon
 
             _gameRoundController.Initialize(EGameMode.Polygon);
 
-            _aliveCounterBehavior.SetMaxCharactersCount(_container.Resolve<IConfigsProvider<EConfigProperty>>().GetIntegerValue(EConfigProperty.MaxCharactersCountInPolygon));
+            int maxCharactersCount = _container.Resolve<IConfigsProvider<EConfigProperty>>().GetIntegerValue(EConfigProperty.MaxCharactersCountInPolygon);
+            _aliveCounterBehavior.SetMaxCharactersCount(maxCharactersCount);
             _aliveCounterBehavior.Initialize();
 
             _playerInfoController.Bind(_playerInfoView);
             _playerInfoController.Initialization(localPlayer.Model, localPlayer.StatisticContainer);
 
             _inventoryOperations.Initialize(localPlayer);
+            CreateTrainingBots(spawnPointProvider, maxCharactersCount);
 
             _container.Resolve<IWalkingCameraBuilder>().Build(localPlayer, spawnPointProvider.GetPlayerPoint(), () =>
             {
                 _container.Resolve<IInputController>().SubscribeButtons(EInputEvents.ActionButton, _inventoryOperations.OpenAndCollectDropItems);
             });
+        }
+
+        // One bot group a way, then one stand bot a stand point and one area bot an area point, while the polygon has room.
+        private void CreateTrainingBots(ISpawnPointProviderPolygon spawnPointProvider, int maxCharactersCount)
+        {
+            IBotSpawnerPolygon botSpawner = _container.Resolve<IBotSpawnerPolygon>();
+            ICharactersStorage charactersStorage = _container.Resolve<ICharactersStorage>();
+
+            foreach (IList<KeyValuePair<SpawnPointInfo, SpawnPointInfo>> wayPoints in spawnPointProvider.GetAllWayPointsGroups())
+            {
+                IList<IBot> bots = wayPoints.Select(point => CreateTrainingBot(EBotPolygonType.WayBot)).ToList();
+                var wayPointsGroup = new BotsPolygonWayPointsGroup(wayPoints, bots);
+                botSpawner.ConfigureWayBotsGroupRespawn(wayPointsGroup);
+                botSpawner.SpawnWayBotsGroup(wayPointsGroup);
+            }
+
+            foreach (SpawnPointInfo point in spawnPointProvider.GetAllStandPoints().Where(point => charactersStorage.CharactersCount < maxCharactersCount))
+            {
+                IBot bot = CreateTrainingBot(EBotPolygonType.StandBot);
+                botSpawner.ConfigureStandBotRespawn(bot);
+                botSpawner.SpawnStandBot(bot);
+            }
+
+            foreach (SpawnPointInfo point in spawnPointProvider.GetAllAreaPoints().Where(point => charactersStorage.CharactersCount < maxCharactersCount))
+            {
+                IBot bot = CreateTrainingBot(EBotPolygonType.AreaBot);
+                botSpawner.ConfigureAreaBotRespawn(bot);
+                botSpawner.SpawnAreaBot(bot);
+            }
+        }
+
+        private IBot CreateTrainingBot(EBotPolygonType botType)
+        {
+            IBot bot = _container.Resolve<IBotFactoryPolygon>().CreateBot(botType);
+            _container.Resolve<IBotBuilder>().BuildPolygonBot(bot, _container.Resolve<ISkinsDataProvider>().GetShopSkinDatas().First().Name);
+            _container.Resolve<IBotMediator>().AddBot(bot);
+            return bot;
         }
 
         public void CustomUpdate(float deltaTime)
