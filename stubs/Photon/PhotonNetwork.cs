@@ -1,6 +1,6 @@
 // Stand-in for PhotonNetwork (Photon PUN classic): one offline client. Its "server" answers on the next frame:
 // connecting always succeeds, a room this client creates or joins has it as master and only player, the rooms it
-// created are its lobby's list, events and properties come back as their targets say, and callbacks reach every
+// created are its lobby's list until their last player leaves them, events and properties come back as their targets say, and callbacks reach every
 // MonoBehaviour by name, as PUN sends them.
 using System;
 using System.Collections.Generic;
@@ -295,11 +295,7 @@ public static class PhotonNetwork
 
     private static void StartSession()
     {
-        if (room != null)
-        {
-            room.PlayerCount = 0;
-        }
-
+        Rooms.Remove(room);
         room = null;
         _lobby = null;
         connected = insideLobby = _onNameServer = _connecting = _offlineMode = false;

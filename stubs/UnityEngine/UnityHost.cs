@@ -19,7 +19,6 @@ namespace UnityEngine
         private static readonly List<(Object target, float time)> Destroys = new List<(Object, float)>();
         private static string _pendingScene;
         private static AsyncOperation _pendingOperation;
-        private static float _fixedTime;
 
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         internal static string ActiveSceneName = "Main";
@@ -47,7 +46,6 @@ namespace UnityEngine
             Exceptions.Clear();
             _pendingScene = null;
             _pendingOperation = null;
-            _fixedTime = 0f;
             ActiveSceneName = "Main";
             SceneManager.Reset();
             Time.Reset();
@@ -82,9 +80,8 @@ namespace UnityEngine
                 }
             }
 
-            while (_fixedTime + Time.fixedDeltaTime <= Time.time + 1e-5f)
+            while (Time.NextFixedStep())
             {
-                _fixedTime += Time.fixedDeltaTime;
                 ForEachRunning("FixedUpdate");
                 FixedStep?.Invoke();
             }

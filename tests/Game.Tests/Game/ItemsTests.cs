@@ -59,12 +59,14 @@ namespace GameTests
                 new InventoryItemData("ARMOR_LIGHT", null, EInventoryItemType.Armor, 50),
                 new InventoryItemData("AID_KIT_SMALL", null, EInventoryItemType.AidKit, 1)
             }.Select(i => i.Serialize()));
-            container.Resolve<IDropItemSpawner>().CreateAndSpawnDropItem(player.Position + Vector3.forward * 8f, items);
+            Vector3 start = player.Position;
+            container.Resolve<IDropItemSpawner>().CreateAndSpawnDropItem(start + Vector3.forward * 6f, items);
 
             Player.Execute("press _moveStickController");
             Player.Execute("drag _moveStickController 0 80");
             Player.Execute("wait 1");
             Player.Execute("release _moveStickController");
+            Assert.InRange(Vector3.Distance(start, player.Position), 4.7f, 5.3f);
             Assert.Contains("TakeBackpackItem/_name: \"Light armor\"", Player.Screen());
             Assert.Contains("TakeBackpackItem/_name: \"Small aid kit\"", Player.Screen());
 

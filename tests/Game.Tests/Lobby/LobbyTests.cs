@@ -35,7 +35,7 @@ namespace LobbyTests
         }
 
         [Fact]
-        public void ARoomMadeInTheRoomCreatorIsListedInTheRoomSelectorAndJoined()
+        public void ARoomMadeInTheRoomCreatorIsPlayedAndGoneFromTheRoomSelectorAfterLeaving()
         {
             StartInLobby(NewDataPath());
             Player.Execute("click RoomSelectorWindow/Button");
@@ -45,19 +45,15 @@ namespace LobbyTests
             Player.Execute("click _createRoomButton");
             Player.Execute("wait 3");
             Assert.Equal("Game", SceneManager.GetActiveScene().name);
+            Assert.Equal("MyRoom", PhotonNetwork.room.Name);
 
             Player.Execute("click _exitButton");
             Player.Execute("click MessageBoxControllerView/_actionButton");
             Player.Execute("wait 3");
             Player.Execute("click RoomSelectorWindow/Button");
 
-            Assert.Contains("RoomRow/_roomNameText: \"MyRoom\"", Player.Screen());
-            Assert.Contains("RoomRow/_playerCountText: \"0/30\"", Player.Screen());
-            Player.Execute("click RoomRow/_joinButton");
-            Player.Execute("wait 3");
-
-            Assert.Equal("Game", SceneManager.GetActiveScene().name);
-            Assert.Equal("MyRoom", PhotonNetwork.room.Name);
+            Assert.Contains("RoomSelectorControllerView/_noRoomsFoundText", Player.Screen());
+            Assert.DoesNotContain("RoomRow", Player.Screen());
             Assert.Empty(UnityHost.Exceptions);
         }
 

@@ -67,25 +67,6 @@ namespace NetworkTests
         }
 
         [Fact]
-        public void CreatedRoomIsListedWithItsMapAndPlayersAndCanBeJoined()
-        {
-            var network = ConnectToLobby();
-            var rooms = network.AddComponent<PhotonRooms<EGameMode>>();
-            var results = new List<bool>();
-            rooms.CreateJoinRoom("Room1234", "Map02", 20, EGameMode.Survival, 1000, 0, results.Add);
-            UnityHost.Run(0.2f);
-            Reconnect(network.GetComponent<PhotonConnector>());
-
-            var room = rooms.GetRooms().Single();
-            rooms.JoinToRoom(room.Id, results.Add);
-            UnityHost.Run(0.2f);
-
-            Assert.Equal(("Room1234", "Map02", 0, 20, false), (room.RoomName, room.MapKey, room.CountPlayers, room.MaxPlayers, room.RoomIsClosed));
-            Assert.Equal(new[] { true, true }, results);
-            Assert.Equal(EGameMode.Survival, rooms.GetGameMode());
-        }
-
-        [Fact]
         public void PlayerPropertySetReachesTheStatisticContainerSubscribedToIt()
         {
             var network = ConnectToLobby();
