@@ -29,11 +29,6 @@ public class PhotonStream
 {
     private readonly Queue<object> _data = new Queue<object>();
 
-    internal PhotonStream(bool write)
-    {
-        isWriting = write;
-    }
-
     public bool isWriting { get; }
 
     public void SendNext(object obj)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Random (Unity engine): a seeded pseudo-random source.
+// Stand-in for UnityEngine.Random (Unity engine): a pseudo-random source (System.Random, a new seed each run).
 namespace UnityEngine
 {
     public static class Random

@@ -1,6 +1,6 @@
 // The host's part (not Unity API): puts the Bootstrapper in the first scene and plays the game on the Unity
 // stand-in, reading one command a line: wait S, click NAME, type NAME TEXT, press NAME, release NAME,
-// drag NAME DX DY, key KEY, screen, quit.
+// drag NAME DX DY, screen, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -71,9 +71,6 @@ namespace UnityPlayer
                     case "drag":
                         var delta = parts[2].Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
                         Drag(parts[1], new Vector2(delta[0], delta[1]));
-                        break;
-                    case "key":
-                        Console.WriteLine("the game reads no keys: its input is touch and the on-screen controls");
                         break;
                     case "screen":
                         Console.WriteLine(Screen());

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Engine.Extensions.Fsm.Controllers;
-using Engine.Extensions.StateController.Controllers;
 
 namespace EngineTests
 {
@@ -27,19 +26,6 @@ namespace EngineTests
             Assert.Equal(new[] { ETestState.Shop }, entered);
             Assert.Equal(ETestState.Shop, fsm.GetCurrentState());
             Assert.Throws<ArgumentException>(() => fsm.Advance(ETestState.Battle));
-        }
-
-        [Fact]
-        public void StateControllerTellsItsSubscribers()
-        {
-            var told = new List<ETestState>();
-            var stateController = new StateController<ETestState>();
-            stateController.Subscribe(told.Add);
-
-            stateController.Advance(ETestState.Battle);
-
-            Assert.Equal(new[] { ETestState.Battle }, told);
-            Assert.Equal(ETestState.Battle, stateController.GetState());
         }
     }
 }

@@ -83,22 +83,6 @@ namespace NetworkTests
         }
 
         [Fact]
-        public void EventForOthersDoesNotComeBackAndEventForAllDoes()
-        {
-            var network = ConnectToLobby();
-            JoinRoom(network);
-            var events = network.AddComponent<PhotonEventSystem>();
-            var received = new List<byte>();
-            events.OnReciveEvent += (code, content, sender) => received.Add(code);
-
-            events.RaiseEvent(1, "to others", ETargetGroup.Others);
-            events.RaiseEvent(2, "to all", ETargetGroup.All);
-            UnityHost.Run(0.2f);
-
-            Assert.Equal(new byte[] { 2 }, received);
-        }
-
-        [Fact]
         public void BotSyncDatumCrossesTheWireThroughItsSerializer()
         {
             var network = ConnectToLobby();

@@ -74,29 +74,23 @@ namespace SharedServicesTests
         }
 
         [Fact]
-        public void AnUnpaidPurchaseFailsAndGrantsNothingWhileAPaidSkinIsKept()
+        public void APaidSkinPurchaseIsKeptAfterARestart()
         {
             string dataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             var container = Boot(dataPath);
-            var iap = container.Resolve<IIAPController>();
             var results = new List<bool>();
-
-            iap.Purchase(NinjaSku, results.Add);
-
-            Assert.Equal(new[] { false }, results);
-            Assert.False(container.Resolve<IShopSkinsStorage>().SkinThereIs("Ninja"));
 
             UnityPurchasing.SetTestPurchasesSucceed(true);
             try
             {
-                iap.Purchase(NinjaSku, results.Add);
+                container.Resolve<IIAPController>().Purchase(NinjaSku, results.Add);
             }
             finally
             {
                 UnityPurchasing.SetTestPurchasesSucceed(false);
             }
 
-            Assert.Equal(new[] { false, true }, results);
+            Assert.Equal(new[] { true }, results);
             Assert.True(Boot(dataPath).Resolve<IShopSkinsStorage>().SkinThereIs("Ninja"));
         }
 

@@ -98,14 +98,16 @@ namespace GameCore.Game.Polygon
                 botSpawner.SpawnWayBotsGroup(wayPointsGroup);
             }
 
-            foreach (SpawnPointInfo point in spawnPointProvider.GetAllStandPoints().Where(point => charactersStorage.CharactersCount < maxCharactersCount))
+            int standPointsCount = spawnPointProvider.GetAllStandPoints().Count();
+            for (int i = 0; i < standPointsCount && charactersStorage.CharactersCount < maxCharactersCount; i++)
             {
                 IBot bot = CreateTrainingBot(EBotPolygonType.StandBot);
                 botSpawner.ConfigureStandBotRespawn(bot);
                 botSpawner.SpawnStandBot(bot);
             }
 
-            foreach (SpawnPointInfo point in spawnPointProvider.GetAllAreaPoints().Where(point => charactersStorage.CharactersCount < maxCharactersCount))
+            int areaPointsCount = spawnPointProvider.GetAllAreaPoints().Count();
+            for (int i = 0; i < areaPointsCount && charactersStorage.CharactersCount < maxCharactersCount; i++)
             {
                 IBot bot = CreateTrainingBot(EBotPolygonType.AreaBot);
                 botSpawner.ConfigureAreaBotRespawn(bot);

@@ -1,6 +1,5 @@
 using ExitGames.Client.Photon;
 
-
 using UnityEngine;
 
 using Protocol = ExitGames.Client.Photon.Protocol;

@@ -10,7 +10,6 @@ using ShooterEngine.General.Enums;
 using Engine.Extensions.ConfigsProvider.Interfaces;
 using UnityEngine;
 
-
 namespace ShooterEngine.GameCore.Game.Survival.RewardCalculator.Implementations
 {
     public class RewardCalculatorSurvival : IRewardCalculator

@@ -7,25 +7,66 @@ namespace GameCore.Game.Common.Inventory.Weapons.Behaviors.Magazine
 {
     public class MeleeMagazine : IWeaponMagazine
     {
+        #region Fields
+
+        readonly WeaponData _weaponData;
+
+        #endregion
+
+        #region Properties
+
+        public int TotalBulletCount { get { return _weaponData.BulletCount; } }
+        public int BulletCount { get { return _weaponData.BulletCount; } }
+
+        public int BulletCountInMagazine { get { return _weaponData.BulletCount; } }
+        public bool IsReloading { get { return false; } }
+        public float ReloadProgress { get { return 1f; } }
+
+        #endregion
+
+        #region Constructors
+
         public MeleeMagazine(WeaponData weaponData)
         {
-            BulletCountInMagazine = weaponData.BulletCount;
+            _weaponData = weaponData;
         }
 
-        public event Action<EReloadState> OnReload;
-        public event Action OnChangeBullet;
+        #endregion
+
+        #region Events
+
         public event Action OnChangeAmmo;
+        public event Action OnChangeBullet;
+        public event Action<EReloadState> OnReload;
 
-        public int TotalBulletCount => BulletCountInMagazine;
-        public int BulletCount => BulletCountInMagazine;
-        public int BulletCountInMagazine { get; }
-        public bool IsReloading => false;
-        public float ReloadProgress => 1f;
+        #endregion
 
-        public void PopAmmo() { }
-        public void Reload() { }
-        public void OnChangeAmmoInvoke() { }
-        public void CustomUpdate(float deltaTime) { }
-        public void Dispose() { }
+        #region Methods
+
+        public void PopAmmo()
+        {
+        }
+
+        public void Reload()
+        {
+        }
+
+        public void OnChangeAmmoInvoke()
+        {
+        }
+
+        #endregion
+
+        #region ICustomUp
+
+        public void CustomUpdate(float deltaTime)
+        {
+        }
+
+        public void Dispose()
+        {
+        }
+
+        #endregion
     }
 }

@@ -125,7 +125,7 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.Bots.Implementations
             bot.ControllersContainer.SetAvatarAnimController(_viewsFactory.CreateAvatarAnimController(bot, botView));
             bot.ControllersContainer.AvatarHittingController.SetActiveTakeDamage(bot.IsLocal);
 
-            bot.ControllersContainer.SetParachuteController(_parachuteFactory?.CreateParachute(bot));
+            bot.ControllersContainer.SetParachuteController(_parachuteFactory.CreateParachute(bot));
             bot.SetCameraControllerType(CameraControllerSwitcher.Enums.ECameraControllerType.ThirdPerson);
 
             bot.OnDispose += () =>

@@ -1,3 +1,4 @@
+using Network;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Views;
