@@ -223,6 +223,8 @@ namespace Infrastructures
             _container.Resolve<ICameraShaker>().Bind(monoBehaviorStorage.CameraShakerView);
             _container.Resolve<ISettingsGeneralController<EGameWindowType>>().Bind(monoBehaviorStorage.SettingsGeneralView);
             _container.Resolve<ISettingsControlsController<EGameWindowType>>().Bind(monoBehaviorStorage.SettingsControlsView);
+            _container.Resolve<IOfferwallInfoController>().Bind(monoBehaviorStorage.OfferwallInfoGameView);
+            _container.Resolve<IOfferwallWindowController>().Bind(monoBehaviorStorage.OfferwallWindowView);
 
             _container.Resolve<IWeaponDataProvider>().LoadData(WeaponsPath);
             FurnishBlankBulletPrefabs(_container.Resolve<IWeaponDataProvider>().GetAllWeaponDatas());
@@ -238,6 +240,11 @@ namespace Infrastructures
             _container.Resolve<IGameEventsInfoController>().LoadGameEventIcons();
             _container.Resolve<ICrosshairHitController>().Inititalize();
             _container.Resolve<ISettingsGeneralController<EGameWindowType>>().Initialize();
+            _container.Resolve<IOfferwallWindowController>().Close();
+            _container.Resolve<IOfferwallInfoController>().HideButton();
+            _container.Resolve<IOfferwallController>().Initialization();
+            _disposables.Add(_container.Resolve<IOfferwallInfoController>());
+            _disposables.Add(_container.Resolve<IOfferwallWindowController>());
 
             _container.Resolve<IAudioControllerBuilder>().Build();
             _container.Resolve<IWindowControllerBuilder>().Build();

@@ -24,6 +24,7 @@ using ShooterEngine.GameCore.Game.Polygon.SpawnPoints.Views;
 using ShooterEngine.GameCore.Game.Survival.DeathArea.Views;
 using ShooterEngine.GameCore.Game.Survival.SpawnPoints.Views;
 using ShooterEngine.General.MessageBox.Views;
+using ShooterEngine.General.Offerwall.Common.Views;
 using ShooterEngine.General.ScreenFade.Views;
 using ShooterEngine.General.SettingsWindow.Views;
 using UnityEngine;
@@ -50,6 +51,8 @@ namespace Infrastructures.MonoBehaviorStorages
         public Vector3 MapSouthWest;
         public SettingsGeneralView SettingsGeneralView;
         public SettingsControlsView SettingsControlsView;
+        public OfferwallInfoGameView OfferwallInfoGameView;
+        public OfferwallWindowView OfferwallWindowView;
 
         public WalkingCameraView WalkingCameraView;
         public KillCameraView KillCameraView;
