@@ -115,6 +115,24 @@ namespace LobbyTests
         }
 
         [Fact]
+        public void TheFirstOfferWhoseConditionsAreMetShowsAndItsActionPaysThePrizeOnce()
+        {
+            var dataPath = NewDataPath();
+            StartInLobby(dataPath);
+
+            Player.Execute("click _buttonOffer");
+            Assert.Contains("OfferwallWindowView/_textTitle: \"Install <color=yellow>Zombie Hunter</color>\"", Player.Screen());
+            Player.Execute("click OfferwallWindowView/_buttonSelect");
+            Player.Execute("click OfferwallWindowView/_buttonSelect");
+            UnityHost.Quit();
+            StartInLobby(dataPath);
+
+            Assert.Equal(300, Soft());
+            Assert.DoesNotContain("_buttonOffer", Player.Screen());
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
         public void AFinishedDailyTaskPaysItsRewardOnceAndLocks()
         {
             var dataPath = NewDataPath();
