@@ -33,6 +33,8 @@ using ShooterEngine.GameCore.Game.Common.Barrels.BarrelsInfoDataProvider.Impleme
 using ShooterEngine.GameCore.Game.Common.Barrels.BarrelsInfoDataProvider.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Barrels.Implementations;
 using ShooterEngine.GameCore.Game.Common.Barrels.Interfaces;
+using ShooterEngine.GameCore.Game.Common.BattlePerfomace.Controllers;
+using ShooterEngine.GameCore.Game.Common.BattlePerfomace.Interfaces;
 using ShooterEngine.GameCore.Game.Common.BattleResults.Controllers;
 using ShooterEngine.GameCore.Game.Common.BattleResults.Interfaces;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces;
@@ -138,6 +140,7 @@ using ShooterEngine.GameCore.Login.Interfaces;
 using ShooterEngine.GameCore.Shared;
 using ShooterEngine.General.ABTests.Implementations;
 using ShooterEngine.General.ABTests.Interfaces;
+using ShooterEngine.General.AnalyticsEvents.Interfaces;
 using ShooterEngine.General.Enums;
 using ShooterEngine.General.MessageBox.Controllers;
 using ShooterEngine.General.MessageBox.Interfaces;
@@ -263,6 +266,15 @@ namespace Infrastructures
                 monoBehaviorStorage.PlayerInfoView, monoBehaviorStorage.SpawnPointProviderPolygonView,
                 monoBehaviorStorage.DeathAreaView, monoBehaviorStorage.AidKitsView);
 
+            IAnalyticsEvents analyticsEvents = _container.Resolve<IAnalyticsEvents>();
+            IBattlePerfomanceController battlePerfomance = _container.Resolve<IBattlePerfomanceController>();
+            analyticsEvents.SetCurrentScene(ESceneType.Game);
+            analyticsEvents.InitializeGame(() => gameRoundController.RoundInProgress || gameRoundLandingAreaController.RoundInProgress, gameRoundController,
+                battlePerfomance, _container.Resolve<ICharactersStorage>());
+            analyticsEvents.SetBattleData(_container.Resolve<INetworkRoomDataProvider<EGameMode>>().GetRoomId(), gameMode);
+            analyticsEvents.BindGameEvents(player, _container.Resolve<ICharacterEvents>(), _container.Resolve<ICharactersStorage>());
+            analyticsEvents.SendEventBattleStart();
+
             ISceneNavigation<ESceneType> sceneNavigation = _container.Resolve<ISceneNavigation<ESceneType>>();
             ISharedRestartGameDataController restartGameDataController = _container.Resolve<ISharedRestartGameDataController>();
             gameSceneLogic.OnExit += () => sceneNavigation.LoadScene(restartGameDataController.HasData ? ESceneType.Loading : ESceneType.Lobby);
@@ -292,6 +304,8 @@ namespace Infrastructures
             UnityEventMediator.Register((IUpdatable) _container.Resolve<IDecalController>());
             UnityEventMediator.Register(_container.Resolve<ICrosshairHitController>());
             UnityEventMediator.Register(_gameModeState);
+            UnityEventMediator.Register((IUpdatable) battlePerfomance);
+            UnityEventMediator.Register((IUpdatable) analyticsEvents);
             UnityEventMediator.Register((IApplicationQuitListener) gameSceneLogic);
             UnityEventMediator.Register((IApplicationPauseListener) gameRoundController);
             UnityEventMediator.Register((IApplicationPauseListener) gameRoundLandingAreaController);
@@ -436,6 +450,7 @@ namespace Infrastructures
             _container.Bind<IDecalController>().To<DecalController>().AsSingle();
             _container.Bind<ICameraShaker>().To<CameraShaker>().AsSingle();
             _container.Bind<ICrosshairHitController>().To<CrosshairHitController>().AsSingle();
+            _container.Bind<IBattlePerfomanceController>().To<BattlePerfomanceController>().AsSingle();
         }
 
         private void BindCharacters()
@@ -814,6 +829,7 @@ namespace Infrastructures
 
             _container.Resolve<INetworkDiconnectObserver>().SetDisconnectCallback(null);
             _container.Resolve<IAds>().SetOnShowAd(null);
+            _container.Resolve<IAnalyticsEvents>().UnbindGameEvents();
             base.Dispose();
         }
     }

@@ -3,5 +3,7 @@ namespace Network.Interfaces
     public interface INetworkRoomDataProvider<TGameMode>
     {
         TGameMode GetGameMode();
+
+        string GetRoomId();
     }
 }

@@ -53,6 +53,11 @@ namespace Network.PhotonCloud
             return gameMode == null ? default(TGameMode) : (TGameMode)Enum.Parse(typeof(TGameMode), gameMode);
         }
 
+        public string GetRoomId()
+        {
+            return PhotonNetwork.room?.Name;
+        }
+
         private static RoomOptions CreateRoomOptions(string mapKey, int maxPlayers, TGameMode gameMode, int danger, int abGroup)
         {
             return new RoomOptions
