@@ -12,6 +12,7 @@ using Engine.Extensions.WindowFSM.Interfaces;
 using Engine.Infrastructure;
 using Engine.LBV.Controllers;
 using Engine.PluginWrappers.Advertisings.Interfaces;
+using General.Enums;
 using Infrastructures.MonoBehaviorStorages;
 using Network.Interfaces;
 using ShooterEngine.GameCore.Lobby;
@@ -57,6 +58,7 @@ using ShooterEngine.General.AutoConnector.Controllers;
 using ShooterEngine.General.AutoConnector.Interfaces;
 using ShooterEngine.General.ABTests.Implementations;
 using ShooterEngine.General.ABTests.Interfaces;
+using ShooterEngine.General.AnalyticsEvents.Interfaces;
 using ShooterEngine.General.DailyTasks.Lobby.Controllers;
 using ShooterEngine.General.DailyTasks.Lobby.Interfaces;
 using ShooterEngine.General.Enums;
@@ -90,6 +92,7 @@ namespace Infrastructures
         public override void Initialization()
         {
             LobbyMonoBehaviorStorage monoBehaviorStorage = Object.FindObjectOfType<LobbyMonoBehaviorStorage>();
+            _container.Resolve<IAnalyticsEvents>().SetCurrentScene(ESceneType.Lobby);
 
             BindLobby();
             BindShopsAndAwards();
