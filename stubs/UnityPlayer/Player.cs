@@ -118,6 +118,7 @@ namespace UnityPlayer
             }
 
             field.text = text;
+            field.DeactivateInputField();
         }
 
         public static void Drag(string name, Vector2 delta)
@@ -150,7 +151,7 @@ namespace UnityPlayer
                         lines.Add($"[Button] {path}{(button.IsInteractable() ? string.Empty : " (not interactable)")}");
                         break;
                     case InputField field:
-                        lines.Add($"[InputField] {path}: \"{field.text}\"{(field.IsInteractable() ? string.Empty : " (not interactable)")}");
+                        lines.Add($"[InputField] {path}: \"{field.text}\"{(field.IsInteractable() ? string.Empty : " (not interactable)")}{(field.isFocused ? " (focused)" : string.Empty)}");
                         break;
                     case Slider slider:
                         lines.Add($"[Slider] {path}: {slider.value.ToString(CultureInfo.InvariantCulture)}");

@@ -35,10 +35,12 @@ namespace ShooterEngine.General.SettingsWindow.Views
             _binder.AddListenerObject(ESettingsGeneralLogicUnit.SetNicknameErrorText, SetNicknameErrorText);
             _binder.AddListenerObject(ESettingsGeneralLogicUnit.ChangeMusicVolume, SetMusicVolume);
             _binder.AddListenerObject(ESettingsGeneralLogicUnit.ChangeSoundsVolume, SetSoundsVolume);
+            _binder.AddListenerObject(ESettingsGeneralLogicUnit.SetFocusInputField, SetFocusInputField);
 
             _openButton.onClick.AddListener(() => _binder.InvokeEvent(ESettingsGeneralLogicUnit.OpenButtonPressed));
             _closeButton.onClick.AddListener(() => _binder.InvokeEvent(ESettingsGeneralLogicUnit.CloseButtonPressed));
             _changeNicknameButton.onClick.AddListener(() => _binder.InvokeEvent(ESettingsGeneralLogicUnit.ChangeNicknamePressed, _nicknameInputField.text));
+            _nicknameInputField.onEndEdit.AddListener(text => _binder.InvokeEvent(ESettingsGeneralLogicUnit.EndEditNickname, text));
             _musicVolumeSlider.onValueChanged.AddListener(value => _binder.InvokeEvent(ESettingsGeneralLogicUnit.ChangeMusicVolume, value));
             _soundsVolumeSlider.onValueChanged.AddListener(value => _binder.InvokeEvent(ESettingsGeneralLogicUnit.ChangeSoundsVolume, value));
         }
@@ -46,6 +48,11 @@ namespace ShooterEngine.General.SettingsWindow.Views
         private void SetNicknameInputText(object someObject)
         {
             _nicknameInputField.text = (string) someObject;
+        }
+
+        private void SetFocusInputField(object someObject)
+        {
+            _nicknameInputField.ActivateInputField();
         }
 
         private void SetNicknameErrorText(object someObject)
