@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Engine.Bootstrapper;
@@ -87,16 +88,23 @@ namespace GameTests
         }
 
         [Fact]
-        public void TheExitButtonLeavesTheMatchForTheLobby()
+        public void TheExitButtonLeavesTheMatchForTheLobbyAndLogsTheBattlesStartAndFinish()
         {
+            var log = new List<string>();
+            UnityHost.Output = log.Add;
             StartDeathmatch();
 
             Player.Execute("click _exitButton");
             Assert.Contains("_messageText: \"Leave the battle?\"", Player.Screen());
             Player.Execute("click MessageBoxControllerView/_actionButton");
             Player.Execute("wait 2");
+            UnityHost.Output = System.Console.WriteLine;
 
             Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+            Assert.Single(log, line => line.StartsWith("[Analytics] battle_start {") && line.Contains("\"current_mode\":\"Deathmatch\""));
+            string finish = Assert.Single(log, line => line.StartsWith("[Analytics] battle_finish {"));
+            Assert.Matches("\"battle_id\":\"[0-9a-f-]{36}\".*\"finish_reason\":\"leave\"", finish);
+            Assert.Contains("\"avg_fps\":30,\"avg_ping\":33,\"max_ping\":33,\"current_mode\":\"Deathmatch\"", finish);
             Assert.Empty(UnityHost.Exceptions);
         }
     }

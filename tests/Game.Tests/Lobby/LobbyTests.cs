@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using ShooterEngine.GameCore.Shared;
 using UnityEngine;
@@ -54,6 +55,25 @@ namespace LobbyTests
 
             Assert.Contains("RoomSelectorControllerView/_noRoomsFoundText", Player.Screen());
             Assert.DoesNotContain("RoomRow", Player.Screen());
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void ANicknameTypedInTheSettingsIsSavedAndAShortOneIsRefusedWithTheOldOneBack()
+        {
+            var log = new List<string>();
+            StartInLobby(NewDataPath());
+            UnityHost.Output = log.Add;
+            Player.Execute("click SettingsGeneralView/_openButton");
+            Player.Execute("type SettingsGeneralView/_nicknameInputField NewName7");
+            Player.Execute("type SettingsGeneralView/_nicknameInputField ab");
+            Assert.Contains("_nicknameErrorText: \"Nickname must be 4 to 12 characters long\"", Player.Screen());
+            Assert.Contains("_nicknameInputField: \"NewName7\"", Player.Screen());
+            Player.Execute("click SettingsGeneralView/_closeButton");
+            UnityHost.Output = System.Console.WriteLine;
+
+            Assert.Equal("NewName7", new SharedDataLoader().Load().PlayerNickname);
+            Assert.Contains("[Analytics] change_settings {\"old_name\":\"Player42\",\"new_name\":\"NewName7\",\"source\":\"Lobby\"}", log);
             Assert.Empty(UnityHost.Exceptions);
         }
 
