@@ -830,6 +830,7 @@ namespace Infrastructures
             _container.Resolve<INetworkDiconnectObserver>().SetDisconnectCallback(null);
             _container.Resolve<IAds>().SetOnShowAd(null);
             _container.Resolve<IAnalyticsEvents>().UnbindGameEvents();
+            _container.Resolve<IAnalyticsEvents>().Dispose();
             base.Dispose();
         }
     }

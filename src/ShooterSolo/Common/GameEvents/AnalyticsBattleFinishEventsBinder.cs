@@ -93,7 +93,7 @@ namespace ShooterEngine.General.AnalyticsEvents.Implementations
         private void OnTakeDamage(EHitType hitType, EDamageType damageType, EWeaponType weaponType, int damageOwnerId,
             int damage)
         {
-            if (damageOwnerId == _localPlayer.Id)
+            if (damageOwnerId == _localPlayer.Id && _localPlayer.WeaponsContainer?.CurrentWeapon != null)
             {
                 _analyticsBattleFinishController.AddUseWeaponDamage(_localPlayer.WeaponsContainer?.CurrentWeapon.Name, damage);
                 _analyticsBattleFinishController.AddUseWeaponHit(_localPlayer.WeaponsContainer?.CurrentWeapon.Name, 1);
