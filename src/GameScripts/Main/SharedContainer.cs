@@ -275,6 +275,7 @@ public class SharedContainer
 
     public void OnApplicationQuit()
     {
+        Container.Resolve<IDailyTasksProgressStorage>().SaveTasks();
         foreach (IApplicationQuitListener listener in _quitListeners)
         {
             listener.OnApplicationQuit();
@@ -283,6 +284,7 @@ public class SharedContainer
 
     public void OnApplicationPause(bool pauseStatus)
     {
+        Container.Resolve<IDailyTasksProgressStorage>().SaveTasks();
         foreach (IApplicationPauseListener listener in _pauseListeners)
         {
             listener.OnApplicationPause(pauseStatus);
