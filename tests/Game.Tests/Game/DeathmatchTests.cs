@@ -1,11 +1,19 @@
 using System;
+using System.Linq;
+using Engine.Extensions.CurrencyStorage.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Barrels.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.AI.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
+using ShooterEngine.GameCore.Shared;
+using ShooterEngine.General.DailyTasks.General.Data;
+using ShooterEngine.General.DailyTasks.General.Interfaces;
+using ShooterEngine.General.Enums;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityPlayer;
 using Zenject;
 
@@ -90,6 +98,58 @@ namespace GameTests
             Assert.Equal(player.Model.MaxHp, player.Model.Hp);
             Assert.Equal(1, player.StatisticContainer.Deaths);
             Assert.Contains("_currentWeaponBulletCountText: \"30/∞\"", Player.Screen());
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void ThePlayerKilledByABarrelRespawns()
+        {
+            GameTests.StartDeathmatch();
+            DiContainer container = GameTests.GameContainer();
+            var player = (IPlayer) container.Resolve<ICharactersStorage>().GetLocalCharacter();
+            player.Model.SetPosition(Vector3.zero);
+            player.Model.SetHp(1);
+            container.Resolve<IBarrelsStorage>().GetBarrels().First().SetPosition(player.Position + Vector3.forward * 3f);
+
+            ItemsTests.Shoot(4);
+            Assert.False(player.Model.IsLive);
+            Player.Execute("wait 8");
+
+            Assert.Equal(player.Model.MaxHp, player.Model.Hp);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        // The round's time (RoomRoundDurationDeathmatch) runs out; the daily tasks are the Deathmatch ones (ids 2 and 13).
+        [Fact]
+        public void TheRoundsEndShowsTheResultsPaysOnceAndTheDailyTasksMoveAndAreKeptAfterARestart()
+        {
+            GameTests.StartDeathmatch();
+            DiContainer container = GameTests.GameContainer();
+            container.Resolve<IDailyTasksProgressStorage>().SetDailyTaskProgressData(new DailyTaskProgressData { Rank = 1, TaskId = 2 });
+            container.Resolve<IDailyTasksProgressStorage>().SetDailyTaskProgressData(new DailyTaskProgressData { Rank = 3, TaskId = 13 });
+            Vector3 inSight = Camera.main.transform.position + Camera.main.transform.forward * 5f;
+            SpawnBot(container, new Vector3(inSight.x, container.Resolve<ICharactersStorage>().GetLocalCharacter().Position.y, inSight.z)).Model.SetHp(1);
+            ItemsTests.Shoot(1);
+            container.Resolve<IBotManager>().RemoveAllBots();
+
+            Player.Execute("wait 300");
+            Assert.Contains("_rankText: \"Top #1\"", Player.Screen());
+            Assert.Contains("_killsText: \"1\"", Player.Screen());
+            Assert.Contains("_rewardText: \"15\"", Player.Screen());
+            Player.Execute("click _battleResultsTable/_closeButton");
+            Player.Execute("wait 2");
+
+            Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+            Assert.Equal(15, container.Resolve<ICurrencyStorage<ECurrencyType>>().GetCurrency(ECurrencyType.Soft));
+            Assert.Equal(1, container.Resolve<SharedData>().GamesCount);
+            string dataPath = Application.persistentDataPath;
+            UnityHost.Quit();
+            Player.Start(dataPath);
+            Player.Execute("wait 1");
+            Player.Execute("click _loginButton");
+            Player.Execute("wait 2");
+            Assert.Contains("DailyTask/_progressText: \"1/3\"", Player.Screen());
+            Assert.Contains("DailyTask/_progressText: \"1/1\"", Player.Screen());
             Assert.Empty(UnityHost.Exceptions);
         }
     }

@@ -36,7 +36,7 @@ namespace GameTests
             return GameTests.GameContainer();
         }
 
-        private static void Shoot(int shots)
+        internal static void Shoot(int shots)
         {
             for (var i = 0; i < shots; i++)
             {

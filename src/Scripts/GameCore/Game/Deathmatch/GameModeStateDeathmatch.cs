@@ -1,8 +1,10 @@
 using Engine.Extensions.ConfigsProvider.Interfaces;
 using Engine.Extensions.CurrencyStorage.Interfaces;
+using Engine.Extensions.WindowFSM.Interfaces;
 using Engine.LBV.Controllers;
 using Engine.LBV.Interfaces;
 using Network.Interfaces;
+using ShooterEngine.GameCore.Game.Common.BattleResults.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.BotManagerUi.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.Implementations;
@@ -12,12 +14,14 @@ using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Enums;
 using ShooterEngine.GameCore.Game.Common.Interfaces;
 using ShooterEngine.GameCore.Game.Common.EntitiesBuilders.Interfaces;
 using ShooterEngine.GameCore.Game.Common.GameRound.Interfaces;
 using ShooterEngine.GameCore.Game.Common.GameSceneLogic.Interfaces;
 using ShooterEngine.GameCore.Game.Common.HudController.Interfaces;
 using ShooterEngine.GameCore.Game.Common.InputController.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Data;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Weapon.Interfaces;
 using ShooterEngine.GameCore.Game.Common.KillCamera.Interface;
@@ -27,9 +31,9 @@ using ShooterEngine.GameCore.Game.Common.SpawnPoints.Interfaces;
 using ShooterEngine.GameCore.Game.Deathmatch.RankCalculator.Implementations;
 using ShooterEngine.GameCore.Game.Deathmatch.RewardCalculator.Implementations;
 using ShooterEngine.GameCore.Shared;
-using ShooterEngine.General.AnalyticsEvents.Enums;
 using ShooterEngine.General.AnalyticsEvents.Interfaces;
 using ShooterEngine.General.Enums;
+using ShooterEngine.General.MessageBox.Interfaces;
 using ShooterEngine.General.ScreenFade.Interfaces;
 using Zenject;
 
@@ -46,6 +50,7 @@ namespace GameCore.Game.Deathmatch
         private IGameRoundController _gameRoundController;
         private IPlayerInfoController _playerInfoController;
         private IBotDeathmatchController _botDeathmatchController;
+        private IBattleResultsController _battleResults;
 
         public GameModeStateDeathmatch(DiContainer container, IView<EPlayerInfoLogicUnit> playerInfoView)
         {
@@ -70,6 +75,9 @@ namespace GameCore.Game.Deathmatch
             _playerInfoController.Initialization(localPlayer.Model, localPlayer.StatisticContainer);
             _container.Resolve<IRewardCalculator>().Initialize(localPlayer);
             localPlayer.Model.OnDie += LocalPlayerOnDie;
+            _battleResults = _container.Resolve<IBattleResultsController>();
+            _battleResults.Initialize(localPlayer);
+            _container.Resolve<IBattleResultsPerson>().Initialize(localPlayer);
 
             _container.Resolve<IWalkingCameraBuilder>().Build(localPlayer, _container.Resolve<ISpawnPointProviderPlayer>().GetRandomSpawnPoint(),
                 () => _container.Resolve<IGameStartItems>().Award(localPlayer));
@@ -102,26 +110,44 @@ namespace GameCore.Game.Deathmatch
             _localPlayer.AvatarsContainer.AvatarController.SetVisible(false);
             _localPlayer.WeaponsContainer.SetWeaponsVisibleState(false);
 
-            _container.Resolve<IKillCameraController>().OnDie(damageOwnerId, damageType, _container.Resolve<IWeaponDataProvider>().GetWeaponDataById(weaponId), true,
+            WeaponData weaponData = damageType == EDamageType.Firearm ? _container.Resolve<IWeaponDataProvider>().GetWeaponDataById(weaponId) : null;
+            _container.Resolve<IKillCameraController>().OnDie(damageOwnerId, damageType, weaponData, true,
                 () => _container.Resolve<IPlayerSpawnerBehavior>().SpawnPlayerWithFade(_localPlayer,
                     _container.Resolve<ISpawnPointProviderPlayer>().GetRandomFreeSpawnPoint(FreeSpawnPointDistance), true, null));
         }
 
+        // The round's end as SurvivalResultsOperations ends a match: the rank and the reward (paid here) on the results, shown after a fade.
         private void OnRoundComplete()
         {
-            int rank = _container.Resolve<IRankCalculator>().CalculateRank();
             int reward = _container.Resolve<IRewardCalculator>().CalculateReward();
             _container.Resolve<ICurrencyStorage<ECurrencyType>>().AddCurrency(ECurrencyType.Soft, reward);
-            _container.Resolve<IAnalyticsEvents>().SendEventBattleFinish(EBattleFinishReason.Normal,
-                rank == 1 ? EBattleFinishPlayerResult.Win : EBattleFinishPlayerResult.Lose, reward, rank);
+            _battleResults.SetReward(reward);
+            _battleResults.SetRank(_container.Resolve<IRankCalculator>().CalculateRank());
 
+            _container.Resolve<IWindowFSM<EGameWindowType>>().Advance(EGameWindowType.NothingWindow);
+            _container.Resolve<IMessageBox>().Close();
+            _container.Resolve<IHudController>().DeactivateHudRoot();
+            _container.Resolve<IScreenFadeController>().BeginFastFade(ShowResults);
+        }
+
+        private void ShowResults()
+        {
+            _container.Resolve<IAnalyticsEvents>().UnbindGameEvents();
+            _container.Resolve<INetworkDiconnectObserver>().SetDisconnectByPingEnable(false);
+            _battleResults.OnClose += OnResultsClose;
+            _container.Resolve<IWindowFSM<EGameWindowType>>().Advance(EGameWindowType.BattleResultsWindow);
+            _container.Resolve<INetworkConnector>().Disconnect();
+            _container.Resolve<IBotManager>().RemoveAllBots();
+            _container.Resolve<IBattleResultsPerson>().Show();
+        }
+
+        private void OnResultsClose()
+        {
+            _container.Resolve<IBattleResultsPerson>().Close();
             SharedData sharedData = _container.Resolve<SharedData>();
             sharedData.GamesCount++;
             sharedData.Save();
-
-            _container.Resolve<IHudController>().DeactivateHudRoot();
-            _container.Resolve<IBotManager>().RemoveAllBots();
-            _container.Resolve<IScreenFadeController>().BeginFastFade(_container.Resolve<IGameSceneLogic>().ExitGame);
+            _container.Resolve<IGameSceneLogic>().ExitGame();
         }
 
         public void CustomUpdate(float deltaTime)
@@ -133,6 +159,7 @@ namespace GameCore.Game.Deathmatch
         public void Dispose()
         {
             _localPlayer.Model.OnDie -= LocalPlayerOnDie;
+            _battleResults.OnClose -= OnResultsClose;
             _playerInfoController.Dispose();
             _botDeathmatchController.Dispose();
         }
