@@ -32,8 +32,9 @@ namespace GameTests
         private static int Soft() => GameContainer().Resolve<ICurrencyStorage<ECurrencyType>>().GetCurrency(ECurrencyType.Soft);
 
         // One bot of the room's bots is kept; landing area (its time has an AB test), airplane, the Airdrop button works in the
-        // jump area, parachute to the ground, then the player dies as in the death area and the bot is the last one alive.
-        private static string PlaySurvivalToItsResults()
+        // jump area, parachute to the ground, then the player dies as in the death area and the bot is the last one alive
+        // (or the bot dies first and the player is the last one alive).
+        private static string PlaySurvivalToItsResults(bool botDiesFirst = false)
         {
             Player.Start(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
             Player.Execute("wait 1");
@@ -67,6 +68,13 @@ namespace GameTests
             Player.Execute("wait 12");
             Assert.True(player.Position.y < 2f);
 
+            if (botDiesFirst)
+            {
+                IBot bot = botManager.GetBots().First();
+                bot.Model.TakeDamage(bot.Model.Hp, EHitType.Normal, EDamageType.DeathArea, EWeaponType.None, 0, bot.Id);
+                Player.Execute("wait 8");
+            }
+
             player.Model.TakeDamage(player.Model.Hp, EHitType.Normal, EDamageType.DeathArea, EWeaponType.None, 0, player.Id);
             Player.Execute("wait 8");
             return room;
@@ -90,6 +98,19 @@ namespace GameTests
             Assert.Equal(reward, Soft());
             Assert.Equal(1, GameContainer().Resolve<SharedData>().GamesCount);
             Assert.Equal(1, GameContainer().Resolve<IGameStatisticStorage>().Get(EStatisticType.GameLose));
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void AWinFollowedByADeathInTheDeathAreaPaysOnce()
+        {
+            PlaySurvivalToItsResults(true);
+
+            Assert.Contains("_rankText: \"Top #1\"", Player.Screen());
+            Assert.Contains($"_rewardText: \"{Soft()}\"", Player.Screen());
+            Player.Execute("click _battleResultsTable/_closeButton");
+            Player.Execute("wait 2");
+            Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
             Assert.Empty(UnityHost.Exceptions);
         }
 

@@ -176,6 +176,7 @@ namespace ShooterEngine.GameCore.Game.Common.BattleResults.SurvivalResultsOperat
 
         private void ShowResultsTableWithFade()
         {
+            _localPlayer.Model.OnDie -= LocalPlayerOnOnDie;
             CalculateAndSetRank();
             CalculateAndSetReward();
             CalculateAndSetDanger();
