@@ -22,6 +22,7 @@ using Engine.PluginWrappers.Advertisings.Enums;
 using Engine.PluginWrappers.Advertisings.Interfaces;
 using Engine.PluginWrappers.Localization.Interfaces;
 using Engine.PluginWrappers.ShowVideo.Interfaces;
+using Network;
 using Network.Interfaces;
 
 namespace ShooterEngine.GameCore.Game.Common.BattleResults.Controllers

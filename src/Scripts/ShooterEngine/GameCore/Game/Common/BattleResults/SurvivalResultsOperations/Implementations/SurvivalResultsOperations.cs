@@ -19,6 +19,7 @@ using ShooterEngine.GameCore.Game.Common.RankCalculator.Interfaces;
 using ShooterEngine.GameCore.Game.Common.GameRound.Interfaces;
 using ShooterEngine.GameCore.Game.Survival.AliveCounterBehavior.Interfaces;
 using ShooterEngine.GameCore.Shared;
+using Network;
 using Network.Interfaces;
 using Engine.Extensions.WindowFSM.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Enums;
