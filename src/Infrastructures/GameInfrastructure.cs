@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Engine.Extensions.AudioController.Controllers;
 using Engine.Extensions.AudioController.Interfaces;
 using Engine.Extensions.SceneNavigation.Interfaces;
@@ -15,7 +14,6 @@ using Engine.Infrastructure;
 using Engine.LBV.Controllers;
 using Engine.PluginWrappers.Advertisings.Interfaces;
 using GameCore.Game.Common.CameraControllerSwitcher.Controllers;
-using GameCore.Game.Common.Characters.Enums;
 using GameCore.Game.Common.CameraControllerSwitcher.Controllers.Builders;
 using GameCore.Game.Common.Characters.Bots.Implementations;
 using GameCore.Game.Common.Characters.Containers.Builders;
@@ -39,7 +37,6 @@ using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces;
 using ShooterEngine.GameCore.Game.Common.CameraControllerSwitcher.Interfaces.Builders;
 using ShooterEngine.GameCore.Game.Common.CameraShaker.Controllers;
 using ShooterEngine.GameCore.Game.Common.CameraShaker.Interfaces;
-using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Views;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.BotManagerUi.Controllers;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.BotManagerUi.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.BotsDispersionDataProvider.Implementations;
@@ -93,17 +90,13 @@ using ShooterEngine.GameCore.Game.Common.Inventory.Ammo.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Armor.Controllers;
 using ShooterEngine.GameCore.Game.Common.Inventory.Armor.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Bullets;
-using ShooterEngine.GameCore.Game.Common.Inventory.Bullets.Implementations;
 using ShooterEngine.GameCore.Game.Common.Inventory.Bullets.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Controllers;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Implementations;
 using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackpackWindow.Interfaces;
-using ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Views;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Implementations;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
-using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Data;
-using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Weapon.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Interfaces;
 using ShooterEngine.GameCore.Game.Common.KillCamera.Controller;
@@ -161,10 +154,6 @@ namespace Infrastructures
         private const string AmmoPath = "Jsons/Ammo";
         private const string UiLayoutFolderPath = "Jsons/UiLayout/";
         private const string BulletsParentName = "_BulletsParent";
-        private const string HudObjectName = "HUD";
-        private const string SpawnPointsParentName = "_spawnPointsParent";
-        private const float FloorSize = 1000f;
-        private const float EyeHeight = 0.8f;
 
         private readonly DiContainer _container;
         private readonly IList<IDisposable> _disposables = new List<IDisposable>();
@@ -182,14 +171,13 @@ namespace Infrastructures
             GameMonoBehaviorStorage monoBehaviorStorage = Object.FindObjectOfType<GameMonoBehaviorStorage>();
             EGameMode gameMode = _container.Resolve<INetworkRoomDataProvider<EGameMode>>().GetGameMode();
 
-            FurnishBlankScene(monoBehaviorStorage);
             BindScene();
             BindCharacters();
             BindWindows();
             BindBuilders();
             BindItems(monoBehaviorStorage);
             BindModes(monoBehaviorStorage);
-            BindBots(monoBehaviorStorage);
+            BindBots();
 
             IInputController inputController = _container.Resolve<IInputController>();
             IHudController hudController = _container.Resolve<IHudController>();
@@ -225,7 +213,6 @@ namespace Infrastructures
             _container.Resolve<ISettingsControlsController<EGameWindowType>>().Bind(monoBehaviorStorage.SettingsControlsView);
 
             _container.Resolve<IWeaponDataProvider>().LoadData(WeaponsPath);
-            FurnishBlankBulletPrefabs(_container.Resolve<IWeaponDataProvider>().GetAllWeaponDatas());
             _container.Resolve<IAmmoDataProvider>().LoadData(AmmoPath);
             _container.Resolve<IUiLayoutDataProvider>().LoadData(UiLayoutFolderPath);
             _container.Resolve<IGameObjectParentStorage>().CreateGameObject(BulletsParentName);
@@ -253,7 +240,6 @@ namespace Infrastructures
             _container.Resolve<IHudControllerBuilder>().Build(player);
             _container.Resolve<IMapBuilder>().Build(player, monoBehaviorStorage.MapNorthEast, monoBehaviorStorage.MapSouthWest);
             _container.Resolve<IWeaponSelectorBuilder>().Build(player, monoBehaviorStorage.WeaponSelectorParent);
-            FurnishBlankWeaponSelectors(monoBehaviorStorage.WeaponSelectorParent, player.Inventory.Weapons.MaxEquipItemsCount);
             _container.Resolve<IDisconnectEventBuilder>().Build(player);
             _container.Resolve<IPlayerKillsAndDeathsSaver>().Build(player);
             _container.Resolve<IKillCameraController>().Initialize(player);
@@ -301,104 +287,11 @@ namespace Infrastructures
         {
             SharedData sharedData = _container.Resolve<SharedData>();
             GameObject playerView = _container.Resolve<IPlayerViewsFactory>().CreateLocalViewNetwork(sharedData.SkinName);
-            FurnishBlankCharacterView(playerView);
             IPlayer player = _container.Resolve<IPlayerBuilder>().BuildLocalPlayer(sharedData.PlayerNickname, playerView);
 
             _container.Resolve<ICameraControllerSwitcherBuilder>().Initialize(player);
             _container.Resolve<IWeaponDefaultSelector>().Initialize(player);
             return player;
-        }
-
-        // A scene file holds the level, the spawn points and the HUD root, a character prefab its transform points and a
-        // bullet prefab its bullet: a blank scene or prefab (the Unity stand-in's) gets the least a match needs.
-        private static void FurnishBlankScene(GameMonoBehaviorStorage storage)
-        {
-            if (GameObject.Find(HudObjectName) == null)
-            {
-                new GameObject(HudObjectName).transform.SetParent(storage.transform);
-            }
-
-            foreach (Component view in new Component[] { storage.SpawnPointProviderPlayerView, storage.SpawnPointProviderWalkingCameraView })
-            {
-                Transform spawnPointsParent = view.transform.Find(SpawnPointsParentName);
-                if (spawnPointsParent != null && spawnPointsParent.childCount == 0)
-                {
-                    new GameObject("SpawnPoint").transform.SetParent(spawnPointsParent, false);
-                }
-            }
-
-            if (Object.FindObjectsOfType<Collider>().Length == 0)
-            {
-                var floor = new GameObject("Floor", typeof(BoxCollider));
-                floor.transform.localScale = new Vector3(FloorSize, 1f, FloorSize);
-                floor.transform.position = Vector3.down / 2f;
-            }
-
-            if (storage.MapNorthEast == storage.MapSouthWest)
-            {
-                storage.MapNorthEast = new Vector3(FloorSize, 0f, FloorSize) / 2f;
-                storage.MapSouthWest = -storage.MapNorthEast;
-            }
-        }
-
-        private static void FurnishBlankCharacterView(GameObject characterView)
-        {
-            AvatarTransformPoints transformPoints = characterView.GetComponent<AvatarTransformPoints>();
-            if (transformPoints.GetTransformByKey(ETransformPointKeys.CameraParent.ToString()) == null)
-            {
-                transformPoints.TransformInfos = Enum.GetNames(typeof(ETransformPointKeys)).Select(key =>
-                {
-                    Transform point = new GameObject(key).transform;
-                    point.SetParent(characterView.transform, false);
-                    point.localPosition = Vector3.up * EyeHeight;
-                    return new TransformInfo { Key = key, Transform = point };
-                }).ToArray();
-            }
-        }
-
-        // A blank weapon-selector prefab holds one weapon slot: it gets one per equipped weapon, made like the first, before a weapon comes.
-        private static void FurnishBlankWeaponSelectors(Transform weaponSelectorParent, int slotsCount)
-        {
-            foreach (MonoBehaviour view in weaponSelectorParent.GetComponentsInChildren<MonoBehaviour>(true))
-            {
-                FieldInfo elementsField = view.GetType().GetField("_elements", BindingFlags.Instance | BindingFlags.NonPublic);
-                if (!(elementsField?.GetValue(view) is Array elements) || elements.Length != 1)
-                {
-                    continue;
-                }
-
-                Array slots = Array.CreateInstance(elements.GetType().GetElementType(), slotsCount);
-                slots.SetValue(elements.GetValue(0), 0);
-                for (var i = 1; i < slotsCount; i++)
-                {
-                    object slot = Activator.CreateInstance(slots.GetType().GetElementType());
-                    Transform slotParent = new GameObject(elementsField.Name + i).transform;
-                    slotParent.SetParent(view.transform, false);
-                    foreach (FieldInfo field in slot.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)))
-                    {
-                        var slotObject = new GameObject(field.Name);
-                        slotObject.transform.SetParent(slotParent, false);
-                        field.SetValue(slot, field.FieldType == typeof(GameObject) ? slotObject : (object) slotObject.AddComponent(field.FieldType));
-                    }
-
-                    slots.SetValue(slot, i);
-                }
-
-                elementsField.SetValue(view, slots);
-                view.GetType().GetMethod("Initialize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { null });
-            }
-        }
-
-        private static void FurnishBlankBulletPrefabs(IEnumerable<WeaponData> weaponDatas)
-        {
-            foreach (WeaponData weaponData in weaponDatas)
-            {
-                GameObject bulletPrefab = Resources.Load<GameObject>(weaponData.BulletName);
-                if (bulletPrefab.GetComponent(typeof(IBullet)) == null)
-                {
-                    bulletPrefab.AddComponent<StandartBullet>();
-                }
-            }
         }
 
         private void BindScene()
@@ -515,115 +408,13 @@ namespace Infrastructures
             _container.Bind<IInputBuilder>().To<GameInputBuilder>().AsSingle();
         }
 
-        // The survival landing and the battle results. A blank scene (the Unity stand-in's) gets the landing area, the airplane's
-        // way over a jump area, an airplane that meets it, a death area that characters meet, the results window's layout, and
-        // every character (the results' person too) the transform points of a blank character prefab and its items sphere as a trigger.
+        // The survival landing and the battle results.
         private void BindModes(GameMonoBehaviorStorage storage)
         {
             _container.Bind<IParachuteFactory>().To<ParachuteFactory>().AsSingle();
             _container.Bind<IAirplaneFactory>().To<AirplaneFactory>().AsSingle();
             _container.Bind<ISpawnPointProviderAirplane>().To<SpawnPointProviderAirplaneController>().AsSingle();
             _container.Bind<IBattleResultsPerson>().To<BattleResultsPersonController>().AsSingle();
-            _container.Resolve<ICharactersStorage>().OnAddCharacter += character =>
-            {
-                FurnishBlankCharacterView(character.AvatarTransformPoints.gameObject);
-                foreach (SphereCollider itemsTrigger in character.AvatarTransformPoints.GetComponents<SphereCollider>())
-                {
-                    itemsTrigger.isTrigger = true;
-                }
-            };
-
-            Transform playerPoints = storage.SpawnPointProviderPlayerView.transform.Find(SpawnPointsParentName);
-            if (playerPoints != null && playerPoints.childCount == 1 && playerPoints.localPosition == Vector3.zero)
-            {
-                playerPoints.localPosition = Vector3.up * 0.1f;
-            }
-
-            Transform landingAreaPoints = storage.SpawnPointProviderLandingAreaView.transform.Find(SpawnPointsParentName);
-            Transform airplanePoints = storage.SpawnPointProviderAirplaneView.transform.Find(SpawnPointsParentName);
-            for (int i = 0; landingAreaPoints != null && landingAreaPoints.childCount == i && i < 36; i++)
-            {
-                Transform point = new GameObject("SpawnPoint").transform;
-                point.SetParent(landingAreaPoints, false);
-                point.localPosition = new Vector3((i % 6 - 2.5f) * 4f, 0f, (i / 6 - 2.5f) * 4f - 420f);
-            }
-
-            if (airplanePoints != null && airplanePoints.childCount == 0)
-            {
-                const float airplaneWayLength = 700f;
-                foreach (float side in new[] { -1f, 1f })
-                {
-                    Transform point = new GameObject("AirplaneWay" + side).transform;
-                    point.SetParent(airplanePoints, false);
-                    point.position = new Vector3(side * airplaneWayLength / 2f, airplaneWayLength / 7f, 0f);
-                }
-
-                var jumpArea = new GameObject("JumpArea", typeof(BoxCollider)) { tag = "JumpArea" };
-                jumpArea.GetComponent<BoxCollider>().isTrigger = true;
-                jumpArea.transform.localScale = Vector3.one * airplaneWayLength * 0.7f;
-            }
-
-            Transform polygon = storage.SpawnPointProviderPolygonView.transform;
-            Transform polygonDropItemsPoints = polygon.Find("_spawnPointsDropItemsParent");
-            if (polygonDropItemsPoints != null && polygonDropItemsPoints.childCount == 0)
-            {
-                int weaponTypesCount = Enum.GetValues(typeof(EWeaponType)).Length;
-                string[] parentNames = { "_spawnPointsDropItemsParent", "_spawnPointsAreaParent", "_spawnPointsStandParent" };
-                for (int parent = 0; parent < parentNames.Length; parent++)
-                {
-                    int count = parent == 0 ? weaponTypesCount : 3;
-                    for (int i = 0; i < count; i++)
-                    {
-                        Transform point = new GameObject(parentNames[parent] + i).transform;
-                        point.SetParent(polygon.Find(parentNames[parent]), false);
-                        point.position = new Vector3((i - count / 2) * 3f * (parent + 1), 0f, parent == 0 ? 3f : parent * 15f);
-                    }
-                }
-
-                polygon.Find("StartPoint").position = new Vector3(-10f, 0f, 40f);
-                polygon.Find("FinishPoint").position = new Vector3(10f, 0f, 40f);
-            }
-
-            GameObject airplanePrefab = Resources.Load<GameObject>("Airplane");
-            if (airplanePrefab.GetComponents<Collider>().Length == 0)
-            {
-                airplanePrefab.AddComponent<SphereCollider>().isTrigger = true;
-                airplanePrefab.GetComponent<Rigidbody>().isKinematic = true;
-            }
-
-            GameObject deathArea = storage.DeathAreaView.transform.Find("_areaObject")?.gameObject;
-            if (deathArea != null && deathArea.GetComponents<Collider>().Length == 0)
-            {
-                deathArea.AddComponent<SphereCollider>().isTrigger = true;
-                deathArea.tag = "DeathArea";
-                deathArea.SetActive(false);
-            }
-
-            Transform results = storage.BattleResultsView.transform;
-            Transform resultsTable = results.Find("_battleResultsTable");
-            if (resultsTable != null && resultsTable.childCount == 0)
-            {
-                results.Find("_takeRewardButton").SetParent(results.Find("_rewardWindow"), false);
-                results.Find("_rewardWithBonusText").SetParent(results.Find("_rewardWindow"), false);
-                results.Find("_rewardWindow").gameObject.SetActive(false);
-                storage.BattleResultsPersonView.transform.Find("_buttonPersone").SetParent(resultsTable, false);
-                for (int i = 0; i < results.childCount;)
-                {
-                    if (results.GetChild(i) != resultsTable && results.GetChild(i).GetComponents<Camera>().Length == 0)
-                    {
-                        results.GetChild(i).SetParent(resultsTable, false);
-                    }
-                    else
-                    {
-                        i++;
-                    }
-                }
-            }
-
-            foreach (Camera resultsCamera in storage.BattleResultsView.GetComponentsInChildren<Camera>(true).Concat(storage.BattleResultsPersonView.GetComponentsInChildren<Camera>(true)))
-            {
-                resultsCamera.enabled = false;
-            }
 
             _container.Resolve<ISpawnPointProviderLandingArea>().Bind(storage.SpawnPointProviderLandingAreaView);
             _container.Resolve<ISpawnPointProviderAirplane>().Bind(storage.SpawnPointProviderAirplaneView);
@@ -634,16 +425,10 @@ namespace Infrastructures
             _container.Resolve<IBattleResultsController>().Close();
         }
 
-        // Items: loot backpacks, the inventory and take-backpack windows, armor, aid kits and explosive barrels. A blank scene
-        // gets drop-item and barrel spawn points, a blank backpack prefab its trigger, a blank barrel prefab its collider and a
-        // blank inventory group one element per place of its group; the local player's inventory joins the window when it is added.
+        // Items: loot backpacks, the inventory and take-backpack windows, armor, aid kits and explosive barrels; the local
+        // player's inventory joins the window when it is added.
         private void BindItems(GameMonoBehaviorStorage storage)
         {
-            const int StartDropItemsCount = 60;
-            const float DropItemsSpacing = 12f;
-            const string DropItemPrefabName = "DropItem";
-            const string BarrelPrefabName = "Barrel";
-
             _container.Bind<IDropItemMediator>().To<DropItemMediator>().AsSingle();
             _container.Bind<IDropItemFactory>().To<DropItemFactory>().AsSingle();
             _container.Bind<IDropItemSpawner>().To<DropItemSpawner>().AsSingle();
@@ -659,55 +444,6 @@ namespace Infrastructures
             _container.Bind<IBarrelsSpawner>().To<BarrelsSpawner>().AsSingle();
             _container.Bind<ISpawnPointProviderBarrels>().To<SpawnPointProviderBarrelsController>().AsSingle();
 
-            Transform dropItemPoints = storage.SpawnPointProviderDropItemView.transform.Find(SpawnPointsParentName);
-            for (var i = 0; dropItemPoints != null && dropItemPoints.childCount == i && i < StartDropItemsCount; i++)
-            {
-                var point = new GameObject("SpawnPoint").transform;
-                point.SetParent(dropItemPoints, false);
-                point.localPosition = new Vector3((i % 8 - 4) * DropItemsSpacing, 0f, (i / 8 - 3.5f) * DropItemsSpacing);
-            }
-
-            Transform barrelPoints = storage.SpawnPointProviderBarrelsView.transform.Find(SpawnPointsParentName);
-            if (barrelPoints != null && barrelPoints.childCount == 0)
-            {
-                foreach (float x in new[] { -DropItemsSpacing, 0f, DropItemsSpacing })
-                {
-                    var point = new GameObject("SpawnPoint").transform;
-                    point.SetParent(barrelPoints, false);
-                    point.localPosition = new Vector3(x, 1f, DropItemsSpacing);
-                }
-            }
-
-            GameObject dropItemPrefab = Resources.Load<GameObject>(DropItemPrefabName);
-            if (dropItemPrefab.GetComponents<Collider>().Length == 0)
-            {
-                dropItemPrefab.tag = DropItemPrefabName;
-                dropItemPrefab.layer = LayerMask.NameToLayer("Ignore Raycast");
-                SphereCollider trigger = dropItemPrefab.AddComponent<SphereCollider>();
-                trigger.isTrigger = true;
-                trigger.radius = 1.5f;
-            }
-
-            GameObject barrelPrefab = Resources.Load<GameObject>(BarrelPrefabName);
-            if (barrelPrefab.GetComponents<Collider>().Length == 0)
-            {
-                barrelPrefab.AddComponent<CapsuleCollider>();
-            }
-
-            void FurnishBlankGroup(Component groupView, int count)
-            {
-                FieldInfo field = groupView.GetType().GetField("_elements", BindingFlags.Instance | BindingFlags.NonPublic);
-                List<InventoryGroupElementView> elements = ((InventoryGroupElementView[]) field.GetValue(groupView)).ToList();
-                while (elements.Count < count)
-                {
-                    InventoryGroupElementView element = Object.Instantiate(elements[0], elements[0].transform.parent);
-                    element.name = elements[0].name + elements.Count;
-                    elements.Add(element);
-                }
-
-                field.SetValue(groupView, elements.ToArray());
-            }
-
             IInventoryWindow inventoryWindow = _container.Resolve<IInventoryWindow>();
             ITakeBackpackWindowController takeBackpackWindow = _container.Resolve<ITakeBackpackWindowController>();
             inventoryWindow.Bind(storage.InventoryWindowView);
@@ -717,10 +453,6 @@ namespace Infrastructures
             {
                 if (player.IsLocal)
                 {
-                    FurnishBlankGroup(storage.InventoryWindowView.InventoryGroupBackpackWindowView, player.Inventory.Ammos.MaxItemsCount);
-                    FurnishBlankGroup(storage.InventoryWindowView.InventoryGroupArmorWindowView, player.Inventory.Armor.MaxItemsCount);
-                    FurnishBlankGroup(storage.InventoryWindowView.InventoryGroupWeaponWindowView, player.Inventory.Weapons.MaxItemsCount);
-                    FurnishBlankGroup(storage.InventoryWindowView.InventoryGroupAidKitsWindowView, player.Inventory.AidKits.MaxItemsCount);
                     inventoryWindow.Initialize(player.Inventory);
                     inventoryWindow.Close();
                     _container.Resolve<IArmorController>().Initialize(player);
@@ -754,45 +486,13 @@ namespace Infrastructures
             }
         }
 
-        // The bots of every mode: their names, aim and sync; a blank scene gets spawn points to spread and walk between, and a
-        // blank character its body where the bots' aim looks (the feet at its position, on the layer their line of sight sees).
-        private void BindBots(GameMonoBehaviorStorage storage)
+        // The bots of every mode: their names, aim and sync.
+        private void BindBots()
         {
-            const int ringSpawnPointsCount = 7;
-            const float ringSpawnPointsRadius = 20f;
-
             _container.Bind<IBotSyncSender>().To<BotSyncSender>().AsSingle();
             _container.Bind<IBotSyncReceiver>().To<BotSyncReceiver>().AsSingle();
             _container.Resolve<IBotNamesProvider>().LoadData("BotNames");
             _container.Resolve<IBotsDispersionDataProvider>().LoadData("Jsons/BotsDispersion");
-
-            Transform spawnPointsParent = storage.SpawnPointProviderPlayerView.transform.Find(SpawnPointsParentName);
-            if (spawnPointsParent != null && spawnPointsParent.childCount == 1)
-            {
-                for (int i = 0; i < ringSpawnPointsCount; i++)
-                {
-                    Transform spawnPoint = new GameObject("SpawnPoint").transform;
-                    spawnPoint.SetParent(spawnPointsParent, false);
-                    spawnPoint.localPosition = Quaternion.Euler(0f, 360f * i / ringSpawnPointsCount, 0f) * Vector3.forward * ringSpawnPointsRadius;
-                }
-            }
-
-            int bodyLayer = LayerMask.NameToLayer("Ignore Raycast");
-            _container.Resolve<ICharactersStorage>().OnAddCharacter += character =>
-            {
-                CapsuleCollider body = character.AvatarTransformPoints.GetComponent<CapsuleCollider>();
-                if (body.center == Vector3.zero)
-                {
-                    body.center = Vector3.up;
-                    body.gameObject.layer = bodyLayer;
-                }
-
-                if (character is IBot bot)
-                {
-                    FurnishBlankCharacterView(body.gameObject);
-                    bot.WeaponsContainer.CurrentWeapon?.SetParent(bot.AvatarTransformPoints.GetTransformByKey(ETransformPointKeys.ThirdPersonWeaponPivot.ToString()));
-                }
-            };
 
             IBotSyncSender botSyncSender = _container.Resolve<IBotSyncSender>();
             IBotSyncReceiver botSyncReceiver = _container.Resolve<IBotSyncReceiver>();

@@ -37,7 +37,7 @@ namespace UnityEngine
             }
             else if (systemTypeInstance == typeof(GameObject) || systemTypeInstance == typeof(Object))
             {
-                asset = UnityHost.CreatePrefabPlaceholder(Path.GetFileName(path));
+                asset = UnityHost.CreatePrefabPlaceholder(path);
             }
             else if (!systemTypeInstance.IsAbstract)
             {

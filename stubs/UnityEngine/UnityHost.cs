@@ -1,6 +1,7 @@
 // Not a Unity API: the host's side of the Unity stand-in. It keeps the world of GameObjects, plays frames
 // (Start, FixedUpdate, Update, coroutines, LateUpdate, destroys, scene loads), makes blank placeholders for
-// scene data and prefabs that are not written, and records what the game logs and throws.
+// scene data and prefabs that are not written (handing each to the host's scene stand-in, PlaceholderMade, before
+// the game's code sees it), and records what the game logs and throws.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,6 +16,7 @@ namespace UnityEngine
     {
         private const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         private static readonly Dictionary<(Type, string, int), MethodInfo> Messages = new Dictionary<(Type, string, int), MethodInfo>();
+        private static readonly MethodInfo MemberwiseCloneMethod = typeof(object).GetMethod(nameof(MemberwiseClone), BindingFlags.Instance | BindingFlags.NonPublic);
         private static readonly List<GameObject> World = new List<GameObject>();
         private static readonly List<(Object target, float time)> Destroys = new List<(Object, float)>();
         private static string _pendingScene;
@@ -24,6 +26,10 @@ namespace UnityEngine
         internal static string ActiveSceneName = "Main";
         internal static event Action Resetting;
         internal static event Action FixedStep;
+
+        /// <summary>The host's scene stand-in: called when a blank placeholder is made, before the game's code sees it, with a
+        /// scene object and no path or with a prefab and its Resources path, to furnish what a scene file or a prefab would hold.</summary>
+        public static Action<GameObject, string> PlaceholderMade = delegate { };
 
         /// <summary>Every line the game logs goes here (the player prints it).</summary>
         public static Action<string> Output = Console.WriteLine;
@@ -269,8 +275,11 @@ namespace UnityEngine
                 return null;
             }
 
-            var go = new GameObject(type.Name) { IsPlaceholder = true };
-            return AddComponent(go, type, new HashSet<Type>());
+            var go = new GameObject(type.Name) { IsPlaceholder = true, ActiveSelfInternal = false };
+            var component = AddComponent(go, type, new HashSet<Type>());
+            PlaceholderMade(go, null);
+            go.SetActive(true);
+            return component;
         }
 
         internal static bool IsProjectType(Type type) => type.Assembly != typeof(UnityHost).Assembly;
@@ -286,8 +295,7 @@ namespace UnityEngine
             {
                 foreach (var field in t.GetFields(AllInstance))
                 {
-                    var serialized = (field.IsPublic && !field.IsNotSerialized) || field.IsDefined(typeof(SerializeField), false);
-                    if (!serialized || field.IsInitOnly || field.IsLiteral || (field.GetValue(target) != null && !(field.GetValue(target) is string)))
+                    if (!IsSerialized(field) || field.IsInitOnly || field.IsLiteral || (field.GetValue(target) != null && !(field.GetValue(target) is string)))
                     {
                         continue;
                     }
@@ -300,6 +308,8 @@ namespace UnityEngine
                 }
             }
         }
+
+        private static bool IsSerialized(FieldInfo field) => (field.IsPublic && !field.IsNotSerialized) || field.IsDefined(typeof(SerializeField), false);
 
         private static object MakeBlank(Type type, string name, GameObject owner, HashSet<Type> path)
         {
@@ -416,7 +426,12 @@ namespace UnityEngine
             return child.transform;
         }
 
-        internal static GameObject CreatePrefabPlaceholder(string name) => new GameObject(name, true) { IsPlaceholder = true };
+        internal static GameObject CreatePrefabPlaceholder(string path)
+        {
+            var prefab = new GameObject(Path.GetFileName(path), true) { IsPlaceholder = true };
+            PlaceholderMade(prefab, path);
+            return prefab;
+        }
 
         internal static Component AddPlaceholderComponent(GameObject go, Type type)
         {
@@ -480,6 +495,14 @@ namespace UnityEngine
             }
 
             var root = clones[0];
+            if (parent != null && parent.gameObject.IsAsset)
+            {
+                // An object instantiated into a prefab becomes a part of that prefab.
+                root.transform.Parent = parent;
+                parent.Children.Add(root.transform);
+                return root;
+            }
+
             root.IsAsset = false;
             Register(root);
             if (parent != null)
@@ -536,6 +559,20 @@ namespace UnityEngine
 
                         field.SetValue(target, copy);
                     }
+                    else if (value is Array entries && IsSerialized(field) && IsSerializableClass(entries.GetType().GetElementType()))
+                    {
+                        var copy = (Array)entries.Clone();
+                        for (var i = 0; i < copy.Length; i++)
+                        {
+                            copy.SetValue(CopySerializable(copy.GetValue(i), map), i);
+                        }
+
+                        field.SetValue(target, copy);
+                    }
+                    else if (value != null && IsSerialized(field) && IsSerializableClass(value.GetType()))
+                    {
+                        field.SetValue(target, CopySerializable(value, map));
+                    }
                     else if (value is IList list && value.GetType().IsGenericType && typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
                     {
                         var copy = (IList)Activator.CreateInstance(value.GetType());
@@ -548,6 +585,26 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        /// <summary>A serializable project class held by a serialized field is copied with its object (its references to the
+        /// object's own parts pointing at the copy's), as Unity's Instantiate does.</summary>
+        private static bool IsSerializableClass(Type type)
+        {
+            return type.IsClass && IsProjectType(type) && type.Namespace?.StartsWith("System") != true && !typeof(Delegate).IsAssignableFrom(type)
+                   && type.IsDefined(typeof(SerializableAttribute), false);
+        }
+
+        private static object CopySerializable(object value, Dictionary<Object, Object> map)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+
+            var copy = MemberwiseCloneMethod.Invoke(value, null);
+            Remap(copy, map);
+            return copy;
         }
 
         internal static void ScheduleDestroy(Object target, float delay)

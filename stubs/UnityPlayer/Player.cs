@@ -1,6 +1,6 @@
 // The host's part (not Unity API): puts the Bootstrapper in the first scene and plays the game on the Unity
-// stand-in, reading one command a line: wait S, click NAME, type NAME TEXT, press NAME, release NAME,
-// drag NAME DX DY, key KEY, screen, quit.
+// stand-in, its scenes and prefabs furnished by the scene stand-in (Scenes), reading one command a line: wait S,
+// click NAME, type NAME TEXT, press NAME, release NAME, drag NAME DX DY, key KEY, screen, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -36,6 +36,7 @@ namespace UnityPlayer
         public static void Start(string dataPath)
         {
             UnityHost.Reset(dataPath);
+            UnityHost.PlaceholderMade = Scenes.Furnish;
             new GameObject(nameof(Bootstrapper)).AddComponent<Bootstrapper>();
         }
 
