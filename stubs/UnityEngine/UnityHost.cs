@@ -295,7 +295,7 @@ namespace UnityEngine
             {
                 foreach (var field in t.GetFields(AllInstance))
                 {
-                    if (!IsSerialized(field) || field.IsInitOnly || field.IsLiteral || (field.GetValue(target) != null && !(field.GetValue(target) is string)))
+                    if (!IsSerialized(field) || field.IsInitOnly || field.IsLiteral || field.GetValue(target) != null)
                     {
                         continue;
                     }

@@ -1,6 +1,7 @@
 // The host's part (not Unity API): puts the Bootstrapper in the first scene and plays the game on the Unity
 // stand-in, its scenes and prefabs furnished by the scene stand-in (Scenes), reading one command a line: wait S,
-// click NAME, type NAME TEXT, press NAME, release NAME, drag NAME DX DY, key KEY, screen, quit.
+// click NAME, type NAME TEXT, press NAME, release NAME, drag NAME DX DY (also a touch over the next frames), key KEY,
+// screen, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,6 +15,8 @@ namespace UnityPlayer
 {
     public static class Player
     {
+        private static readonly Queue<Touch> Touches = new Queue<Touch>();
+
         public static int Main()
         {
             var dataPath = Environment.GetEnvironmentVariable("UNITY_DATA_PATH");
@@ -37,6 +40,7 @@ namespace UnityPlayer
         {
             UnityHost.Reset(dataPath);
             UnityHost.PlaceholderMade = Scenes.Furnish;
+            Touches.Clear();
             new GameObject(nameof(Bootstrapper)).AddComponent<Bootstrapper>();
         }
 
@@ -55,7 +59,7 @@ namespace UnityPlayer
                 switch (parts[0])
                 {
                     case "wait":
-                        UnityHost.Run(float.Parse(parts[1], CultureInfo.InvariantCulture));
+                        Wait(float.Parse(parts[1], CultureInfo.InvariantCulture));
                         break;
                     case "click":
                         Click(parts[1]);
@@ -92,6 +96,22 @@ namespace UnityPlayer
             }
 
             return true;
+        }
+
+        /// <summary>Runs frames for S seconds; a drag's touch goes on in the first of them, a phase a frame.</summary>
+        private static void Wait(float seconds)
+        {
+            for (; Touches.Count > 0 && seconds > 1e-4f; seconds -= Time.deltaTime)
+            {
+                Input.touches = new[] { Touches.Dequeue() };
+                UnityHost.Frame();
+                Input.touches = new Touch[0];
+            }
+
+            if (seconds > 1e-4f)
+            {
+                UnityHost.Run(seconds);
+            }
         }
 
         public static void Click(string name)
@@ -133,6 +153,12 @@ namespace UnityPlayer
             Send<IBeginDragHandler>(target, h => h.OnBeginDrag(new PointerEventData()));
             Send<IDragHandler>(target, h => h.OnDrag(new PointerEventData { delta = delta, position = delta }));
             Send<IEndDragHandler>(target, h => h.OnEndDrag(new PointerEventData()));
+
+            // The same drag as a touch on the screen: it begins on the object and moves by the delta.
+            Vector2 start = target.transform.position;
+            Touches.Enqueue(new Touch { phase = TouchPhase.Began, position = start, tapCount = 1 });
+            Touches.Enqueue(new Touch { phase = TouchPhase.Moved, position = start + delta, tapCount = 1 });
+            Touches.Enqueue(new Touch { phase = TouchPhase.Ended, position = start + delta, tapCount = 1 });
         }
 
         /// <summary>Every active object that shows something, with its path, its text and whether it is interactable.</summary>

@@ -1,7 +1,7 @@
 // Not Unity API: the host's stand-in for the game's scene files and prefabs, which are not written. The Unity stand-in
 // makes a blank placeholder for a scene object or a prefab and hands it here (UnityHost.PlaceholderMade) before the game's
 // code sees it; this gives it what the scene file or the prefab would hold and a blank one lacks. The Game and Polygon
-// scenes (GameMonoBehaviorStorage): the level's floor and map bounds, the HUD root, the spawn points,
+// scenes (GameMonoBehaviorStorage): the level's floor and map bounds, the HUD root, the spawn points, the aim pad's axes,
 // the inventory groups' slots, the death area, the results window's layout. The prefabs: characters (transform points,
 // body, items sphere), bullets, the backpack, the barrel, the airplane and the weapon selectors (their slots).
 using System;
@@ -12,6 +12,7 @@ using GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Views;
 using Infrastructures.MonoBehaviorStorages;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Views;
 using ShooterEngine.GameCore.Game.Common.Inventory.Bullets.Implementations;
+using Unity.Components;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -83,6 +84,7 @@ namespace UnityPlayer
             storage.MapSouthWest = -storage.MapNorthEast;
 
             FurnishSpawnPoints(storage);
+            FurnishAimPad(storage);
 
             // The inventory window's groups hold a slot for every place of the player's inventory.
             Slots(storage.InventoryWindowView.InventoryGroupBackpackWindowView, 8);
@@ -167,6 +169,21 @@ namespace UnityPlayer
             Transform point = new GameObject(name).transform;
             point.SetParent(parent, false);
             point.localPosition = localPosition;
+        }
+
+        // The aim pad covers the right half of the screen and sets the axes the input view reads; the take-backpack window is
+        // the area it leaves to that window.
+        private static void FurnishAimPad(GameMonoBehaviorStorage storage)
+        {
+            TouchControll aimPad = storage.InputControllerView.transform.Find("_aimTouchControll").GetComponent<TouchControll>();
+            Set(aimPad, "_horizontalAxisName", "Mouse X");
+            Set(aimPad, "_verticalAxisName", "Mouse Y");
+            Set(aimPad, "_takeBackpackRectTransform", storage.TakeBackpackWindowView.transform);
+            var zone = (RectTransform) aimPad.transform;
+            zone.anchorMin = new Vector2(0.5f, 0f);
+            zone.anchorMax = Vector2.one;
+            zone.sizeDelta = new Vector2(Screen.width / 2f, Screen.height);
+            zone.position = new Vector3(Screen.width * 0.75f, Screen.height / 2f, 0f);
         }
 
         // The results window: its table holds its texts and buttons and the person's button, the x2 reward window starts
@@ -254,6 +271,11 @@ namespace UnityPlayer
             }
 
             field.SetValue(view, slots);
+        }
+
+        private static void Set(object target, string fieldName, object value)
+        {
+            target.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }
     }
 }

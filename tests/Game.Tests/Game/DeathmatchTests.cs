@@ -74,6 +74,29 @@ namespace GameTests
         }
 
         [Fact]
+        public void DraggingTheAimPadTurnsThePlayerSoItsShotHitsWhatItNowFaces()
+        {
+            GameTests.StartDeathmatch();
+            DiContainer container = GameTests.GameContainer();
+            var player = (IPlayer) container.Resolve<ICharactersStorage>().GetLocalCharacter();
+            Transform camera = Camera.main.transform;
+            Vector3 rightOfSight = camera.position + Quaternion.Euler(0f, 24f, 0f) * camera.forward * 8f;
+
+            Player.Execute("drag _aimTouchControll 80 0");
+            Player.Execute("wait 0.2");
+            Assert.Equal(24f, camera.eulerAngles.y, 1);
+
+            IBot bot = SpawnBot(container, new Vector3(rightOfSight.x, player.Position.y, rightOfSight.z));
+            bot.Model.SetHp(1);
+            Player.Execute("press _shotButton");
+            Player.Execute("wait 0.05");
+            Player.Execute("release _shotButton");
+
+            Assert.False(bot.Model.IsLive);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
         public void ThePlayerRespawnsAfterADeath()
         {
             GameTests.StartDeathmatch();
