@@ -100,13 +100,13 @@ namespace UnityPlayer
             FurnishBattleResults(storage);
         }
 
-        // The player spawn points, the middle and an even ring of seven 20 m away, a little above the ground, three barrels 12 m
-        // ahead of the middle; the walking camera's point, the loot's, the landing area 420 m away, the airplane's way 100 m up
-        // over a jump area, and the polygon's points.
+        // The player spawn points, the middle and a ring of twelve 150 m away, stand apart beyond the bots' 60 m sight, each
+        // with three barrels 12 m ahead (the side ones 45 degrees to the left and right); the walking camera's point, the loot's,
+        // the landing area 420 m away, the airplane's way 100 m up over a jump area, and the polygon's points.
         private static void FurnishSpawnPoints(GameMonoBehaviorStorage storage)
         {
-            const int ringSpawnPointsCount = 7;
-            const float ringSpawnPointsRadius = 20f;
+            const int ringSpawnPointsCount = 12;
+            const float ringSpawnPointsRadius = 150f;
             const float dropItemsSpacing = 12f;
 
             Transform playerPoints = storage.SpawnPointProviderPlayerView.transform.Find(SpawnPointsParentName);
@@ -114,12 +114,12 @@ namespace UnityPlayer
             playerPoints.localPosition = Vector3.up * 0.1f;
             for (int i = 0; i <= ringSpawnPointsCount; i++)
             {
-                AddPoint(playerPoints, "SpawnPoint", i == 0 ? Vector3.zero : Quaternion.Euler(0f, 360f * i / ringSpawnPointsCount, 0f) * Vector3.forward * ringSpawnPointsRadius);
-            }
-
-            foreach (float x in new[] { -dropItemsSpacing, 0f, dropItemsSpacing })
-            {
-                AddPoint(barrelPoints, "SpawnPoint", new Vector3(x, 1f, dropItemsSpacing));
+                Vector3 position = i == 0 ? Vector3.zero : Quaternion.Euler(0f, 360f * i / ringSpawnPointsCount, 0f) * Vector3.forward * ringSpawnPointsRadius;
+                AddPoint(playerPoints, "SpawnPoint", position);
+                foreach (float x in new[] { -dropItemsSpacing, 0f, dropItemsSpacing })
+                {
+                    AddPoint(barrelPoints, "SpawnPoint", position + new Vector3(x, 1f, dropItemsSpacing));
+                }
             }
 
             AddPoint(storage.SpawnPointProviderWalkingCameraView.transform.Find(SpawnPointsParentName), "SpawnPoint", Vector3.zero);

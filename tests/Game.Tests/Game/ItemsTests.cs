@@ -103,16 +103,16 @@ namespace GameTests
             DiContainer container = StartMatch("_deathmatchButton");
             var player = (IPlayer) container.Resolve<ICharactersStorage>().GetLocalCharacter();
             IBarrelsStorage barrels = container.Resolve<IBarrelsStorage>();
-            Assert.Equal(3, barrels.Count);
+            int count = barrels.Count;
             player.Model.SetPosition(Vector3.zero);
 
             Shoot(4);
-            Assert.Equal(2, barrels.Count);
+            Assert.Equal(count - 1, barrels.Count);
             Assert.Equal(100, player.Model.Hp);
 
             barrels.GetBarrels().First().SetPosition(player.Position + Vector3.forward * 3f);
             Shoot(4);
-            Assert.Equal(1, barrels.Count);
+            Assert.Equal(count - 2, barrels.Count);
             Assert.Equal(100 - Mathf.FloorToInt((5f + 1.6f - 3f) * 80f / 5f), player.Model.Hp);
             Assert.Empty(UnityHost.Exceptions);
         }
