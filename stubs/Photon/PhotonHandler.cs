@@ -1,5 +1,5 @@
 // Stand-in for PUN classic's hidden PhotonHandler (on the "PhotonMono" object, kept across scenes): each frame it
-// delivers the answers of the stand-in's server; it reports the application's pauses for PhotonNetwork.BackgroundTimeout.
+// delivers the answers of the stand-in's server.
 using UnityEngine;
 
 internal class PhotonHandler : MonoBehaviour
@@ -7,10 +7,5 @@ internal class PhotonHandler : MonoBehaviour
     private void Update()
     {
         PhotonNetwork.DeliverAnswers();
-    }
-
-    private void OnApplicationPause(bool pause)
-    {
-        PhotonNetwork.ApplicationPause(pause);
     }
 }

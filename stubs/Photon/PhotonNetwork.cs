@@ -22,7 +22,6 @@ public static class PhotonNetwork
     private static bool _connecting;
     private static int _session;
     private static int _roundTripTime;
-    private static float? _pausedAt;
 
     public static EventCallback OnEventCall;
 
@@ -253,24 +252,6 @@ public static class PhotonNetwork
                 _roundTripTime = Mathf.RoundToInt((Time.time - answer.Sent) * 1000f);
                 answer.Answer();
             }
-        }
-    }
-
-    internal static void ApplicationPause(bool pause)
-    {
-        if (pause)
-        {
-            _pausedAt = Time.realtimeSinceStartup;
-        }
-        else if (connected && Time.realtimeSinceStartup - _pausedAt > BackgroundTimeout)
-        {
-            _pausedAt = null;
-            StartSession();
-            Answer(() =>
-            {
-                SendMonoMessage("OnConnectionFail", DisconnectCause.DisconnectByClientTimeout);
-                SendMonoMessage("OnDisconnectedFromPhoton");
-            });
         }
     }
 

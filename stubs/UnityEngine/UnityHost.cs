@@ -108,9 +108,6 @@ namespace UnityEngine
         /// <summary>OnApplicationQuit on every behaviour, as when the player closes the game.</summary>
         public static void Quit() => ForEachRunning("OnApplicationQuit", true);
 
-        /// <summary>OnApplicationPause(pause) on every behaviour.</summary>
-        public static void Pause(bool pause) => ForEachRunning("OnApplicationPause", true, pause);
-
         internal static IEnumerable<GameObject> SceneObjects() => World.Where(go => !go.IsDestroyed).ToList();
 
         internal static void Register(GameObject go)
@@ -121,13 +118,13 @@ namespace UnityEngine
 
         private static IEnumerable<Behaviour> Behaviours() => SceneObjects().SelectMany(go => go.Components.OfType<Behaviour>()).ToList();
 
-        private static void ForEachRunning(string message, bool all = false, params object[] args)
+        private static void ForEachRunning(string message, bool all = false)
         {
             foreach (var behaviour in Behaviours().Where(b => b.isActiveAndEnabled && b.Awoken && (all || b.Started)))
             {
                 if (!behaviour.IsDestroyed)
                 {
-                    SendMessage(behaviour, message, args);
+                    SendMessage(behaviour, message);
                 }
             }
         }

@@ -18,7 +18,8 @@ namespace GameTests
 {
     public class GameTests
     {
-        internal static void StartDeathmatch(bool withBots = false)
+        // Logs in, then Battle and a mode's button until the mode's scene is loaded.
+        internal static DiContainer StartMatch(string modeButton, string sceneName = "Game")
         {
             Player.Start(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
             Player.Execute("wait 1");
@@ -26,19 +27,25 @@ namespace GameTests
             Player.Execute("click _loginButton");
             Player.Execute("wait 2");
             Player.Execute("click _battleGameButton");
-            Player.Execute("click SelectModeView/_deathmatchButton");
-            for (int i = 0; i < 80 && SceneManager.GetActiveScene().name != "Game"; i++)
+            Player.Execute("click SelectModeView/" + modeButton);
+            for (int i = 0; i < 80 && SceneManager.GetActiveScene().name != sceneName; i++)
             {
                 Player.Execute("wait 0.1");
             }
 
+            Assert.Equal(sceneName, SceneManager.GetActiveScene().name);
+            return GameContainer();
+        }
+
+        internal static void StartDeathmatch(bool withBots = false)
+        {
+            DiContainer container = StartMatch("_deathmatchButton");
             if (!withBots)
             {
-                GameContainer().Resolve<IBotManager>().RemoveAllBots();
+                container.Resolve<IBotManager>().RemoveAllBots();
             }
 
             Player.Execute("wait 7");
-            Assert.Equal("Game", SceneManager.GetActiveScene().name);
         }
 
         internal static DiContainer GameContainer()

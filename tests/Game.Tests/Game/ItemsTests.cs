@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using ShooterEngine.GameCore.Game.Common.Barrels.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
@@ -9,7 +8,6 @@ using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Enums;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Implementations;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityPlayer;
 using Zenject;
 
@@ -19,19 +17,7 @@ namespace GameTests
     {
         private static DiContainer StartMatch(string modeButton)
         {
-            Player.Start(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-            Player.Execute("wait 1");
-            Player.Execute("type _nicknameInputField Player42");
-            Player.Execute("click _loginButton");
-            Player.Execute("wait 2");
-            Player.Execute("click _battleGameButton");
-            Player.Execute("click SelectModeView/" + modeButton);
-            for (int i = 0; i < 80 && SceneManager.GetActiveScene().name != "Game"; i++)
-            {
-                Player.Execute("wait 0.1");
-            }
-
-            GameTests.GameContainer().Resolve<IBotManager>().RemoveAllBots();
+            GameTests.StartMatch(modeButton).Resolve<IBotManager>().RemoveAllBots();
             Player.Execute("wait 7");
             return GameTests.GameContainer();
         }

@@ -1,11 +1,7 @@
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using Engine.Bootstrapper;
 using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Interfaces;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityPlayer;
 using Zenject;
 
@@ -15,19 +11,8 @@ namespace GameTests
     {
         private static ICharacter StartPolygon()
         {
-            Player.Start(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-            Player.Execute("wait 1");
-            Player.Execute("type _nicknameInputField Player42");
-            Player.Execute("click _loginButton");
-            Player.Execute("wait 2");
-            Player.Execute("click _battleGameButton");
-            Player.Execute("click SelectModeView/_polygonButton");
-            Player.Execute("wait 8");
-            Assert.Equal("Polygon", SceneManager.GetActiveScene().name);
-            object infrastructure = typeof(BootstrapperTemplate<Bootstrapper>)
-                                    .GetProperty("CurrentInfrastructure", BindingFlags.Instance | BindingFlags.NonPublic)
-                                    .GetValue(Object.FindObjectOfType<Bootstrapper>());
-            var container = (DiContainer) infrastructure.GetType().GetField("_container", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(infrastructure);
+            DiContainer container = GameTests.StartMatch("_polygonButton", "Polygon");
+            Player.Execute("wait 7");
             return container.Resolve<ICharactersStorage>().GetLocalCharacter();
         }
 

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using Engine.Bootstrapper;
 using Engine.Extensions.CurrencyStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
@@ -22,40 +19,21 @@ namespace GameTests
 {
     public class SurvivalTests
     {
-        private static object Infrastructure() => typeof(BootstrapperTemplate<Bootstrapper>)
-            .GetProperty("CurrentInfrastructure", BindingFlags.Instance | BindingFlags.NonPublic)
-            .GetValue(Object.FindObjectOfType<Bootstrapper>());
-
-        private static DiContainer GameContainer() => (DiContainer) Infrastructure().GetType()
-            .GetField("_container", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Infrastructure());
-
-        private static int Soft() => GameContainer().Resolve<ICurrencyStorage<ECurrencyType>>().GetCurrency(ECurrencyType.Soft);
+        private static int Soft() => GameTests.GameContainer().Resolve<ICurrencyStorage<ECurrencyType>>().GetCurrency(ECurrencyType.Soft);
 
         // One bot of the room's bots is kept; landing area (its time has an AB test), airplane, the Airdrop button works in the
         // jump area, parachute to the ground, then the player dies as in the death area and the bot is the last one alive
         // (or the bot dies first and the player is the last one alive).
         private static string PlaySurvivalToItsResults(bool botDiesFirst = false)
         {
-            Player.Start(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-            Player.Execute("wait 1");
-            Player.Execute("type _nicknameInputField Player42");
-            Player.Execute("click _loginButton");
-            Player.Execute("wait 2");
-            Player.Execute("click _battleGameButton");
-            Player.Execute("click SelectModeView/_survivalButton");
-            for (int i = 0; i < 80 && SceneManager.GetActiveScene().name != "Game"; i++)
-            {
-                Player.Execute("wait 0.1");
-            }
-
-            IBotManager botManager = GameContainer().Resolve<IBotManager>();
+            IBotManager botManager = GameTests.StartMatch("_survivalButton").Resolve<IBotManager>();
             Assert.Equal(29, botManager.BotsCount);
             while (botManager.BotsCount > 1)
             {
                 botManager.RemoveRandomBot();
             }
 
-            ICharacter player = GameContainer().Resolve<ICharactersStorage>().GetLocalCharacter();
+            ICharacter player = GameTests.GameContainer().Resolve<ICharactersStorage>().GetLocalCharacter();
             string room = PhotonNetwork.room.Name;
             for (int second = 0; second < 60 && player.Position.y < 50f; second++)
             {
@@ -96,8 +74,8 @@ namespace GameTests
 
             Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
             Assert.Equal(reward, Soft());
-            Assert.Equal(1, GameContainer().Resolve<SharedData>().GamesCount);
-            Assert.Equal(1, GameContainer().Resolve<IGameStatisticStorage>().Get(EStatisticType.GameLose));
+            Assert.Equal(1, GameTests.GameContainer().Resolve<SharedData>().GamesCount);
+            Assert.Equal(1, GameTests.GameContainer().Resolve<IGameStatisticStorage>().Get(EStatisticType.GameLose));
             Assert.Empty(UnityHost.Exceptions);
         }
 
@@ -127,7 +105,7 @@ namespace GameTests
             Assert.Equal("Loading", scenes.First());
             Assert.Equal("Game", scenes.Last());
             Assert.NotEqual(firstRoom, PhotonNetwork.room.Name);
-            Assert.Equal(EGameMode.Survival, GameContainer().Resolve<Network.Interfaces.INetworkRoomDataProvider<EGameMode>>().GetGameMode());
+            Assert.Equal(EGameMode.Survival, GameTests.GameContainer().Resolve<Network.Interfaces.INetworkRoomDataProvider<EGameMode>>().GetGameMode());
             Assert.Empty(UnityHost.Exceptions);
         }
     }
