@@ -233,8 +233,6 @@ namespace Infrastructures
             _container.Resolve<IOfferwallWindowController>().Close();
             _container.Resolve<IOfferwallInfoController>().HideButton();
             _container.Resolve<IOfferwallController>().Initialization();
-            _disposables.Add(_container.Resolve<IOfferwallInfoController>());
-            _disposables.Add(_container.Resolve<IOfferwallWindowController>());
 
             _container.Resolve<IAudioControllerBuilder>().Build();
             _container.Resolve<IWindowControllerBuilder>().Build();
@@ -282,7 +280,8 @@ namespace Infrastructures
                                               _container.Resolve<IInputBuilder>(), _container.Resolve<IWindowFSM<EGameWindowType>>(),
                                               gameRoundController, gameRoundLandingAreaController, _container.Resolve<IGameTimeProvider>(),
                                               radar, fullScreenMap, _container.Resolve<IDecalController>(), _container.Resolve<IPlayersTableController>(),
-                                              _container.Resolve<ICharacterEvents>(), _container.Resolve<ICharactersStorage>(), inputController
+                                              _container.Resolve<ICharacterEvents>(), _container.Resolve<ICharactersStorage>(), inputController,
+                                              _container.Resolve<IOfferwallInfoController>(), _container.Resolve<IOfferwallWindowController>()
                                           })
             {
                 _disposables.Add((IDisposable) disposable);
