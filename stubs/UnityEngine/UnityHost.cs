@@ -8,12 +8,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
     public static class UnityHost
     {
+        private const string OwnCanvasGroupName = "_canvasGroup";
         private const BindingFlags AllInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         private static readonly Dictionary<(Type, string, int), MethodInfo> Messages = new Dictionary<(Type, string, int), MethodInfo>();
         private static readonly MethodInfo MemberwiseCloneMethod = typeof(object).GetMethod(nameof(MemberwiseClone), BindingFlags.Instance | BindingFlags.NonPublic);
@@ -365,6 +367,12 @@ namespace UnityEngine
                 return Child(owner, name).gameObject;
             }
 
+            if (type == typeof(CanvasGroup) && name == OwnCanvasGroupName)
+            {
+                // A view's own group sits on the view's object, above its controls, as in a scene.
+                return owner.GetComponents<CanvasGroup>().FirstOrDefault() ?? owner.AddComponent<CanvasGroup>();
+            }
+
             if (typeof(Component).IsAssignableFrom(type))
             {
                 if (type.IsAbstract || path.Contains(type))
@@ -433,6 +441,23 @@ namespace UnityEngine
         internal static Component AddPlaceholderComponent(GameObject go, Type type)
         {
             return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract ? AddComponent(go, type, new HashSet<Type>()) : null;
+        }
+
+        #endregion
+
+        #region UI
+
+        /// <summary>The enabled CanvasGroups on the object and above it, nearest first: as in Unity UI, a Selectable is interactable, a
+        /// pointer reaches an object and it shows only while every one of them lets it.</summary>
+        public static IEnumerable<CanvasGroup> CanvasGroups(Transform transform)
+        {
+            for (var t = transform; t != null; t = t.parent)
+            {
+                foreach (var group in t.gameObject.GetComponents<CanvasGroup>().Where(g => g.enabled))
+                {
+                    yield return group;
+                }
+            }
         }
 
         #endregion
@@ -542,6 +567,11 @@ namespace UnityEngine
                     if (value is Object o && map.TryGetValue(o, out var mapped))
                     {
                         field.SetValue(target, mapped);
+                    }
+                    else if (value is UnityEventBase)
+                    {
+                        // The listeners added at run time are not serialized: the copy's event starts without them, its own.
+                        field.SetValue(target, Activator.CreateInstance(value.GetType()));
                     }
                     else if (value is Array array && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
                     {

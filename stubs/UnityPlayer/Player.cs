@@ -1,7 +1,8 @@
 // The host's part (not Unity API): puts the Bootstrapper in the first scene and plays the game on the Unity
 // stand-in, its scenes and prefabs furnished by the scene stand-in (Scenes), reading one command a line: wait S,
-// click NAME, type NAME TEXT, press NAME, release NAME, drag NAME DX DY (also a touch over the next frames),
-// screen, quit.
+// click NAME [N], type NAME TEXT, press NAME [N], release NAME [N], drag NAME DX DY [N] (also a touch over the next
+// frames), screen, quit. N picks the N-th object of that name that screen lists; a pointer reaches no object under a
+// CanvasGroup that blocks no raycasts, and screen leaves out what is under one with alpha 0, as on a device.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -62,20 +63,20 @@ namespace UnityPlayer
                         Wait(float.Parse(parts[1], CultureInfo.InvariantCulture));
                         break;
                     case "click":
-                        Click(parts[1]);
+                        Click(parts[1], Index(parts, 2));
                         break;
                     case "type":
                         Type(parts[1], parts.Length > 2 ? parts[2] : string.Empty);
                         break;
                     case "press":
-                        Send<IPointerDownHandler>(parts[1], h => h.OnPointerDown(new PointerEventData()));
+                        Send<IPointerDownHandler>(parts[1], Index(parts, 2), h => h.OnPointerDown(new PointerEventData()), Unreachable);
                         break;
                     case "release":
-                        Send<IPointerUpHandler>(parts[1], h => h.OnPointerUp(new PointerEventData()));
+                        Send<IPointerUpHandler>(parts[1], Index(parts, 2), h => h.OnPointerUp(new PointerEventData()), c => null);
                         break;
                     case "drag":
                         var delta = parts[2].Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
-                        Drag(parts[1], new Vector2(delta[0], delta[1]));
+                        Drag(parts[1], new Vector2(delta[0], delta[1]), delta.Length > 2 ? (int) delta[2] : 0);
                         break;
                     case "screen":
                         Console.WriteLine(Screen());
@@ -111,12 +112,11 @@ namespace UnityPlayer
             }
         }
 
-        public static void Click(string name)
+        public static void Click(string name, int index = 0)
         {
-            var button = Active<Button>(name).FirstOrDefault(b => b.IsInteractable());
+            var button = Target<Button>(name, index, "button", Refusal);
             if (button == null)
             {
-                Console.WriteLine("no active, interactable button: " + name);
                 return;
             }
 
@@ -128,10 +128,9 @@ namespace UnityPlayer
 
         public static void Type(string name, string text)
         {
-            var field = Active<InputField>(name).FirstOrDefault();
+            var field = Target<InputField>(name, 0, "input field", Refusal);
             if (field == null)
             {
-                Console.WriteLine("no active input field: " + name);
                 return;
             }
 
@@ -139,12 +138,11 @@ namespace UnityPlayer
             field.DeactivateInputField();
         }
 
-        public static void Drag(string name, Vector2 delta)
+        public static void Drag(string name, Vector2 delta, int index = 0)
         {
-            var target = Active<Component>(name).Select(c => c.gameObject).FirstOrDefault();
+            var target = Target<Transform>(name, index, "object", Unreachable)?.gameObject;
             if (target == null)
             {
-                Console.WriteLine("no active object: " + name);
                 return;
             }
 
@@ -163,7 +161,7 @@ namespace UnityPlayer
         public static string Screen()
         {
             var lines = new List<string>();
-            foreach (var component in Active<Component>(string.Empty))
+            foreach (var component in Active<Component>(string.Empty).Where(Shows))
             {
                 var path = PathOf(component.transform);
                 switch (component)
@@ -172,13 +170,13 @@ namespace UnityPlayer
                         lines.Add($"[Text] {path}: \"{text.text}\"");
                         break;
                     case Button button:
-                        lines.Add($"[Button] {path}{(button.IsInteractable() ? string.Empty : " (not interactable)")}");
+                        lines.Add($"[Button] {path}{Marks(button)}");
                         break;
                     case InputField field:
-                        lines.Add($"[InputField] {path}: \"{field.text}\"{(field.IsInteractable() ? string.Empty : " (not interactable)")}{(field.isFocused ? " (focused)" : string.Empty)}");
+                        lines.Add($"[InputField] {path}: \"{field.text}\"{Marks(field)}{(field.isFocused ? " (focused)" : string.Empty)}");
                         break;
                     case Slider slider:
-                        lines.Add($"[Slider] {path}: {slider.value.ToString(CultureInfo.InvariantCulture)}");
+                        lines.Add($"[Slider] {path}: {slider.value.ToString(CultureInfo.InvariantCulture)}{Marks(slider)}");
                         break;
                     case Image image:
                         lines.Add($"[Image] {path}");
@@ -189,16 +187,13 @@ namespace UnityPlayer
             return string.Join(Environment.NewLine, lines);
         }
 
-        private static void Send<T>(string name, Action<T> action)
+        private static void Send<T>(string name, int index, Action<T> action, Func<Transform, string> refusal)
         {
-            var target = Active<Component>(name).Select(c => c.gameObject).FirstOrDefault(go => go.GetComponents<T>().Length > 0);
-            if (target == null)
+            var target = Target<Transform>(name, index, "object with a " + typeof(T).Name, refusal, t => t.GetComponents<T>().Length > 0);
+            if (target != null)
             {
-                Console.WriteLine($"no active object with a {typeof(T).Name}: {name}");
-                return;
+                Send(target.gameObject, action);
             }
-
-            Send(target, action);
         }
 
         private static void Send<T>(GameObject target, Action<T> action)
@@ -215,6 +210,50 @@ namespace UnityPlayer
                               .Where(c => !(c is Behaviour b) || b.isActiveAndEnabled)
                               .Where(c => name.Length == 0 || PathOf(c.transform) == name || PathOf(c.transform).EndsWith("/" + name.TrimStart('/')));
         }
+
+        /// <summary>The active object whose path ends with the name that a pointer can press: the index-th of them that screen lists
+        /// (from 1), else the first that can be pressed; null, with a line that says why, when it can't be pressed.</summary>
+        private static T Target<T>(string name, int index, string kind, Func<T, string> refusal, Func<T, bool> fits = null) where T : Component
+        {
+            var found = Active<T>(name).Where(c => fits == null || fits(c)).ToList();
+            if (index > 0)
+            {
+                found = found.Where(Shows).Skip(index - 1).Take(1).ToList();
+            }
+
+            var target = found.FirstOrDefault(c => refusal(c) == null);
+            if (target == null)
+            {
+                Console.WriteLine(found.Count == 0 ? $"no active {kind}: {name}{(index > 0 ? " " + index : string.Empty)}" : refusal(found[0]));
+            }
+
+            return target;
+        }
+
+        /// <summary>Why a pointer can't press the Selectable, or null: no pointer reaches it, or it is not interactable.</summary>
+        private static string Refusal(Selectable selectable)
+        {
+            var group = UnityHost.CanvasGroups(selectable.transform).FirstOrDefault(g => !g.interactable);
+            return Unreachable(selectable)
+                   ?? (group != null ? $"refused, {PathOf(selectable.transform)}: not interactable under the CanvasGroup of {PathOf(group.transform)}"
+                       : selectable.interactable ? null : $"refused, {PathOf(selectable.transform)}: not interactable");
+        }
+
+        /// <summary>Why no pointer reaches the object, or null: a CanvasGroup above it blocks no raycasts.</summary>
+        private static string Unreachable(Component component)
+        {
+            var group = UnityHost.CanvasGroups(component.transform).FirstOrDefault(g => !g.blocksRaycasts);
+            return group == null ? null : $"refused, {PathOf(component.transform)}: no pointer reaches it, the CanvasGroup of {PathOf(group.transform)} blocks no raycasts";
+        }
+
+        private static bool Shows(Component component) => UnityHost.CanvasGroups(component.transform).All(g => g.alpha > 0f);
+
+        private static string Marks(Selectable selectable)
+        {
+            return (selectable.IsInteractable() ? string.Empty : " (not interactable)") + (Unreachable(selectable) == null ? string.Empty : " (not reachable)");
+        }
+
+        private static int Index(string[] parts, int at) => parts.Length > at ? int.Parse(parts[at], CultureInfo.InvariantCulture) : 0;
 
         private static string PathOf(Transform transform) => transform.parent == null ? "/" + transform.name : PathOf(transform.parent) + "/" + transform.name;
     }

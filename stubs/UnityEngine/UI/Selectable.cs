@@ -1,4 +1,5 @@
 // Stand-in for UnityEngine.UI.Selectable (Unity UI): takes pointer input while interactable; keeps its tints and its image (a placeholder gets a blank one).
+using System.Linq;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -11,24 +12,7 @@ namespace UnityEngine.UI
 
         public Image image => GetComponent<Image>() ?? (gameObject.IsPlaceholder ? gameObject.AddComponent<Image>() : null);
 
-        public bool IsInteractable()
-        {
-            if (!interactable)
-            {
-                return false;
-            }
-
-            for (var parent = transform; parent != null; parent = parent.parent)
-            {
-                var group = parent.GetComponent<CanvasGroup>();
-                if (group != null && group.enabled && !group.interactable)
-                {
-                    return false;
-                }
-            }
-
-            return true;
-        }
+        public bool IsInteractable() => interactable && UnityHost.CanvasGroups(transform).All(g => g.interactable);
 
         public virtual void OnPointerDown(PointerEventData eventData) { }
 
