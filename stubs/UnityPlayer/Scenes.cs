@@ -1,13 +1,20 @@
 // Not Unity API: the host's stand-in for the game's scene files and prefabs, which are not written. The Unity stand-in
 // makes a blank placeholder for a scene object or a prefab and hands it here (UnityHost.PlaceholderMade) before the game's
-// code sees it; this gives it what the scene file or the prefab would hold and a blank one lacks. The Game and Polygon
-// scenes (GameMonoBehaviorStorage): the level's floor and map bounds, the HUD root, the spawn points, the aim pad's axes,
-// the inventory groups' slots, the death area, the results window's layout. The prefabs: characters (transform points,
-// body, items sphere), bullets, the backpack, the barrel, the airplane and the weapon selectors (their slots).
+// code sees it; this gives it what the scene file or the prefab would hold and a blank one lacks. Every scene holds its
+// windows closed. The Lobby scene (LobbyMonoBehaviorStorage): the windows' open buttons, the map selector, the tab bar's
+// tabs. The Game and Polygon scenes (GameMonoBehaviorStorage): the level's floor and map bounds, the HUD root, the HUD's
+// groups on its controls, the settings' open buttons, the spawn points, the aim pad's axes, the inventory groups'
+// slots, the death area, the results window's layout. The prefabs: characters (transform points, body, items sphere),
+// bullets, the backpack, the barrel, the airplane, the weapon selectors (their slots) and the daily task (its action
+// button in its content area).
 using System;
 using System.Linq;
 using System.Reflection;
 using GameCore.Game.Common.Characters.Enums;
+using ShooterEngine.GameCore.Game.Common.HudController.Views;
+using ShooterEngine.GameCore.Lobby.Enums;
+using ShooterEngine.GameCore.Lobby.LobbyWindows.Views;
+using ShooterEngine.General.DailyTasks.Lobby.Views;
 using GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Views;
 using Infrastructures.MonoBehaviorStorages;
 using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Views;
@@ -26,14 +33,33 @@ namespace UnityPlayer
         private const int WeaponSlotsCount = 2;
         private static readonly string[] BulletPrefabNames = { "0.44mm", "0.45mm", "0.50BMG", "12mm", "5.56mm", "7.62mm", "9mm", "Fist" };
 
+        // The windows the lobby's window FSM routes to from the main menu: the tab bar holds a tab for each.
+        private static readonly ELobbyWindowType[] LobbyTabs =
+        {
+            ELobbyWindowType.ShopBank, ELobbyWindowType.SettingsGeneral, ELobbyWindowType.RoomSelectorWindow, ELobbyWindowType.SettingsServer,
+            ELobbyWindowType.SettingsLanguage, ELobbyWindowType.ShopSkins, ELobbyWindowType.SelectMode, ELobbyWindowType.RankWindow
+        };
+
         /// <summary>Furnishes a blank scene object (no prefab path) or a blank prefab (its Resources path).</summary>
         public static void Furnish(GameObject placeholder, string prefabPath)
         {
             if (prefabPath == null)
             {
+                // The scene holds its windows closed until the game's code opens them: a view's own group hides it and its controls.
+                foreach (CanvasGroup window in placeholder.GetComponentsInChildren<CanvasGroup>(true).Where(g => g.GetComponents<MonoBehaviour>().Length > 0))
+                {
+                    window.alpha = 0f;
+                    window.blocksRaycasts = false;
+                }
+
                 foreach (GameMonoBehaviorStorage storage in placeholder.GetComponents<GameMonoBehaviorStorage>())
                 {
                     FurnishGameScene(storage);
+                }
+
+                foreach (LobbyMonoBehaviorStorage storage in placeholder.GetComponents<LobbyMonoBehaviorStorage>())
+                {
+                    FurnishLobbyScene(storage);
                 }
             }
             else if (prefabPath.StartsWith("Characters/"))
@@ -69,13 +95,55 @@ namespace UnityPlayer
             {
                 Slots(placeholder.GetComponent<WeaponSelectorViewAlternate>(), WeaponSlotsCount);
             }
+            else if (prefabPath == "DailyTask")
+            {
+                // The action button stands in the content area, which a locked task hides.
+                Transform task = placeholder.GetComponent<DailyTaskView>().transform;
+                task.Find("_actionButton").SetParent(task.Find("_contentArea"), false);
+            }
         }
+
+        #region Lobby scene
+
+        // A window's open button stands where the window is opened from, under an object named after the window: the general
+        // settings' in the tab bar, the leagues' in the main menu, the language, region and controls settings' in the general settings.
+        // The map selector stands in the room creator; the tab bar holds only its tabs.
+        private static void FurnishLobbyScene(LobbyMonoBehaviorStorage storage)
+        {
+            MoveOpenButton(storage.SettingsGeneralView, storage.LobbyWindowsView);
+            MoveOpenButton(storage.RankWindowView, storage.MainMenuView);
+            MoveOpenButton(storage.SettingsLanguageView, storage.SettingsGeneralView);
+            MoveOpenButton(storage.SettingsServerView, storage.SettingsGeneralView);
+            MoveOpenButton(storage.SettingsControlsView, storage.SettingsGeneralView);
+            storage.MapSelectorControllerView.transform.SetParent(storage.RoomCreatorControllerView.transform, false);
+
+            LobbyWindowsView tabBar = storage.LobbyWindowsView;
+            FieldInfo tabsField = tabBar.GetType().GetField("_windowButtons", BindingFlags.Instance | BindingFlags.NonPublic);
+            var tabs = (LobbyWindowButton[]) tabsField.GetValue(tabBar);
+            foreach (LobbyWindowButton tab in tabs.Where(t => !LobbyTabs.Contains(t.LobbyWindowType)))
+            {
+                Object.Destroy(tab.Button.transform.parent.gameObject);
+            }
+
+            tabsField.SetValue(tabBar, tabs.Where(t => LobbyTabs.Contains(t.LobbyWindowType)).ToArray());
+        }
+
+        private static void MoveOpenButton(Component window, Component from)
+        {
+            Transform holder = new GameObject(window.name).transform;
+            holder.SetParent(from.transform, false);
+            window.transform.Find("_openButton").SetParent(holder, false);
+        }
+
+        #endregion
 
         #region Game and Polygon scenes
 
         private static void FurnishGameScene(GameMonoBehaviorStorage storage)
         {
             new GameObject("HUD").transform.SetParent(storage.transform);
+            MoveOpenButton(storage.SettingsGeneralView, storage.GameSceneLogicView);
+            MoveOpenButton(storage.SettingsControlsView, storage.SettingsGeneralView);
 
             var floor = new GameObject("Floor", typeof(BoxCollider));
             floor.transform.localScale = new Vector3(FloorSize, 1f, FloorSize);
@@ -85,6 +153,7 @@ namespace UnityPlayer
 
             FurnishSpawnPoints(storage);
             FurnishAimPad(storage);
+            FurnishHudGroups(storage);
 
             // The inventory window's groups hold a slot for every place of the player's inventory.
             Slots(storage.InventoryWindowView.InventoryGroupBackpackWindowView, 8);
@@ -184,6 +253,21 @@ namespace UnityPlayer
             zone.anchorMax = Vector2.one;
             zone.sizeDelta = new Vector2(Screen.width / 2f, Screen.height);
             zone.position = new Vector3(Screen.width * 0.75f, Screen.height / 2f, 0f);
+        }
+
+        // Each HUD group that is named after an input control stands on that control, which it shows and hides.
+        private static void FurnishHudGroups(GameMonoBehaviorStorage storage)
+        {
+            HudControllerView hud = storage.HudControllerView;
+            foreach (FieldInfo field in hud.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(CanvasGroup)))
+            {
+                Transform control = storage.InputControllerView.transform.Find(field.Name);
+                if (control != null)
+                {
+                    Object.Destroy(((CanvasGroup) field.GetValue(hud)).gameObject);
+                    field.SetValue(hud, control.gameObject.AddComponent<CanvasGroup>());
+                }
+            }
         }
 
         // The results window: its table holds its texts and buttons and the person's button, the x2 reward window starts

@@ -21,7 +21,7 @@ namespace GameTests
     {
         private static int Soft() => GameTests.GameContainer().Resolve<ICurrencyStorage<ECurrencyType>>().GetCurrency(ECurrencyType.Soft);
 
-        // One bot of the room's bots is kept; landing area (its time has an AB test), airplane, the Airdrop button works in the
+        // One bot of the room's bots is kept; landing area (its time has an AB test), airplane, the Airdrop button shows and works in the
         // jump area, parachute to the ground, then the player dies as in the death area and the bot is the last one alive
         // (or the bot dies first and the player is the last one alive).
         private static string PlaySurvivalToItsResults(bool botDiesFirst = false)
@@ -35,6 +35,7 @@ namespace GameTests
 
             ICharacter player = GameTests.GameContainer().Resolve<ICharactersStorage>().GetLocalCharacter();
             string room = PhotonNetwork.room.Name;
+            Assert.DoesNotContain("_airdropButton", Player.Screen());
             for (int second = 0; second < 60 && player.Position.y < 50f; second++)
             {
                 Player.Execute("wait 1");

@@ -1,5 +1,10 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Engine.Extensions.WindowFSM.Interfaces;
+using ShooterEngine.GameCore.Lobby.Enums;
+using ShooterEngine.GameCore.Lobby.Shop.Bank.Views;
 using ShooterEngine.GameCore.Shared;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -20,6 +25,38 @@ namespace LobbyTests
         }
 
         private static string NewDataPath() => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        [Fact]
+        public void TheLobbyShowsTheMainMenuAndRefusesAClosedWindowsButton()
+        {
+            StartInLobby(NewDataPath());
+            Assert.Contains("MainMenuView/_battleGameButton", Player.Screen());
+            Assert.DoesNotContain("ShopSkinsView", Player.Screen());
+
+            Player.Execute("click ShopSkinsView/_openBankButton");
+
+            Assert.Equal(0f, Object.FindObjectOfType<ShopBankView>().GetComponent<CanvasGroup>().alpha);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void EveryTabOfTheTabBarOpensItsWindowFromTheMainMenu()
+        {
+            var dataPath = NewDataPath();
+            StartInLobby(dataPath);
+            var tabs = Regex.Matches(Player.Screen(), @"LobbyWindowsView/(\w+)/Button").Select(m => m.Groups[1].Value).ToList();
+            var opened = new List<ELobbyWindowType>();
+            foreach (var tab in tabs)
+            {
+                StartInLobby(dataPath);
+                GameTests.GameTests.GameContainer().Resolve<IWindowFSM<ELobbyWindowType>>().OnChangeWindow += opened.Add;
+                Player.Execute($"click {tab}/Button");
+                Assert.Empty(UnityHost.Exceptions);
+            }
+
+            Assert.NotEmpty(tabs);
+            Assert.Equal(tabs.Count, opened.Count);
+        }
 
         [Fact]
         public void SurvivalFromTheModeWindowMatchesIntoARoomAndLoadsTheGameScene()
@@ -52,6 +89,7 @@ namespace LobbyTests
             Player.Execute("click MessageBoxControllerView/_actionButton");
             Player.Execute("wait 3");
             Player.Execute("click RoomSelectorWindow/Button");
+            Player.Execute("wait 0.5");
 
             Assert.Contains("RoomSelectorControllerView/_noRoomsFoundText", Player.Screen());
             Assert.DoesNotContain("RoomRow", Player.Screen());
@@ -67,6 +105,7 @@ namespace LobbyTests
             Player.Execute("click SettingsGeneralView/_openButton");
             Player.Execute("type SettingsGeneralView/_nicknameInputField NewName7");
             Player.Execute("type SettingsGeneralView/_nicknameInputField ab");
+            Player.Execute("wait 0.5");
             Assert.Contains("_nicknameErrorText: \"Nickname must be 4 to 12 characters long\"", Player.Screen());
             Assert.Contains("_nicknameInputField: \"NewName7\"", Player.Screen());
             Player.Execute("click SettingsGeneralView/_closeButton");
@@ -89,6 +128,8 @@ namespace LobbyTests
             UnityHost.Quit();
 
             StartInLobby(dataPath);
+            Player.Execute("click SettingsGeneralView/_openButton");
+            Player.Execute("wait 0.5");
 
             Assert.Equal(0.2f, new SharedDataLoader().Load().MusicVolume);
             Assert.Contains("_musicVolumeSlider: 0.2", Player.Screen());

@@ -34,7 +34,7 @@ namespace LobbyTests
 
         private static int Soft() => Shared<ICurrencyStorage<ECurrencyType>>().GetCurrency(ECurrencyType.Soft);
 
-        private static bool BankIsOpen() => Object.FindObjectOfType<ShopBankView>().transform.Find("_canvasGroup").GetComponent<CanvasGroup>().alpha == 1f;
+        private static bool BankIsOpen() => Object.FindObjectOfType<ShopBankView>().GetComponent<CanvasGroup>().alpha == 1f;
 
         [Fact]
         public void ASkinBoughtWithEnoughSoftCurrencyIsPaidSelectedAndKeptAfterARestart()
@@ -81,11 +81,11 @@ namespace LobbyTests
             StartInLobby(NewDataPath());
             Player.Execute("click MainMenuView/_bankShowButton");
 
-            Player.Execute("click IAPElement/_buyButton");
+            Player.Execute("click IAPElement/_buyButton 3");
 
             Assert.True(BankIsOpen());
             Assert.Equal(0, Soft());
-            Assert.Contains("ItemAwardWindowView/_textTitle: \"\"", Player.Screen());
+            Assert.DoesNotContain("ItemAwardWindowView", Player.Screen());
             Assert.Empty(UnityHost.Exceptions);
         }
 
@@ -133,22 +133,23 @@ namespace LobbyTests
         }
 
         [Fact]
-        public void AFinishedDailyTaskPaysItsRewardOnceAndLocks()
+        public void ADailyTaskFinishedAfterItsSkipTimePaysItsRewardOnceAndLocks()
         {
             var dataPath = NewDataPath();
             StartInLobby(dataPath);
             var progress = Shared<IDailyTasksProgressStorage>();
             var task = Shared<IDailyTasksDataProvider>().GetDailyTaskById(progress.GetDailyTaskProgressDataByRank(1).TaskId);
             progress.AddProgress(task.TaskType, task.Value);
+            progress.GetDailyTaskProgressDataByRank(1).CreateTaskTime = System.DateTime.Now.AddDays(-1);
             progress.SaveTasks();
             UnityHost.Quit();
             StartInLobby(dataPath);
             progress = Shared<IDailyTasksProgressStorage>();
 
-            Player.Execute("click DailyTask/_actionButton");
+            Player.Execute("click DailyTask/_contentArea/_actionButton");
             Player.Execute("click _buttonSelect");
             Player.Execute("wait 1");
-            Player.Execute("click DailyTask/_actionButton");
+            Player.Execute("click DailyTask/_contentArea/_actionButton");
 
             Assert.Equal(task.RewardValue, Soft());
             Assert.NotNull(progress.GetDailyTaskProgressDataByRank(1).StartTimerTime);
