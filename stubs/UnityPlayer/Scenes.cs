@@ -33,11 +33,11 @@ namespace UnityPlayer
         private const int WeaponSlotsCount = 2;
         private static readonly string[] BulletPrefabNames = { "0.44mm", "0.45mm", "0.50BMG", "12mm", "5.56mm", "7.62mm", "9mm", "Fist" };
 
-        // The windows the lobby's window FSM routes to from the main menu: the tab bar holds a tab for each.
+        // The tab bar shows with the main menu and the shops: it holds a tab for the windows the lobby's window FSM routes to from
+        // each of them (the shop's tab opens the bank or the skins), and one for the room selector, which only the tab bar opens.
         private static readonly ELobbyWindowType[] LobbyTabs =
         {
-            ELobbyWindowType.ShopBank, ELobbyWindowType.SettingsGeneral, ELobbyWindowType.RoomSelectorWindow, ELobbyWindowType.SettingsServer,
-            ELobbyWindowType.SettingsLanguage, ELobbyWindowType.ShopSkins, ELobbyWindowType.SelectMode, ELobbyWindowType.RankWindow
+            ELobbyWindowType.ShopSkins, ELobbyWindowType.SelectMode, ELobbyWindowType.SettingsGeneral, ELobbyWindowType.RoomSelectorWindow
         };
 
         /// <summary>Furnishes a blank scene object (no prefab path) or a blank prefab (its Resources path).</summary>
