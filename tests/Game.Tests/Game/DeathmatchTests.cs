@@ -125,13 +125,14 @@ namespace GameTests
         }
 
         [Fact]
-        public void ThePlayerKilledByABarrelRespawns()
+        public void ThePlayerKilledByHisOwnBarrelRespawnsAndCountsNoKill()
         {
             GameTests.StartDeathmatch();
             DiContainer container = GameTests.GameContainer();
             var player = (IPlayer) container.Resolve<ICharactersStorage>().GetLocalCharacter();
             player.Model.SetPosition(Vector3.zero);
             player.Model.SetHp(1);
+            container.Resolve<IDailyTasksProgressStorage>().SetDailyTaskProgressData(new DailyTaskProgressData { Rank = 2, TaskId = 7 });
             container.Resolve<IBarrelsStorage>().GetBarrels().First().SetPosition(player.Position + Vector3.forward * 3f);
 
             ItemsTests.Shoot(4);
@@ -139,6 +140,7 @@ namespace GameTests
             Player.Execute("wait 8");
 
             Assert.Equal(player.Model.MaxHp, player.Model.Hp);
+            Assert.Equal(0, container.Resolve<IDailyTasksProgressStorage>().GetDailyTaskProgressDataByRank(2).Progress);
             Assert.Empty(UnityHost.Exceptions);
         }
 

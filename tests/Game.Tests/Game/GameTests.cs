@@ -100,6 +100,7 @@ namespace GameTests
             var log = new List<string>();
             UnityHost.Output = log.Add;
             StartDeathmatch();
+            Player.Execute("wait 3");
 
             Player.Execute("click _exitButton");
             Assert.Contains("_messageText: \"Leave the battle?\"", Player.Screen());
@@ -110,7 +111,7 @@ namespace GameTests
             Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
             Assert.Single(log, line => line.StartsWith("[Analytics] battle_start {") && line.Contains("\"current_mode\":\"Deathmatch\""));
             string finish = Assert.Single(log, line => line.StartsWith("[Analytics] battle_finish {"));
-            Assert.Matches("\"battle_id\":\"[0-9a-f-]{36}\".*\"finish_reason\":\"leave\"", finish);
+            Assert.Matches("\"battle_id\":\"[0-9a-f-]{36}\".*\"duration\":10,\"finish_reason\":\"leave\"", finish);
             Assert.Contains("\"avg_fps\":30,\"avg_ping\":33,\"max_ping\":33,\"current_mode\":\"Deathmatch\"", finish);
             Assert.Empty(UnityHost.Exceptions);
         }

@@ -5,8 +5,12 @@ using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
+using ShooterEngine.GameCore.Game.Common.GameRound.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
 using ShooterEngine.GameCore.Shared;
+using ShooterEngine.General.DailyTasks.General.Data;
+using ShooterEngine.General.DailyTasks.General.Interfaces;
 using ShooterEngine.General.Enums;
 using ShooterEngine.General.GameStatistic.Enums;
 using ShooterEngine.General.GameStatistic.Interfaces;
@@ -21,14 +25,16 @@ namespace GameTests
     {
         private static int Soft() => GameTests.GameContainer().Resolve<ICurrencyStorage<ECurrencyType>>().GetCurrency(ECurrencyType.Soft);
 
-        // One bot of the room's bots is kept; landing area (its time has an AB test), airplane, the Airdrop button shows and works in the
-        // jump area, parachute to the ground, then the player dies as in the death area and the bot is the last one alive
-        // (or the bot dies first and the player is the last one alive).
-        private static string PlaySurvivalToItsResults(bool botDiesFirst = false)
+        // Two bots of the room's bots are kept; landing area (its time has an AB test), airplane, the Airdrop button shows and works in
+        // the jump area, parachute to the ground, then the player dies as in the death area (or kills a bot, whose reward grows with the
+        // round's time passed, and the other bot dies in the death area). The rank 2 daily task is "Kill 10 enemies in Battle Royale".
+        private static string PlaySurvivalToItsResults(bool playerWins = false)
         {
-            IBotManager botManager = GameTests.StartMatch("_survivalButton").Resolve<IBotManager>();
+            DiContainer container = GameTests.StartMatch("_survivalButton");
+            container.Resolve<IDailyTasksProgressStorage>().SetDailyTaskProgressData(new DailyTaskProgressData { Rank = 2, TaskId = 6 });
+            IBotManager botManager = container.Resolve<IBotManager>();
             Assert.Equal(29, botManager.BotsCount);
-            while (botManager.BotsCount > 1)
+            while (botManager.BotsCount > 2)
             {
                 botManager.RemoveRandomBot();
             }
@@ -47,11 +53,16 @@ namespace GameTests
             Player.Execute("wait 12");
             Assert.True(player.Position.y < 2f);
 
-            if (botDiesFirst)
+            if (playerWins)
             {
-                IBot bot = botManager.GetBots().First();
-                bot.Model.TakeDamage(bot.Model.Hp, EHitType.Normal, EDamageType.DeathArea, EWeaponType.None, 0, bot.Id);
+                IBot[] bots = botManager.GetBots().ToArray();
+                player.Inventory.Weapons.Push(container.Resolve<IInventoryItemFactory>().CreateWeapon(player, "Pistol"));
+                float timePassed = container.Resolve<IGameRoundController>().GetTimePassed();
+                bots[0].Model.TakeDamage(bots[0].Model.Hp, EHitType.Normal, EDamageType.Weapon, EWeaponType.Pistol, 4, player.Id);
+                bots[1].Model.TakeDamage(bots[1].Model.Hp, EHitType.Normal, EDamageType.DeathArea, EWeaponType.None, 0, bots[1].Id);
                 Player.Execute("wait 8");
+                Assert.InRange(timePassed, 10f, 60f);
+                Assert.Equal(Mathf.CeilToInt(10 * timePassed * 0.1f + 20), Soft());
             }
 
             player.Model.TakeDamage(player.Model.Hp, EHitType.Normal, EDamageType.DeathArea, EWeaponType.None, 0, player.Id);
@@ -65,8 +76,9 @@ namespace GameTests
             PlaySurvivalToItsResults();
             int reward = Soft();
 
-            Assert.True(reward > 0);
-            Assert.Contains("_rankText: \"#2\"", Player.Screen());
+            Assert.Equal(20, reward);
+            Assert.Equal(0, GameTests.GameContainer().Resolve<IDailyTasksProgressStorage>().GetDailyTaskProgressDataByRank(2).Progress);
+            Assert.Contains("_rankText: \"#3\"", Player.Screen());
             Assert.Contains($"_rewardText: \"{reward}\"", Player.Screen());
 
             Player.Execute("wait 5");
@@ -84,6 +96,7 @@ namespace GameTests
         public void AWinFollowedByADeathInTheDeathAreaPaysOnce()
         {
             PlaySurvivalToItsResults(true);
+            Assert.Equal(1, GameTests.GameContainer().Resolve<IDailyTasksProgressStorage>().GetDailyTaskProgressDataByRank(2).Progress);
 
             Assert.Contains("_rankText: \"Top #1\"", Player.Screen());
             Assert.Contains($"_rewardText: \"{Soft()}\"", Player.Screen());

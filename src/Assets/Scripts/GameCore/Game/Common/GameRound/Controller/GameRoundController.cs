@@ -102,7 +102,7 @@ namespace ShooterEngine.GameCore.Game.Common.GameRound.Controller
 
         public float GetTimePassed()
         {
-            return _timeRoundController.CurrentTime;
+            return _roundDuration - _timeRoundController.CurrentTime;
         }
 
         public void AddOnComplete(Action action)

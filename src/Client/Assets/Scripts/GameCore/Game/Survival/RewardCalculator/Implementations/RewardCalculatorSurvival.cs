@@ -54,7 +54,7 @@ namespace ShooterEngine.GameCore.Game.Survival.RewardCalculator.Implementations
 
         private void OnCharacterKill(ICharacter killer, ICharacter killed, IEnumerable<ICharacter> assists, EHitType hitType, EWeaponType weaponType, EDamageType damageType)
         {
-            if (killer == _player && _gameRoundController.RoundInProgress)
+            if (killer == _player && killed != _player && _gameRoundController.RoundInProgress)
             {
                 CalculateRewardForKill();
             }

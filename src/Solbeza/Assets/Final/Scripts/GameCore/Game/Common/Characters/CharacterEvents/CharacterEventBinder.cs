@@ -34,7 +34,7 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.CharacterEvents
                 if (killer == null || killed == null || assists == null)
                     return;
                 
-                if (killer == _charactersStorage.GetLocalCharacter())
+                if (killer == _charactersStorage.GetLocalCharacter() && killer != killed)
                 {
                     if (hitType == EHitType.Headshot)
                         _dailyTasksProgressStorage.AddProgress(EDailyTasksType.MakeHeadshots, 1);
