@@ -1,11 +1,14 @@
 // Stand-in for PhotonNetwork (Photon PUN classic): one offline client. Its "server" answers on the next frame:
 // connecting always succeeds, a room this client creates or joins has it as master and only player, the rooms it
 // created are its lobby's list until their last player leaves them, events and properties come back as their targets say, and callbacks reach every
-// MonoBehaviour by name, as PUN sends them.
+// MonoBehaviour by name, as PUN sends them. The rooms other players hold come from the JSON file PHOTON_ROOMS names:
+// {"lobby": NAME, "rooms": [{"name", "maxPlayers", "playerCount", "properties": {the properties listed in the lobby}}]}.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using ExitGames.Client.Photon;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -158,9 +161,11 @@ public static class PhotonNetwork
         Answer(() =>
         {
             var found = Rooms.FirstOrDefault(r => r.Name == roomName);
-            if (found == null)
+            if (found == null || found.IsFull)
             {
-                SendMonoMessage("OnPhotonJoinRoomFailed", (object)new object[] { (short)32758, "Game does not exist" });
+                SendMonoMessage("OnPhotonJoinRoomFailed", found == null
+                    ? (object)new object[] { (short)32758, "Game does not exist" }
+                    : new object[] { (short)32765, "Game full" });
                 return;
             }
 
@@ -180,7 +185,7 @@ public static class PhotonNetwork
         var filter = lobby?.Type == LobbyType.SqlLobby ? sqlLobbyFilter : null;
         Answer(() =>
         {
-            var found = Rooms.FirstOrDefault(r => r.IsIn(lobby)
+            var found = Rooms.FirstOrDefault(r => r.IsIn(lobby) && !r.IsFull
                                                   && (expectedMaxPlayers == 0 || r.MaxPlayers == expectedMaxPlayers)
                                                   && r.Matches(expectedCustomRoomProperties, filter));
             if (found == null)
@@ -276,7 +281,15 @@ public static class PhotonNetwork
 
     private static void StartSession()
     {
-        Rooms.Remove(room);
+        if (room?.OtherPlayers > 0)
+        {
+            room.PlayerCount = room.OtherPlayers;
+        }
+        else
+        {
+            Rooms.Remove(room);
+        }
+
         room = null;
         _lobby = null;
         connected = insideLobby = _onNameServer = _connecting = _offlineMode = false;
@@ -311,11 +324,34 @@ public static class PhotonNetwork
         StartSession();
         Answers.Clear();
         Rooms.Clear();
+        Rooms.AddRange(RoomsOfOthers(Environment.GetEnvironmentVariable("PHOTON_ROOMS")));
         _handler = null;
         _roundTripTime = 0;
         OnEventCall = null;
         BackgroundTimeout = 60f;
         networkingPeer = new NetworkingPeer();
         player = new PhotonPlayer(1);
+    }
+
+    private static IEnumerable<Room> RoomsOfOthers(string path)
+    {
+        if (string.IsNullOrEmpty(path))
+        {
+            return new Room[0];
+        }
+
+        var file = JObject.Parse(File.ReadAllText(path));
+        var lobby = new TypedLobby((string)file["lobby"], LobbyType.SqlLobby);
+        return file["rooms"].Select(r =>
+        {
+            var properties = new Hashtable();
+            foreach (var property in (JObject)r["properties"])
+            {
+                properties[property.Key] = property.Value.Type == JTokenType.Integer ? property.Value.ToObject<int>() : property.Value.ToObject<object>();
+            }
+
+            var options = new RoomOptions { MaxPlayers = (byte)r["maxPlayers"], CustomRoomProperties = properties, CustomRoomPropertiesForLobby = properties.Keys.Cast<string>().ToArray() };
+            return new Room((string)r["name"], options, lobby) { PlayerCount = (int)r["playerCount"], OtherPlayers = (int)r["playerCount"] };
+        }).ToList();
     }
 }

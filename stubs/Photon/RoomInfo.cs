@@ -1,5 +1,5 @@
 // Stand-in for PUN classic's RoomInfo and Room: a room as the lobby lists it (only the properties listed in the
-// lobby, which the SQL lobby filter also reads) and the room this client is in.
+// lobby, which the SQL lobby filter also reads) and the room this client is in (or other players hold).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -35,6 +35,11 @@ public class Room : RoomInfo
             CustomProperties[property.Key] = property.Value;
         }
     }
+
+    // The players other clients have in the room: it stays with them when this client leaves.
+    internal int OtherPlayers { get; set; }
+
+    internal bool IsFull => MaxPlayers > 0 && PlayerCount >= MaxPlayers;
 
     public void SetCustomProperties(Hashtable propertiesToSet)
     {

@@ -34,7 +34,8 @@ namespace UnityPlayer
         private static readonly string[] BulletPrefabNames = { "0.44mm", "0.45mm", "0.50BMG", "12mm", "5.56mm", "7.62mm", "9mm", "Fist" };
 
         // The tab bar shows with the main menu and the shops: it holds a tab for the windows the lobby's window FSM routes to from
-        // each of them (the shop's tab opens the bank or the skins), and one for the room selector, which only the tab bar opens.
+        // each of them (the shop's tab opens the bank or the skins). The room selector's tab, which the FSM routes to from the main
+        // menu only, stands in the main menu and hides with it.
         private static readonly ELobbyWindowType[] LobbyTabs =
         {
             ELobbyWindowType.ShopSkins, ELobbyWindowType.SelectMode, ELobbyWindowType.SettingsGeneral, ELobbyWindowType.RoomSelectorWindow
@@ -107,7 +108,7 @@ namespace UnityPlayer
 
         // A window's open button stands where the window is opened from, under an object named after the window: the general
         // settings' in the tab bar, the leagues' in the main menu, the language, region and controls settings' in the general settings.
-        // The map selector stands in the room creator; the tab bar holds only its tabs.
+        // The map selector stands in the room creator; the tab bar holds only its tabs, the room selector's in the main menu.
         private static void FurnishLobbyScene(LobbyMonoBehaviorStorage storage)
         {
             MoveOpenButton(storage.SettingsGeneralView, storage.LobbyWindowsView);
@@ -126,6 +127,7 @@ namespace UnityPlayer
             }
 
             tabsField.SetValue(tabBar, tabs.Where(t => LobbyTabs.Contains(t.LobbyWindowType)).ToArray());
+            tabs.First(t => t.LobbyWindowType == ELobbyWindowType.RoomSelectorWindow).Button.transform.parent.SetParent(storage.MainMenuView.transform, false);
         }
 
         private static void MoveOpenButton(Component window, Component from)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using Engine.Extensions.WindowFSM.Interfaces;
 using ShooterEngine.GameCore.Lobby.Enums;
@@ -26,6 +27,24 @@ namespace LobbyTests
 
         private static string NewDataPath() => Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
+        // The README's rooms file of other players (a Survival room 5/30 on City, a full Deathmatch room, a Deathmatch room on Desert
+        // for the danger and AB group 0 of a new player) is read when the world starts; the player is put in AB group 0.
+        private static void StartInLobbyWithRooms([CallerFilePath] string here = null)
+        {
+            var dataPath = NewDataPath();
+            Directory.CreateDirectory(dataPath);
+            File.WriteAllText(Path.Combine(dataPath, "PlayerPrefs.json"), "{\"ABTestsGroups\":\"[{\\\"Id\\\":2,\\\"GroupValue\\\":0}]\"}");
+            System.Environment.SetEnvironmentVariable("PHOTON_ROOMS", Path.Combine(Path.GetDirectoryName(here), "../../../stubs/Photon/Rooms.json"));
+            try
+            {
+                StartInLobby(dataPath);
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("PHOTON_ROOMS", null);
+            }
+        }
+
         [Fact]
         public void TheLobbyShowsTheMainMenuAndRefusesAClosedWindowsButton()
         {
@@ -40,11 +59,11 @@ namespace LobbyTests
         }
 
         [Fact]
-        public void EveryTabOfTheTabBarOpensItsWindowFromTheMainMenu()
+        public void EveryTabOpensItsWindowFromTheMainMenuAndTheRoomsTabHidesWithIt()
         {
             var dataPath = NewDataPath();
             StartInLobby(dataPath);
-            var tabs = Regex.Matches(Player.Screen(), @"LobbyWindowsView/(\w+)/Button").Select(m => m.Groups[1].Value).ToList();
+            var tabs = Regex.Matches(Player.Screen(), @"View/(\w+)/Button").Select(m => m.Groups[1].Value).ToList();
             var opened = new List<ELobbyWindowType>();
             foreach (var tab in tabs)
             {
@@ -54,7 +73,12 @@ namespace LobbyTests
                 Assert.Empty(UnityHost.Exceptions);
             }
 
-            Assert.NotEmpty(tabs);
+            StartInLobby(dataPath);
+            Player.Execute("click ShopSkins/Button");
+            Player.Execute("wait 1");
+            Assert.Contains("LobbyWindowsView/SelectMode/Button", Player.Screen());
+            Assert.DoesNotContain("RoomSelectorWindow/Button", Player.Screen());
+            Assert.Contains("RoomSelectorWindow", tabs);
             Assert.Equal(tabs.Count, opened.Count);
         }
 
@@ -93,6 +117,46 @@ namespace LobbyTests
 
             Assert.Contains("RoomSelectorControllerView/_noRoomsFoundText", Player.Screen());
             Assert.DoesNotContain("RoomRow", Player.Screen());
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void TheRoomSelectorListsTheRoomsOfOtherPlayersJoinsOneAndRefusesAFullOne()
+        {
+            StartInLobbyWithRooms();
+            Player.Execute("click RoomSelectorWindow/Button");
+            Player.Execute("wait 0.5");
+            Assert.Contains("_mapNameText: \"City\"", Player.Screen());
+            Assert.Contains("_playerCountText: \"5/30\"", Player.Screen());
+            Assert.Contains("_playerCountText: \"10/10\"", Player.Screen());
+
+            Player.Execute("click RoomRow/_joinButton 2");
+            Player.Execute("wait 1");
+            Assert.Equal("Lobby", SceneManager.GetActiveScene().name);
+
+            Player.Execute("click RoomRow/_joinButton 1");
+            Player.Execute("wait 3");
+            Assert.Equal("Game", SceneManager.GetActiveScene().name);
+            Assert.Equal(("CitySurvivors", "Survival"), (PhotonNetwork.room.Name, PhotonNetwork.room.CustomProperties["C2"]));
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void MatchmakingJoinsTheListedRoomThatFitsAndItKeepsItsPlayersAfterLeaving()
+        {
+            StartInLobbyWithRooms();
+            Player.Execute("click _battleGameButton");
+            Player.Execute("click SelectModeView/_deathmatchButton");
+            Player.Execute("wait 3");
+            Assert.Equal("DesertDuel", PhotonNetwork.room.Name);
+
+            Player.Execute("click _exitButton");
+            Player.Execute("click MessageBoxControllerView/_actionButton");
+            Player.Execute("wait 3");
+            Player.Execute("click RoomSelectorWindow/Button");
+            Player.Execute("wait 0.5");
+
+            Assert.Contains("_playerCountText: \"3/10\"", Player.Screen());
             Assert.Empty(UnityHost.Exceptions);
         }
 
