@@ -20,6 +20,7 @@ public static class PhotonNetwork
     private static readonly List<Room> Rooms = new List<Room>();
     private static PhotonHandler _handler;
     private static TypedLobby _lobby;
+    private static string _roomsFile;
     private static bool _offlineMode;
     private static bool _onNameServer;
     private static bool _connecting;
@@ -283,7 +284,7 @@ public static class PhotonNetwork
     {
         if (room?.OtherPlayers > 0)
         {
-            room.PlayerCount = room.OtherPlayers;
+            Rooms[Rooms.IndexOf(room)] = RoomsOfOthers().First(r => r.Name == room.Name);
         }
         else
         {
@@ -324,7 +325,8 @@ public static class PhotonNetwork
         StartSession();
         Answers.Clear();
         Rooms.Clear();
-        Rooms.AddRange(RoomsOfOthers(Environment.GetEnvironmentVariable("PHOTON_ROOMS")));
+        _roomsFile = Environment.GetEnvironmentVariable("PHOTON_ROOMS");
+        Rooms.AddRange(RoomsOfOthers());
         _handler = null;
         _roundTripTime = 0;
         OnEventCall = null;
@@ -333,14 +335,15 @@ public static class PhotonNetwork
         player = new PhotonPlayer(1);
     }
 
-    private static IEnumerable<Room> RoomsOfOthers(string path)
+    // The rooms as their other players hold them, also when this client leaves one.
+    private static IEnumerable<Room> RoomsOfOthers()
     {
-        if (string.IsNullOrEmpty(path))
+        if (string.IsNullOrEmpty(_roomsFile))
         {
             return new Room[0];
         }
 
-        var file = JObject.Parse(File.ReadAllText(path));
+        var file = JObject.Parse(File.ReadAllText(_roomsFile));
         var lobby = new TypedLobby((string)file["lobby"], LobbyType.SqlLobby);
         return file["rooms"].Select(r =>
         {
