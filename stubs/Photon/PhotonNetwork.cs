@@ -282,9 +282,10 @@ public static class PhotonNetwork
 
     private static void StartSession()
     {
-        if (room?.OtherPlayers > 0)
+        var asOthersHoldIt = RoomsOfOthers().FirstOrDefault(r => r.Name == room?.Name);
+        if (asOthersHoldIt != null)
         {
-            Rooms[Rooms.IndexOf(room)] = RoomsOfOthers().First(r => r.Name == room.Name);
+            Rooms[Rooms.IndexOf(room)] = asOthersHoldIt;
         }
         else
         {
@@ -354,7 +355,7 @@ public static class PhotonNetwork
             }
 
             var options = new RoomOptions { MaxPlayers = (byte)r["maxPlayers"], CustomRoomProperties = properties, CustomRoomPropertiesForLobby = properties.Keys.Cast<string>().ToArray() };
-            return new Room((string)r["name"], options, lobby) { PlayerCount = (int)r["playerCount"], OtherPlayers = (int)r["playerCount"] };
+            return new Room((string)r["name"], options, lobby) { PlayerCount = (int)r["playerCount"] };
         }).ToList();
     }
 }

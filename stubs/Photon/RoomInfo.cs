@@ -36,9 +36,6 @@ public class Room : RoomInfo
         }
     }
 
-    // The players other clients have in the room: it stays with them when this client leaves.
-    internal int OtherPlayers { get; set; }
-
     internal bool IsFull => MaxPlayers > 0 && PlayerCount >= MaxPlayers;
 
     public void SetCustomProperties(Hashtable propertiesToSet)
