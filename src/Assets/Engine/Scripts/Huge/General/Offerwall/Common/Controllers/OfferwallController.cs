@@ -77,6 +77,7 @@ namespace ShooterEngine.General.Offerwall.Common.Controllers
         private void CheckOfferwalls(PlayerSettingsData playerSettings, IOfferwallDataProvider offerwallDataProvider)
         {
             _currentOfferItem = GetFreeOffer(playerSettings.PackageName, offerwallDataProvider);
+            Action<bool> offerwallStateCallback = _onOfferwallStateCallback;
 
             if (_currentOfferItem != null)
             {
@@ -96,7 +97,7 @@ namespace ShooterEngine.General.Offerwall.Common.Controllers
 
                         _offerwallInfoController.ShowButton(_currentOfferItem);
 
-                        _onOfferwallStateCallback?.Invoke(true);
+                        offerwallStateCallback?.Invoke(true);
                     }
                 });
             }
