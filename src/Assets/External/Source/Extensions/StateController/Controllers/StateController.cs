@@ -19,7 +19,7 @@ namespace Engine.Extensions.StateController.Controllers
         public void Advance(TStateUnit stateUnit)
         {
             _currentState = stateUnit;
-            foreach (var action in _actions)
+            foreach (var action in new List<Action<TStateUnit>>(_actions))
             {
                 action?.Invoke(stateUnit);
             }
