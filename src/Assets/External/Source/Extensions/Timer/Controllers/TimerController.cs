@@ -55,8 +55,13 @@ namespace Engine.Extensions.Timer.Controllers
 
 		public void CustomUpdate(float deltaTime)
 		{
-			foreach (var timer in _loopTimers.Values)
+			foreach (var timerType in new List<TTimerType>(_loopTimers.Keys))
 			{
+				TimerInfo timer;
+				if (!_loopTimers.TryGetValue(timerType, out timer))
+				{
+					continue;
+				}
 				timer.CurrentCooldown -= deltaTime;
 				if (timer.CurrentCooldown <= 0)
 				{
@@ -65,7 +70,7 @@ namespace Engine.Extensions.Timer.Controllers
 				}
 			}
 
-			foreach (var timer in _delayTimers)
+			foreach (var timer in _delayTimers.ToArray())
 			{
 				timer.CurrentCooldown -= deltaTime;
 				if (timer.CurrentCooldown <= 0)
