@@ -13,7 +13,7 @@ namespace Engine.Extensions.Unity.UnityTimeProvider.Controllers
 		private TimeSpan? _timeDiff;
 
 		public float    Time     => UnityEngine.Time.time;
-		public DateTime DateTime => _timeDiff.HasValue ? DateTime.Now.ToUniversalTime().Subtract(_timeDiff.Value) : DateTime.Now;
+		public DateTime DateTime => _timeDiff.HasValue ? DateTime.Now.Subtract(_timeDiff.Value) : DateTime.Now;
 
 		public UnityUnityTimeProvider(IUnityAPI unityApi)
 		{
