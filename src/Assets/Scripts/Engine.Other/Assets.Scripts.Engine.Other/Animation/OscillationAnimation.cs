@@ -33,7 +33,8 @@ namespace Unity.Components.Animation
         {
             if (_currentCoroutine != null)
             {
-                StopCoroutine(_currentCoroutine);
+                StopAllCoroutines();
+                SetValue(0f);
             }
             
             _basePosition = _transformTarget.localPosition;
@@ -51,9 +52,8 @@ namespace Unity.Components.Animation
             {
 	            StopCoroutine(_currentCoroutine);
 	            _currentCoroutine = null;
+	            SetValue(0f);
             }
-            
-            SetValue(0f);
         }
 
         private IEnumerator PlayAnimation()
