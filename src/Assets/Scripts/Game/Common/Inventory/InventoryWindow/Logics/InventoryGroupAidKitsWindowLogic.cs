@@ -26,8 +26,8 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Logics
         {
             _aidKitsGroup = aidKitsGroup;
             _binder.InvokeEvent(EInventoryGroupWindowLogicUnit.InitializeView);
-            _aidKitsGroup.OnAddItem += (IAidKit item, int index) => { SetElementView(index, item); };
-            _aidKitsGroup.OnRemoveItem += (IAidKit item, int index) => { SetElementView(index, null); };
+            _aidKitsGroup.OnAddItem += OnAddItem;
+            _aidKitsGroup.OnRemoveItem += OnRemoveItem;
             UpdateView();
         }
 
@@ -69,6 +69,21 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Logics
         public void Dispose()
         {
             OnThrowItem = null;
+            if (_aidKitsGroup != null)
+            {
+                _aidKitsGroup.OnAddItem -= OnAddItem;
+                _aidKitsGroup.OnRemoveItem -= OnRemoveItem;
+            }
+        }
+
+        private void OnAddItem(IAidKit item, int index)
+        {
+            SetElementView(index, item);
+        }
+
+        private void OnRemoveItem(IAidKit item, int index)
+        {
+            SetElementView(index, null);
         }
     }
 }

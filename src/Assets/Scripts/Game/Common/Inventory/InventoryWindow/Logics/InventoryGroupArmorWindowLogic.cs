@@ -27,10 +27,25 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Logics
         {
             _armorGroup = armorGroup;
             _binder.InvokeEvent(EInventoryGroupWindowLogicUnit.InitializeView);
-            _armorGroup.OnAddItem += (IArmor item, int index) => { SetElementView(index, item); };
-            _armorGroup.OnRemoveItem += (IArmor item, int index) => { SetElementView(index, null); };
-            _armorGroup.OnChangeOrder += (int indexA, int indexB) => { UpdateView(); };
+            _armorGroup.OnAddItem += OnAddItem;
+            _armorGroup.OnRemoveItem += OnRemoveItem;
+            _armorGroup.OnChangeOrder += OnChangeOrder;
             _armorGroup.OnChangeQuantity += OnChangeQuantity;
+            UpdateView();
+        }
+
+        private void OnAddItem(IArmor item, int index)
+        {
+            SetElementView(index, item);
+        }
+
+        private void OnRemoveItem(IArmor item, int index)
+        {
+            SetElementView(index, null);
+        }
+
+        private void OnChangeOrder(int indexA, int indexB)
+        {
             UpdateView();
         }
 
@@ -90,6 +105,9 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Logics
 
         public void Dispose()
         {
+            _armorGroup.OnAddItem -= OnAddItem;
+            _armorGroup.OnRemoveItem -= OnRemoveItem;
+            _armorGroup.OnChangeOrder -= OnChangeOrder;
             _armorGroup.OnChangeQuantity -= OnChangeQuantity;
             OnThrowItem = null;
         }
