@@ -119,7 +119,7 @@ namespace GameCore.Game.Common.Characters.Containers.Builders
             {
                 string property = owner.NetworkContainer.NetworkPlayerProperties.GetProperty(CurrentWeaponPropName) as string;
 
-                if (property == owner.WeaponsContainer?.DefaultWeapon.Name)
+                if (property == owner.WeaponsContainer?.DefaultWeapon?.Name)
                 {
                     owner.WeaponsContainer.SetCurrentWeapon(owner.WeaponsContainer.DefaultWeapon);
                 }
