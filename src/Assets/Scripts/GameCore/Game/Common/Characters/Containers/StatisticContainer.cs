@@ -93,6 +93,8 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.Containers
             if (kills != null)
             {
                 Kills = (int) kills;
+
+                OnChange?.Invoke();
             }
         }
         
@@ -103,6 +105,8 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.Containers
             if (deaths != null)
             {
                 Deaths = (int) deaths;
+
+                OnChange?.Invoke();
             }
         }
         
@@ -113,6 +117,8 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.Containers
             if (assists != null)
             {
                 Assists = (int) assists;
+
+                OnChange?.Invoke();
             }
         }
         
@@ -123,6 +129,8 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.Containers
             if (internalDanger != null)
             {
                 InternalDanger = (int) internalDanger;
+
+                OnChange?.Invoke();
             }
         }
         
@@ -133,6 +141,8 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.Containers
             if (publicDanger != null)
             {
                 PublicDanger = (int) publicDanger;
+
+                OnChange?.Invoke();
             }
         }
         
