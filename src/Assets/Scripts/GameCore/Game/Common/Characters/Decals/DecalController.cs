@@ -88,6 +88,7 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.Decals
                 newDecalView.SetVisibleHp(_isVisibleHp);
                 newDecalView.SetVisibleNickname(_isVisibleNickname);
                 newDecalView.SetMaxDistanceForDraw(_maxDistanceForDraw);
+                newDecalView.gameObject.SetActive(_isVisible);
                 
                 _characterDecals.Add(character, newDecalView);
                 
