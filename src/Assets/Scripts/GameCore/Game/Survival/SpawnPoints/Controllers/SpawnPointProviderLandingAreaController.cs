@@ -100,13 +100,13 @@ namespace ShooterEngine.GameCore.Game.Survival.SpawnPoints.Controllers
 
                     foreach (var spawnPoint in spawnPoints)
                     {
-                        if (result.Count < count && result.IndexOf(spawnPoint) < 0)
-                        {
-                            result.Add(spawnPoint);
-                        }
-                        else
+                        if (result.Count >= count)
                         {
                             break;
+                        }
+                        if (result.IndexOf(spawnPoint) < 0)
+                        {
+                            result.Add(spawnPoint);
                         }
                     }
                 }
