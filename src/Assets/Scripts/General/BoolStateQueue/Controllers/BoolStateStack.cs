@@ -38,6 +38,7 @@ namespace ShooterEngine.General.BoolStateQueue.Controllers
             {
                 _states.Pop();
             }
+            CurrentState = _states.Peek();
         }
     }
 }
