@@ -164,7 +164,7 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.Structure.Implementations
 
 		public IEnumerable<IWeapon> GetNotEquipedItems(EWeaponType weaponType, out int[] indexes)
 		{
-			IEnumerable<IWeapon> result = GetNotEquipedItems();
+			IEnumerable<IWeapon> result = GetNotEquipedItems().Where(x => x.WeaponData.WeaponType == weaponType).ToList();
 			var intArray = new List<int>();
 
 			foreach (IWeapon weapon in result)
