@@ -22,7 +22,7 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.Bots.Implementations
 
         public string GetRandomBotNameById(int id)
         {
-            var idIndex = (int)Math.Round(id / 10000f * _botNames.Length) - 1;
+            var idIndex = Math.Max(0, (int)Math.Round(id / 10000f * _botNames.Length) - 1);
             return _botNames[idIndex];
         }
     }
