@@ -66,6 +66,7 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo
             
             SetKilledCharactersText(_statisticContainer.Kills);
             UpdateRank();
+            UpdateHp();
             UpdateArmor();
         }
 

@@ -54,6 +54,7 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.Player.PlayerInfo
             SetKilledCharacters(_statisticContainer.Kills);
             SetAliveCharacters(1);
             
+            UpdateHp();
             UpdateArmor();
         }
 
