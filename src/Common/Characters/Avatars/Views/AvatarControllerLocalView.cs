@@ -90,7 +90,7 @@ namespace GameCore.Game.Common.Characters.Avatars.Views
 
         private void TryJump(object someObject)
         {
-            var rayPoint = transform.position + 1f * Vector3.up;
+            var rayPoint = transform.position + GroundRaycastPointYOffset * Vector3.up;
             var surfaced = Physics.Raycast(rayPoint, -Vector3.up, GroundRaycastLength);
             if (surfaced)
             {
