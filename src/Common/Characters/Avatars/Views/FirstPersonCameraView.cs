@@ -19,6 +19,7 @@ namespace GameCore.Game.Common.Characters.Avatars.Views
         private TransformRotator _transformRotator;
 
         private IEnumerator _coroutineShotUp;
+        private Vector3 _shotUpStartRotation;
 
         private IBinder<ECameraLogicUnit> _binder;
 
@@ -51,7 +52,10 @@ namespace GameCore.Game.Common.Characters.Avatars.Views
             Vector2 randomShift = new Vector2(UnityEngine.Random.Range(_shotUpShiftMin.x, _shotUpShiftMax.x), UnityEngine.Random.Range(_shotUpShiftMin.y, _shotUpShiftMax.y));
 
             if (_coroutineShotUp != null)
+            {
                 StopCoroutine(_coroutineShotUp);
+                Camera.main.transform.localRotation = Quaternion.Euler(_shotUpStartRotation);
+            }
 
             _coroutineShotUp = ShotUpCoroutine(randomShift, () =>
             {
@@ -63,11 +67,12 @@ namespace GameCore.Game.Common.Characters.Avatars.Views
 
         IEnumerator ShotUpCoroutine(Vector3 shutUpShift, System.Action onComplited)
         {
-            Vector3 startPosition = Camera.main.transform.localRotation.eulerAngles;
+            _shotUpStartRotation = Camera.main.transform.localRotation.eulerAngles;
+            Vector3 startPosition = _shotUpStartRotation;
             Vector3 shiftPosition = startPosition + shutUpShift;
 
-            yield return StartCoroutine(ShotUpShiftCoroutine(startPosition, shiftPosition, ShotUpDurationShift));
-            yield return StartCoroutine(ShotUpReverseCoroutine(shiftPosition, startPosition, ShotUpDurationRevers));
+            yield return ShotUpShiftCoroutine(startPosition, shiftPosition, ShotUpDurationShift);
+            yield return ShotUpReverseCoroutine(shiftPosition, startPosition, ShotUpDurationRevers);
 
             onComplited?.Invoke();
         }
