@@ -26,8 +26,12 @@ namespace ShooterEngine.GameCore.Game.Common.CameraShaker.Views
         private void Shake(object someObject)
         {
             var duration = (float)someObject;
+            if (_shakeDuration <= 0)
+            {
+                _originalPos = Camera.main.transform.localPosition;
+            }
+
             _shakeDuration = duration;
-            _originalPos = Camera.main.transform.localPosition;
         }
 
         private void Update()
