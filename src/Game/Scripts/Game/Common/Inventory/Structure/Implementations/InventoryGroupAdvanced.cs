@@ -26,7 +26,7 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.Structure.Implementations
 
         public bool CheckAvailablePush(TInventoryItem item)
         {
-            return Array.IndexOf(_containsItems, null) < 0;
+            return Array.IndexOf(_containsItems, null) > -1;
         }
 
         public int Push(TInventoryItem item)
