@@ -160,7 +160,7 @@ namespace GameCore.Game.Common.Inventory.Weapons.Weapon.Controllers
             }
             else if (reloadState == EReloadState.Done)
             {
-                WeaponAnimatorController.ResetTriggers();
+                WeaponAnimatorController?.ResetTriggers();
             }
         }
 
@@ -246,7 +246,7 @@ namespace GameCore.Game.Common.Inventory.Weapons.Weapon.Controllers
 
             _binder.InvokeEvent(EWeaponLogicUnit.Dispose, null);
             
-            _dispersionBehavior.Dispose();
+            _dispersionBehavior?.Dispose();
             WeaponMagazine.OnReload -= WeaponMagazineReload;
             WeaponMagazine.Dispose();
             OnShot = null;
