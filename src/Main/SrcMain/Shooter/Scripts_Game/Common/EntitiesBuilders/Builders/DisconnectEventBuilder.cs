@@ -124,8 +124,8 @@ namespace ShooterEngine.GameCore.Game.Common.EntitiesBuilders.Builders
                 if (!character.IsBot && !character.IsLocal)
                 {
                     character.Model.SetVisible(false);
-                    character.WeaponsContainer.CurrentWeapon.SetVisible(false);
-                    character.WeaponsContainer.CurrentWeapon.SetVisibleHands(false);
+                    character.WeaponsContainer.CurrentWeapon?.SetVisible(false);
+                    character.WeaponsContainer.CurrentWeapon?.SetVisibleHands(false);
                 }
             }
 
