@@ -11,6 +11,7 @@ namespace Network.PhotonCloud
         private string _gameVersion;
         private Action _onSuccess;
         private Action _onFail;
+        private bool _awaitMaster;
 
         public bool JoinedInLobby => PhotonNetwork.insideLobby;
 
@@ -23,11 +24,13 @@ namespace Network.PhotonCloud
 
         public void ConnectToNameServer(Action onConnected, Action onFail)
         {
+            _awaitMaster = false;
             Wait(PhotonNetwork.networkingPeer.ConnectToNameServer(), onConnected, onFail);
         }
 
         public void ConnectToGameServer(CloudRegionCode region, Action onConnected, Action onFail)
         {
+            _awaitMaster = true;
             Wait(PhotonNetwork.ConnectToRegion(region, _gameVersion), onConnected, onFail);
         }
 
@@ -66,7 +69,10 @@ namespace Network.PhotonCloud
 
         private void OnConnectedToPhoton()
         {
-            Complete(true);
+            if (!_awaitMaster)
+            {
+                Complete(true);
+            }
         }
 
         private void OnConnectedToMaster()
