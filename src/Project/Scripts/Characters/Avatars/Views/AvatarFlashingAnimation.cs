@@ -44,6 +44,11 @@ namespace GameCore.Game.Common.Characters.Avatars.Views
 
         internal void Stop()
         {
+            if (_flashingTimer > 0)
+            {
+                _avatarView.SetVisibleGameObjectState(_avatarView.AvatarVisible);
+            }
+
             _flashingTimer = 0;
             _flashingCounterTime = 0;
         }
