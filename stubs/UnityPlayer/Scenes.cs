@@ -304,8 +304,8 @@ namespace UnityPlayer
 
         #region Prefabs
 
-        // A character: a transform point per key at eye height, its body (a capsule standing on its position, on the layer where
-        // the bots' line of sight looks for it) and its items sphere, a trigger.
+        // A character: a transform point per key at eye height, its body (a capsule standing on its position, on the Player
+        // layer, which the bots' line of sight and the camera look through) and its items sphere, a trigger.
         private static void FurnishCharacter(GameObject prefab)
         {
             AvatarTransformPoints transformPoints = prefab.GetComponent<AvatarTransformPoints>();
@@ -319,7 +319,7 @@ namespace UnityPlayer
             }).ToArray();
 
             prefab.AddComponent<CapsuleCollider>().center = Vector3.up;
-            prefab.layer = LayerMask.NameToLayer("Ignore Raycast");
+            prefab.layer = LayerMask.NameToLayer("Player");
             prefab.AddComponent<SphereCollider>().isTrigger = true;
         }
 

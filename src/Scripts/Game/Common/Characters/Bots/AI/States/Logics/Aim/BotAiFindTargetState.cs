@@ -75,7 +75,7 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.Bots.AI.States.Logics.Ai
                     continue;
                 
                 var distance = Vector3.Distance(character.Position, botPosition);
-                if (distance <= AttackDistance && distance < minDistance && CheckLinecastToPosition(botPosition, character.Position))
+                if (distance <= AttackDistance && distance < minDistance && !CheckLinecastToPosition(botPosition, character.Position))
                 {
                     minDistance = distance;
                     targetCharacter = character;
