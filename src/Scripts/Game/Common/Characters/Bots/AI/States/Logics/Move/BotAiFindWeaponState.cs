@@ -35,10 +35,11 @@ namespace ShooterEngine.GameCore.Game.Common.Characters.Bots.AI.States.Logics.Mo
 
         private void FindTargetDropItem()
         {
+            var previousDropItem = _targetDropitem;
             _targetDropitem = FindTargetDropItemInDeathArea(_dropItemMediator.GetDropItems(), false);
             if (_targetDropitem == null) _targetDropitem = FindTargetDropItemInDeathArea(_dropItemMediator.GetDropItems(), true);
 
-            if (_targetDropitem != null)
+            if (_targetDropitem != null && _targetDropitem != previousDropItem)
             {
                 _bot.AiModel.RaiseCurrentAiMoveState(EBotAiState.Moving, _targetDropitem.Position);
                 _targetDropitem.OnItemDestroy += () => { _targetDropitem = null; };
