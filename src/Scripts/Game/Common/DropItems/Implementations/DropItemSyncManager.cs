@@ -132,6 +132,11 @@ namespace ShooterEngine.GameCore.Game.Common.DropItems.Implementations
             var position = ((Vector3) content[(byte) EDropItemSyncKeys.Position]);
             var value = (string) content[(byte) EDropItemSyncKeys.Value];
 
+            if (_dropItemMediator.GetDropItemByPosition(position) != null)
+            {
+                return;
+            }
+
             var dropItem = _dropItemFactory.CreateDropCharacterItem(position, value);
             dropItem.Build(_dropItemMediator, this);
         }
