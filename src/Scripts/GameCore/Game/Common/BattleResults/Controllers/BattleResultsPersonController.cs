@@ -102,6 +102,7 @@ namespace GameCore.Game.Common.BattleResults.Controllers
         {
             _player?.Dispose();
             _player = null;
+            _isShow = false;
             
             _binder.InvokeEvent(EBattleResultsPersonLogicUnit.Close, null);
         }
