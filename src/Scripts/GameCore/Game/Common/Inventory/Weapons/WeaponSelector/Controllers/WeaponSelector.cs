@@ -232,7 +232,7 @@ namespace GameCore.Game.Common.Inventory.Weapons.WeaponSelector.Controllers
             IWeaponsContainer weaponsContainer = _player.WeaponsContainer;
             string value = "0/0";
 
-            if (weaponsContainer.CurrentWeapon != null ||
+            if (weaponsContainer.CurrentWeapon != null &&
                 weaponsContainer.CurrentWeapon != weaponsContainer.DefaultWeapon)
             {
                 value = GetWeaponString(weaponsContainer.CurrentWeapon.WeaponMagazine);
