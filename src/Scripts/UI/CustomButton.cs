@@ -24,6 +24,7 @@ namespace Unity
 
         protected override void OnDisable()
         {
+            base.OnDisable();
             _isButtonPressed = false;
         }
 
