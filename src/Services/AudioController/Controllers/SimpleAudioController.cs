@@ -109,7 +109,7 @@ namespace Engine.Extensions.AudioController.Controllers
         public void StopAllSounds()
         {
             AudioController2D?.StopAllSounds();
-            AudioController3D.StopAllSounds();
+            AudioController3D?.StopAllSounds();
         }
 
         public void Dispose()
