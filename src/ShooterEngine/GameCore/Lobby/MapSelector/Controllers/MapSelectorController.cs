@@ -82,6 +82,11 @@ namespace ShooterEngine.GameCore.Lobby.MapSelector.Controllers
 			}
 
 			_listIndexer = 0;
+			if(_mapsInfoStorage.Count == 0)
+			{
+				return;
+			}
+
 			ShowMapInfo(_listIndexer);
 		}
 
