@@ -38,7 +38,7 @@ namespace Lobby.Matchmaking.Implematations
 
 		public string GetSqlFilter(EGameMode gameMode, int maxPlayers)
 		{
-			var availableEloDelta = 250;
+			var availableEloDelta = AvailableEloDelta;
 
 			return $"{"C4"} = 'FALSE' " +
 				$"AND {"C2"} == '{gameMode}' " +
