@@ -66,7 +66,7 @@ namespace ShooterEngine.General.AnalyticsEvents.Implementations
         private void OnKill(ICharacter killer, ICharacter killed, IEnumerable<ICharacter> assists, EHitType hitType,
             EWeaponType weaponType, EDamageType damageType)
         {
-            if (killer == _localPlayer && killed != _localPlayer)
+            if (killer == _localPlayer && killed != _localPlayer && _localPlayer.WeaponsContainer?.CurrentWeapon != null)
             {
                 _analyticsBattleFinishController.AddUseWeaponKill(_localPlayer.WeaponsContainer?.CurrentWeapon.Name, 1);
             }
