@@ -200,7 +200,7 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.TakeBackp
 
     public int GetCountOfState(EInventoryGroupBackpackItemState state)
     {
-      return _weaponsViewsDictionary[state].Count;
+      return GetViewsCount(state);
     }
 
     public void Clear()
