@@ -46,7 +46,7 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.Armor.Controllers
          if (topArmor.Data.Quantity <= 0)
          {
             _armorGroup.Remove(topArmor);
-            _hudController.SetElementState(EHudControllerElement.PlayerArmor, false);
+            FindAndSelectBestArmor();
          }
       }
 
