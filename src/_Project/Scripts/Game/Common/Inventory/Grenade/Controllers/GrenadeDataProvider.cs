@@ -48,7 +48,7 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.Grenade.Controllers
 
       public string GetRandomGrenadeKey()
       {
-         var randomTypeId = _grenadeDatas.OrderBy(a => UnityEngine.Random.value).FirstOrDefault().Value.Name;
+         var randomTypeId = _grenadeDatas.OrderBy(a => UnityEngine.Random.value).FirstOrDefault().Key;
          return randomTypeId;
       }
    }

@@ -65,7 +65,7 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.Ammo.Controllers
 
         public string GetRandomAmmoKey()
         {
-            return _ammoDatas.OrderBy(a => UnityEngine.Random.value).FirstOrDefault().Value.Name;
+            return _ammoDatas.OrderBy(a => UnityEngine.Random.value).FirstOrDefault().Key;
         }
     }
 }
