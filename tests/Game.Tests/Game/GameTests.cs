@@ -4,6 +4,7 @@ using System.Reflection;
 using Engine.Bootstrapper;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces.Builders;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces.Factories;
@@ -71,6 +72,22 @@ namespace GameTests
             Player.Execute("click _reloadButton");
             Player.Execute("wait 2.1");
             Assert.Contains("_currentWeaponBulletCountText: \"30/∞\"", Player.Screen());
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void TheJumpButtonLiftsThePlayerAndHeLandsAgain()
+        {
+            StartDeathmatch();
+            ICharacter player = GameContainer().Resolve<ICharactersStorage>().GetLocalCharacter();
+            float ground = player.Position.y;
+
+            Player.Execute("click _jumpButton");
+            Player.Execute("wait 0.2");
+            Assert.True(player.Position.y > ground + 0.3f);
+
+            Player.Execute("wait 2");
+            Assert.Equal(ground, player.Position.y, 1);
             Assert.Empty(UnityHost.Exceptions);
         }
 

@@ -1,5 +1,6 @@
 using System.Linq;
 using ShooterEngine.GameCore.Game.Common.Barrels.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Characters.Avatars.Enums;
 using ShooterEngine.GameCore.Game.Common.Characters.Bots.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.CharacterStorage.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Characters.Player.Interfaces;
@@ -7,6 +8,7 @@ using ShooterEngine.GameCore.Game.Common.DropItems.Interfaces;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Enums;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Implementations;
 using ShooterEngine.GameCore.Game.Common.Inventory.Structure.Interfaces;
+using ShooterEngine.GameCore.Game.Common.Inventory.Weapons.Enums;
 using UnityEngine;
 using UnityPlayer;
 using Zenject;
@@ -62,6 +64,22 @@ namespace GameTests
             Assert.Equal(1, player.Inventory.AidKits.ItemsCount);
             Assert.Equal(50, player.Model.Armor);
             Assert.Equal(0, container.Resolve<IDropItemMediator>().Count);
+            Assert.Empty(UnityHost.Exceptions);
+        }
+
+        [Fact]
+        public void WhenTheWornArmorIsUsedUpTheNextOneIsWorn()
+        {
+            DiContainer container = StartMatch("_survivalButton");
+            var player = (IPlayer) container.Resolve<ICharactersStorage>().GetLocalCharacter();
+            player.Inventory.Armor.Push(container.Resolve<IInventoryItemFactory>().CreateArmor(player, "ARMOR_LIGHT"));
+            player.Inventory.Armor.Push(container.Resolve<IInventoryItemFactory>().CreateArmor(player, "ARMOR_HEAVY"));
+            Assert.Equal(100, player.Model.Armor);
+
+            player.Model.TakeDamage(100, EHitType.Normal, EDamageType.Weapon, EWeaponType.Rifle, 4, 0);
+
+            Assert.Equal(50, player.Model.Armor);
+            Assert.Equal(1, player.Inventory.Armor.ItemsCount);
             Assert.Empty(UnityHost.Exceptions);
         }
 
