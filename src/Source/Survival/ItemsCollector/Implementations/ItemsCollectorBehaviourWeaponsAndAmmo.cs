@@ -29,10 +29,10 @@ namespace ShooterEngine.GameCore.Game.Survival.ItemsCollector.Implementations
         {
             _bulletNamesForTake.Clear();
 
-            var res = FindWeaponsToTake(allItemsData);
-            var res2 = FindAmmosToTake(allItemsData);
+            var weaponsToTake = FindWeaponsToTake(allItemsData);
+            var ammosToTake = FindAmmosToTake(allItemsData);
 
-            return res.Concat(res2);
+            return weaponsToTake.Concat(ammosToTake);
         }
 
         private IEnumerable<IInventoryItemData> FindWeaponsToTake(IList<IInventoryItemData> allItemsData)

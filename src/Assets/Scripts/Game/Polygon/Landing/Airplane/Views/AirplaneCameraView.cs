@@ -43,10 +43,10 @@ namespace ShooterEngine.GameCore.Game.Survival.Landing.Airplane.Views
             {
                 _angleY = 0f;
             }
-            var tempX = _rotationY.eulerAngles;
-            tempX.x = -_angleY;
-            tempX.z = 0;
-            _rotationY.eulerAngles = tempX;
+            var eulerAngles = _rotationY.eulerAngles;
+            eulerAngles.x = -_angleY;
+            eulerAngles.z = 0;
+            _rotationY.eulerAngles = eulerAngles;
 
             transform.localRotation = _rotationX * _rotationY;
         }
