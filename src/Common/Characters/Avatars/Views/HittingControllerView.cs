@@ -88,7 +88,7 @@ namespace GameCore.Game.Common.Characters.Avatars.Views
                 if (raycast)
                     continue;
 
-                Vector3 point = transform.position + direction * 2f;
+                Vector3 point = transform.position + direction * FreePlaceOffsetFromPlayer;
                 _binder.InvokeEvent(EHittingLogicUnit.SetFreePlaceFromView, point);
                 return;
             }

@@ -81,8 +81,8 @@ namespace ShooterEngine.GameCore.Game.Survival.Landing.Airplane.Views
         {
             if (_activeLateUpdate)
             {
-                var x = 0.017453292f * transform.localEulerAngles.x;
-                var y = 0.017453292f * transform.localEulerAngles.y;
+                var x = Mathf.Deg2Rad * transform.localEulerAngles.x;
+                var y = Mathf.Deg2Rad * transform.localEulerAngles.y;
 
                 var finalX = -Mathf.Abs(OffsetZ) * Mathf.Sin(y) * Mathf.Cos(x);
                 var finalY = Mathf.Abs(OffsetZ) * Mathf.Sin(x);

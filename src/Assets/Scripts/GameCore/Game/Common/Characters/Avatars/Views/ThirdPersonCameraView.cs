@@ -126,9 +126,8 @@ namespace GameCore.Game.Common.Characters.Avatars.Views
 
         private Vector3 GetLocalPosition()
         {
-            float degreesToRadians = 0.017453292f;
-            float xAngle = degreesToRadians * transform.localEulerAngles.x;
-            float yAngle = degreesToRadians * transform.localEulerAngles.y;
+            float xAngle = Mathf.Deg2Rad * transform.localEulerAngles.x;
+            float yAngle = Mathf.Deg2Rad * transform.localEulerAngles.y;
 
             float newXAxis = -Mathf.Abs(_currentCameraOffsets.z) * Mathf.Sin(yAngle) * Mathf.Cos(xAngle);
             float newYAxis = Mathf.Abs(_currentCameraOffsets.z) * Mathf.Sin(xAngle);
