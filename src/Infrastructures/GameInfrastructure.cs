@@ -288,19 +288,19 @@ namespace Infrastructures
             }
 
             UnityEventMediator.Register((IUpdatable) _container.Resolve<IWindowFSM<EGameWindowType>>());
-            UnityEventMediator.Register((IUpdatable) _container.Resolve<IScreenFadeController>());
+            UnityEventMediator.Register(_container.Resolve<IScreenFadeController>());
             UnityEventMediator.Register(_container.Resolve<IWalkingCamera>());
             UnityEventMediator.Register(_container.Resolve<IFollowingCamera>());
-            UnityEventMediator.Register((IUpdatable) radar);
-            UnityEventMediator.Register((IUpdatable) fullScreenMap);
-            UnityEventMediator.Register((IUpdatable) _container.Resolve<IDecalController>());
+            UnityEventMediator.Register(radar);
+            UnityEventMediator.Register(fullScreenMap);
+            UnityEventMediator.Register(_container.Resolve<IDecalController>());
             UnityEventMediator.Register(_container.Resolve<ICrosshairHitController>());
             UnityEventMediator.Register(_gameModeState);
             UnityEventMediator.Register((IUpdatable) battlePerfomance);
             UnityEventMediator.Register((IUpdatable) analyticsEvents);
-            UnityEventMediator.Register((IApplicationQuitListener) gameSceneLogic);
-            UnityEventMediator.Register((IApplicationPauseListener) gameRoundController);
-            UnityEventMediator.Register((IApplicationPauseListener) gameRoundLandingAreaController);
+            UnityEventMediator.Register(gameSceneLogic);
+            UnityEventMediator.Register(gameRoundController);
+            UnityEventMediator.Register(gameRoundLandingAreaController);
         }
 
         private IPlayer BuildLocalPlayer()

@@ -171,7 +171,7 @@ namespace Infrastructures
             _disposables.Add(mainMenuController);
             _disposables.Add(lobbyPlayerInfo);
             _disposables.Add(roomCreatorController);
-            _disposables.Add((IDisposable) audioControllerBuilder);
+            _disposables.Add(audioControllerBuilder);
             _disposables.Add(_container.Resolve<IShopBankController>());
             _disposables.Add(_container.Resolve<IShopSkinsController>());
         }
@@ -252,8 +252,8 @@ namespace Infrastructures
             _disposables.Add(dailyTasksWindowController);
             _disposables.Add(_container.Resolve<IDailyTaskSkipMessage>());
             _disposables.Add(offerwallInfoController);
-            _disposables.Add((IDisposable) _container.Resolve<IOfferwallWindowController>());
-            _disposables.Add((IDisposable) _container.Resolve<IItemAwardWindowController>());
+            _disposables.Add(_container.Resolve<IOfferwallWindowController>());
+            _disposables.Add(_container.Resolve<IItemAwardWindowController>());
         }
 
         public override void Dispose()

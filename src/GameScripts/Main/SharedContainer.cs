@@ -179,7 +179,7 @@ public class SharedContainer
         Container.Bind<IAnalyticsEvents>().To<AnalyticsEvents>().AsSingle();
         IAnalyticsEvents analyticsEvents = Container.Resolve<IAnalyticsEvents>();
         analyticsEvents.Initialize();
-        _pauseListeners.Add((IApplicationPauseListener) analyticsEvents);
+        _pauseListeners.Add(analyticsEvents);
 
         var showVideo = new ShowVideoController(new VideoTextureDataProvider());
         var showVideoObject = new GameObject("ShowVideo");

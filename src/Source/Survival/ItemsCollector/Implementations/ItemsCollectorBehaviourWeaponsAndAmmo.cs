@@ -37,7 +37,7 @@ namespace ShooterEngine.GameCore.Game.Survival.ItemsCollector.Implementations
 
         private IEnumerable<IInventoryItemData> FindWeaponsToTake(IList<IInventoryItemData> allItemsData)
         {
-            var equippedWeaponsData = _weaponGroup.GetContainsItems().Select(i => ((IInventoryItem)i).Data);
+            var equippedWeaponsData = _weaponGroup.GetContainsItems().Select(i => i.Data);
             foreach (var itemData in equippedWeaponsData)
             {
                 AddBulletNameForWeapon(itemData);

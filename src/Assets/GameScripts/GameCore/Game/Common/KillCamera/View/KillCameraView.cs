@@ -45,8 +45,7 @@ namespace ShooterEngine.GameCore.Game.Common.KillCamera.View
             Sprite weaponIcon = someObject as Sprite;
             if (weaponIcon != null)
             {
-                Sprite icon = weaponIcon as Sprite;
-                _weaponIcon.sprite = icon;
+                _weaponIcon.sprite = weaponIcon;
                 _weaponIcon.preserveAspect = true;
             }
         }

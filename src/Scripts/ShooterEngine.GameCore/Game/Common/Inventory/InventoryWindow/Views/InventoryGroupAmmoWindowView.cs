@@ -54,8 +54,8 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Views
             }
             else
             {
-                view.SetItemSprite((data.Item as IInventoryItem).Data.Icon);
-                view.SetCountText((data.Item as IInventoryItem).Data.Quantity.ToString());
+                view.SetItemSprite(data.Item.Data.Icon);
+                view.SetCountText(data.Item.Data.Quantity.ToString());
                 view.SetEmptyState(false);
             }
         }

@@ -57,7 +57,7 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Views
             }
             else
             {
-                view.SetItemSprite((data.Item as IInventoryItem).Data.Icon);
+                view.SetItemSprite(data.Item.Data.Icon);
                 view.SetCountText(data.Item.Quantity.ToString());
                 view.SetEmptyState(false);
             }

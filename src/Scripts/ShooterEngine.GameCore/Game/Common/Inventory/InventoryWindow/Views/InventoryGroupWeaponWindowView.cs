@@ -57,8 +57,8 @@ namespace ShooterEngine.GameCore.Game.Common.Inventory.InventoryWindow.Views
             else
             {
                 view.SetCountText(GetCountBulletString(data.Item.WeaponMagazine));
-                view.SetItemSprite((data.Item as IInventoryItem).Data.Icon);
-                view.SetNameText((data.Item as IInventoryItem).Name);
+                view.SetItemSprite(data.Item.Data.Icon);
+                view.SetNameText(data.Item.Name);
                 
                 view.SetEmptyState(false);
             }

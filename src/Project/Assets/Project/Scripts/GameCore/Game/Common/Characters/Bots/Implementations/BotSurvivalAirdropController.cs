@@ -70,7 +70,7 @@ namespace BelnoBex.GameCore.Game.Common.Characters.Bots.Implementations
             bot.ControllersContainer.AvatarController.SetWalkAudioState(false);
             
             //Включаем звук ходьбы при приземлении
-            ((ICharacter)bot).AvatarHittingController.OnTouchGround += () =>
+            bot.AvatarHittingController.OnTouchGround += () =>
             {
                 bot.ControllersContainer.AvatarController.SetWalkAudioState(true);
             };
